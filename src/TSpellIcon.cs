@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class TSpellIcon
+{
+    public Color color;
+    public string name;
+    protected string sub;
+    private Sprite ficon;
+
+    public TSpellIcon()
+    {
+		this.color = Color.white;
+        this.sub = "spell_";
+        this.ficon = null;
+    }
+
+    /// <summary>
+    /// The sprite is built once from the resource sub plus name and cached; a missing texture gives
+    /// null and is retried on the next call.
+    /// </summary>
+    public virtual Sprite sprite()
+    {
+        if ((ficon == null))
+        {
+            // Resources.Load returns null when no asset has that path, so the sprite stays null.
+            Texture2D @object = ((object)Resources.Load(this.sub + this.name)) as Texture2D;
+            ficon = ((@object == null) ? null : Sprite.Create(@object, new Rect((float)0, (float)0, (float)@object.width, (float)@object.height), new Vector2(0.5f, 0.5f)));
+        }
+        return ficon;
+    }
+    public virtual void setupImage(Image ui)
+    {
+    ui.color = this.color;
+    ui.sprite = this.sprite();
+    }
+    public virtual void setupImage(SpriteRenderer ui)
+    {
+    ui.color = this.color;
+    ui.sprite = this.sprite();
+    }
+}
