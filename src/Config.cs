@@ -105,6 +105,11 @@ static public class Config {
 	//networking
 	[NonSerialized]
 	public static float net_resend_delay = 1f;
+	/// <summary>
+	/// Base address of the game server (ends with "/"); TNet.url appends "link.php". From GAME_SERVER_URL.
+	/// </summary>
+	[NonSerialized]
+	public static string server_url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8080/";
 	
 	//depthsorting
 	[NonSerialized]

@@ -44,7 +44,7 @@ public static class SpellBook
 		return (!RuntimeServices.EqualityOperator(spell2, null)) ? spell2.sys_check(fromCell) : false;
 	}
 
-	public static TSpell Cast(string spell, TNpc caster, object target, TCell moveTo)
+	public static TSpell Cast(string spell, TNpc caster, object target, TCell moveTo = null)
 	{
 		TSpell spell2 = GetSpell(spell, caster, target);
 		TSpell result;

@@ -33,7 +33,7 @@ public class TNet:MonoBehaviour{
 	
 	public static string url(string s){
 		if(!s.EndsWith(".php")) s=s + ".php";
-		return "https://game-server.example/" + s;
+		return Config.server_url + s;
 	}
 	
 	/// <summary>

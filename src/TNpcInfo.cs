@@ -28,7 +28,7 @@ public class TNpcInfo
 		haveTurn = true;
 		this.npc = npc;
 		// The order of this array sets which stat is which inside TStats.
-		this.stats = new TStats(new int[] {stats.baseHp,stats.baseSpeed,stats.basePower,stats.baseCounterattack,stats.baseArmor,stats.baseResistance}, npc);
+		this.stats = new TStats(new int[] {stats.baseHp,stats.baseSpeed,stats.basePower,stats.baseCounterattack,stats.baseArmor,stats.baseResistance,0}, npc);
 		cooldowns = new TCooldowns(npc);
 		spellbook = this.stats.auraSystem.spellbook;
 		spellbook.Set("attack",stats.attack);

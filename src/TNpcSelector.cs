@@ -244,7 +244,7 @@ public class TNpcSelector
         // The else binds to the inner if, not to the integer check, so a non-integer stat never
         // reaches the bool branch and still clears data.
         if (TSHelper.type(s) == SType.@int) foreach(TNpc d in this.data) if (getInt(d, s) <= lessOrEqValue) data.Add(d);
-        else if (TSHelper.type(s) == SType.@bool) foreach(TNpc d in this.data) if (getBool(d, s, lessOrEqValue)) data.Add(d);
+        else if (TSHelper.type(s) == SType.@bool) foreach(TNpc d2 in this.data) if (getBool(d2, s, lessOrEqValue)) data.Add(d2);
         else return this;
         this.data = data.ToArray();
         return this;

@@ -169,7 +169,7 @@ using UnityEngine.UI;
 		}
 		public override void result() {
 			// Runs the fight's end handling before clearing the started flag.
-			Battle.fight.onEnd();
+			Battle.fight.sys_onEnd();
             Battle.started = false;
 		}
 	}

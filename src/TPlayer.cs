@@ -106,7 +106,7 @@ using UnityEngine.UI;
                 else nonTurnHeroes.Add(hero);
         }
         public static bool friends(TPlayer a, TPlayer b) {
-            // Every relation except enemy counts as friendly, including the unset default.
+            // Every relation except enemy counts as friendly; the unset default (0) is enemy.
             return a.relation(b) != Relations.enemy;
         }
         public virtual bool friend(TPlayer p) {

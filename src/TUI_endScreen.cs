@@ -19,6 +19,42 @@ public class TUI_endScreen : TUIWindow
     }
 
     /// <summary>
+    /// The winner's units (or, in a draw, the viewing player's) on the left in the win colour, the
+    /// other side's on the right, each side by damage done; the title tells win, draw or loss, and
+    /// the button runs "next".
+    /// </summary>
+    public override void open()
+    {
+        TPlayer left = Battle.winner();
+        if (left == null)
+            left = Battle.viewPlayer();
+        TPlayer right = Battle.otherPlayer(left);
+        List<TNpc> l = sortList(left.heroes);
+        List<TNpc> r = (right != null) ? sortList(right.heroes) : new List<TNpc>();
+        maxD = 1;
+        foreach (TNpc n in l.Concat(r))
+            if (n.info.statistic.damage > maxD)
+                maxD = n.info.statistic.damage;
+        fill(l, window.transform.Find("scroll_rec/bg/left") as RectTransform, true);
+        fill(r, window.transform.Find("scroll_rec/bg/right") as RectTransform, false);
+        bool win = (bool)data["win"];
+        bool draw = (bool)data["draw"];
+        window.transform.Find("title").GetComponent<Text>().text = Lang.menu(draw ? "draw" : win ? "win" : "lost").Get().value();
+        window.transform.Find("damage_stat").GetComponent<Text>().text = Lang.menu("damage_stat").Get().value();
+        window.transform.Find("next/text").GetComponent<Text>().text = Lang.menu("next").Get().value();
+        window.transform.Find("next").GetComponent<Button>().onClick.AddListener(next);
+    }
+
+    /// <summary>
+    /// Runs the "next" action, then closes the screen.
+    /// </summary>
+    public virtual void next()
+    {
+        ((Action)data["next"])();
+        close();
+    }
+
+    /// <summary>
     /// Orders by damage highest first; equal damage keeps no set order because List.Sort is not
     /// stable.
     /// </summary>

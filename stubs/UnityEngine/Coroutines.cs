@@ -1,0 +1,168 @@
+// Stand-in for the Unity engine (UnityEngine): coroutines and what they can wait for
+// (next frame, WaitForSeconds, nested IEnumerator, Coroutine, AsyncOperation, CustomYieldInstruction such as WWW).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>Base of what a coroutine can yield to be resumed later (WaitForSeconds, AsyncOperation).</summary>
+	public class YieldInstruction
+	{
+	}
+
+	/// <summary>Resumes the coroutine once this much game time has passed (counted in whole frames).</summary>
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float fseconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			fseconds = seconds;
+		}
+	}
+
+	/// <summary>A yield instruction that keeps the coroutine waiting, checked each frame, while keepWaiting is true
+	/// (run as a nested routine: checked at once when yielded, then once a frame).</summary>
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+
+		public object Current { get { return null; } }
+
+		public bool MoveNext()
+		{
+			return keepWaiting;
+		}
+
+		public void Reset()
+		{
+		}
+	}
+
+	/// <summary>What Application.LoadLevelAsync returns: done once the scene has been built.</summary>
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool fdone;
+
+		public bool isDone { get { return fdone; } }
+		public float progress { get { return fdone ? 1f : 0f; } }
+		public bool allowSceneActivation { get; set; } = true;
+	}
+
+	/// <summary>A running coroutine (what StartCoroutine returns; it can be yielded to wait for its end).</summary>
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour fowner;
+		internal readonly Stack<IEnumerator> fstack = new Stack<IEnumerator>();
+		internal object fwait;
+		internal int fwaitFrame;
+		internal double funtil;
+		internal bool fdone;
+
+		internal Coroutine()
+		{
+		}
+	}
+
+	/// <summary>The coroutine scheduler, run by the player loop after Update.</summary>
+	internal static class Coroutines
+	{
+		internal static readonly List<Coroutine> frunning = new List<Coroutine>();
+
+		internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
+		{
+			if (routine == null)
+				throw new NullReferenceException("routine is null");
+			if (owner.fgameObject == null || !owner.fgameObject.live) {
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
+			Coroutine co = new Coroutine();
+			co.fowner = owner;
+			co.fstack.Push(routine);
+			frunning.Add(co);
+			step(co);
+			return co;
+		}
+
+		internal static void stopAll(MonoBehaviour owner)
+		{
+			foreach (Coroutine co in frunning)
+				if (co.fowner == (object)owner)
+					co.fdone = true;
+			frunning.RemoveAll(c => c.fdone);
+		}
+
+		/// <summary>Runs the routine up to its next yield that waits (nested routines run at once).</summary>
+		static void step(Coroutine co)
+		{
+			while (!co.fdone) {
+				IEnumerator top = co.fstack.Peek();
+				bool more;
+				try {
+					more = top.MoveNext();
+				} catch (Exception e) {
+					Engine.logException(e);
+					co.fdone = true;
+					return;
+				}
+				if (!more) {
+					co.fstack.Pop();
+					if (co.fstack.Count == 0)
+						co.fdone = true;
+					continue;
+				}
+				object y = top.Current;
+				if (y is IEnumerator) {
+					co.fstack.Push((IEnumerator)y);
+					continue;
+				}
+				co.fwait = y;
+				co.fwaitFrame = Engine.fframe;
+				WaitForSeconds w = y as WaitForSeconds;
+				if (w != null)
+					co.funtil = Time.ftime + w.fseconds;
+				return;
+			}
+		}
+
+		static bool ready(Coroutine co)
+		{
+			if (Engine.fframe <= co.fwaitFrame)
+				return false;
+			object w = co.fwait;
+			if (w is WaitForSeconds)
+				return Time.ftime >= co.funtil - 1e-6;
+			if (w is Coroutine)
+				return ((Coroutine)w).fdone;
+			if (w is AsyncOperation)
+				return ((AsyncOperation)w).fdone;
+			return true;
+		}
+
+		/// <summary>Resumes the coroutines whose wait is over; those of destroyed or inactive hosts end.</summary>
+		internal static void run()
+		{
+			foreach (Coroutine co in frunning.ToArray()) {
+				if (co.fdone)
+					continue;
+				if (co.fowner.fdestroyed || co.fowner.fgameObject == null || !co.fowner.fgameObject.live) {
+					co.fdone = true;
+					continue;
+				}
+				if (ready(co))
+					step(co);
+			}
+			frunning.RemoveAll(c => c.fdone);
+		}
+
+		/// <summary>Ends the coroutines of the hosts (deactivated or destroyed).</summary>
+		internal static void stopFor(HashSet<Behaviour> hosts)
+		{
+			foreach (Coroutine co in frunning)
+				if (hosts.Contains(co.fowner))
+					co.fdone = true;
+		}
+	}
+}

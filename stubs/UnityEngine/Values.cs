@@ -1,0 +1,299 @@
+// Stand-in for the Unity engine (UnityEngine): the value types (vectors, colour, rectangle, rotation, bounds, rays).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+		public static Vector2 one { get { return new Vector2(1f, 1f); } }
+
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+		}
+	}
+
+	public struct Vector3
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = 0f;
+		}
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+
+		public static float Distance(Vector3 a, Vector3 b)
+		{
+			return (a - b).magnitude;
+		}
+
+		/// <summary>Linear interpolation with t clamped to [0, 1].</summary>
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		}
+
+		/// <summary>Moves current towards target by at most maxDistanceDelta.</summary>
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			if (m <= maxDistanceDelta || m == 0f)
+				return target;
+			return current + d / m * maxDistanceDelta;
+		}
+
+		/// <summary>The angle in degrees (0..180) between two vectors.</summary>
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			double den = Math.Sqrt((double)(from.x * from.x + from.y * from.y + from.z * from.z) * (to.x * to.x + to.y * to.y + to.z * to.z));
+			if (den < 1e-15)
+				return 0f;
+			double dot = (from.x * to.x + from.y * to.y + from.z * to.z) / den;
+			dot = Math.Max(-1.0, Math.Min(1.0, dot));
+			return (float)(Math.Acos(dot) * 180.0 / Math.PI);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
+	}
+
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public Color(float r, float g, float b)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = 1f;
+		}
+
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+
+		/// <summary>Linear interpolation with t clamped to [0, 1].</summary>
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+		}
+	}
+
+	public struct Rect
+	{
+		float fx;
+		float fy;
+		float fwidth;
+		float fheight;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			fx = x;
+			fy = y;
+			fwidth = width;
+			fheight = height;
+		}
+
+		public float x { get { return fx; } set { fx = value; } }
+		public float y { get { return fy; } set { fy = value; } }
+		public float width { get { return fwidth; } set { fwidth = value; } }
+		public float height { get { return fheight; } set { fheight = value; } }
+		public float xMin { get { return fx; } }
+		public float yMin { get { return fy; } }
+		public float xMax { get { return fx + fwidth; } }
+		public float yMax { get { return fy + fheight; } }
+
+		public bool Contains(Vector2 p)
+		{
+			return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", fx, fy, fwidth, fheight);
+		}
+	}
+
+	/// <summary>A rotation (unit quaternion).</summary>
+	public struct Quaternion
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Quaternion(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
+		}
+
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+		/// <summary>Rotation by Euler angles in degrees: z first, then x, then y (the engine's order).</summary>
+		public static Quaternion Euler(Vector3 euler)
+		{
+			return axis(0f, 1f, 0f, euler.y) * axis(1f, 0f, 0f, euler.x) * axis(0f, 0f, 1f, euler.z);
+		}
+
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			return Euler(new Vector3(x, y, z));
+		}
+
+		static Quaternion axis(float ax, float ay, float az, float degrees)
+		{
+			double h = degrees * Math.PI / 360.0;
+			float s = (float)Math.Sin(h);
+			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(h));
+		}
+
+		public static Quaternion Inverse(Quaternion q)
+		{
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
+		}
+
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			// v' = v + 2w(q x v) + 2 q x (q x v)
+			float tx = 2f * (q.y * v.z - q.z * v.y);
+			float ty = 2f * (q.z * v.x - q.x * v.z);
+			float tz = 2f * (q.x * v.y - q.y * v.x);
+			return new Vector3(
+				v.x + q.w * tx + (q.y * tz - q.z * ty),
+				v.y + q.w * ty + (q.z * tx - q.x * tz),
+				v.z + q.w * tz + (q.x * ty - q.y * tx));
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
+		}
+	}
+
+	/// <summary>An axis-aligned box.</summary>
+	public struct Bounds
+	{
+		Vector3 fcenter;
+		Vector3 fextents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			fcenter = center;
+			fextents = size * 0.5f;
+		}
+
+		public Vector3 center { get { return fcenter; } set { fcenter = value; } }
+		public Vector3 size { get { return fextents * 2f; } set { fextents = value * 0.5f; } }
+		public Vector3 extents { get { return fextents; } set { fextents = value; } }
+		public Vector3 min { get { return fcenter - fextents; } }
+		public Vector3 max { get { return fcenter + fextents; } }
+	}
+
+	public struct Ray
+	{
+		Vector3 forigin;
+		Vector3 fdirection;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			forigin = origin;
+			float m = direction.magnitude;
+			fdirection = m > 0f ? direction / m : direction;
+		}
+
+		public Vector3 origin { get { return forigin; } set { forigin = value; } }
+		public Vector3 direction { get { return fdirection; } set { fdirection = value; } }
+
+		public Vector3 GetPoint(float distance)
+		{
+			return forigin + fdirection * distance;
+		}
+	}
+
+	/// <summary>What Physics.Raycast reports.</summary>
+	public struct RaycastHit
+	{
+		Collider fcollider;
+		Vector3 fpoint;
+		float fdistance;
+
+		public Collider collider { get { return fcollider; } set { fcollider = value; } }
+		public Vector3 point { get { return fpoint; } set { fpoint = value; } }
+		public float distance { get { return fdistance; } set { fdistance = value; } }
+	}
+}
