@@ -130,8 +130,10 @@ public class TCell {
 		view.SetActive(e != null);
 		if (e != null) {
 			SpriteRenderer r = (SpriteRenderer)view.GetComponent(typeof(SpriteRenderer));
-			if (r != null)
+			if (r != null) {
+				r.sprite = field.highlightSprite(e);
 				r.color = e.color;
+			}
 		}
 	}
 

@@ -25,6 +25,7 @@ public class TField : MonoBehaviour {
 
 	Collider fcollider;
 	GameObject fcellsRoot;
+	Dictionary<CellEffects, Sprite> fsprites = new Dictionary<CellEffects, Sprite>();
 	TCell fpressed;
 	float fpressTime;
 	TNpc ftooltip;
@@ -62,7 +63,7 @@ public class TField : MonoBehaviour {
 		fcellsRoot.transform.SetParent(transform);
 		fcellsRoot.transform.position = transform.position;
 
-		Sprite sprite = highlightSprite(Config.Map_cell_border_width);
+		fsprites.Clear();
 		cells = new TCell[width, height];
 		for (int y = 0; y < height; y++) {
 			for (int x = 0; x < width; x++) {
@@ -73,7 +74,6 @@ public class TField : MonoBehaviour {
 				c.view.transform.position = c.position + new Vector3(0, 0.01f, 0);
 				c.view.transform.Rotate(new Vector3(90, 0, 0));
 				SpriteRenderer sr = (SpriteRenderer)c.view.AddComponent(typeof(SpriteRenderer));
-				sr.sprite = sprite;
 				sr.sortingOrder = Config.sprite_sortOrder_down + 1;
 				c.highlight(null);
 			}
@@ -218,10 +218,17 @@ public class TField : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A white hexagon outline of the cell's size (100 pixels a world unit); the highlight colour
-	/// tints it.
+	/// The sprite of a highlight kind: a white hexagon outline of the cell's size (100 pixels a
+	/// world unit) and the effect's width, tinted by the effect's colour; its texture is named
+	/// "cell_" + the kind.
 	/// </summary>
-	Sprite highlightSprite(float border) {
+	public virtual Sprite highlightSprite(TCellEffect e) {
+		if (!fsprites.ContainsKey(e.kind))
+			fsprites[e.kind] = outline(e.width, "cell_" + e.kind);
+		return fsprites[e.kind];
+	}
+
+	Sprite outline(float border, string name) {
 		int w = Mathf.Max(1, Mathf.RoundToInt(stepX * 100));
 		// A pointy-top hex is 4/3 of the row step high.
 		int h = Mathf.Max(1, Mathf.RoundToInt(stepZ * 4f / 3f * 100));
@@ -238,6 +245,7 @@ public class TField : MonoBehaviour {
 			}
 		}
 		Texture2D tex = new Texture2D(w, h, TextureFormat.RGBA32, false);
+		tex.name = name;
 		tex.filterMode = FilterMode.Point;
 		tex.SetPixels(px);
 		tex.Apply();

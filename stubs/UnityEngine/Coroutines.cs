@@ -46,8 +46,6 @@ namespace UnityEngine
 		internal bool fdone;
 
 		public bool isDone { get { return fdone; } }
-		public float progress { get { return fdone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	/// <summary>A running coroutine (what StartCoroutine returns; it can be yielded to wait for its end).</summary>
@@ -84,14 +82,6 @@ namespace UnityEngine
 			frunning.Add(co);
 			step(co);
 			return co;
-		}
-
-		internal static void stopAll(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in frunning)
-				if (co.fowner == (object)owner)
-					co.fdone = true;
-			frunning.RemoveAll(c => c.fdone);
 		}
 
 		/// <summary>Runs the routine up to its next yield that waits (nested routines run at once).</summary>

@@ -28,7 +28,6 @@ namespace UnityEngine
 		static int fload = -1;
 		static AsyncOperation floadOp;
 		static GameObject fmouseTarget;
-		static bool finFrame;
 
 		// ---- host API ----
 
@@ -64,25 +63,20 @@ namespace UnityEngine
 		/// <summary>One frame: input events, Start for new behaviours, Update, coroutines, end-of-frame destroys, a pending scene load.</summary>
 		public static void frame()
 		{
-			finFrame = true;
-			try {
-				fframe++;
-				Time.ftime = fframe * (double)frameTime;
-				Input.fkeys.Clear();
-				Input.fkeys.AddRange(Input.fpendingKeys);
-				Input.fpendingKeys.Clear();
-				runStarts();
-				mouseEvents();
-				runStarts();
-				runUpdates();
-				Coroutines.run();
-				runDestroys();
-				Input.fkeys.Clear();
-				if (fload >= 0)
-					doLoad();
-			} finally {
-				finFrame = false;
-			}
+			fframe++;
+			Time.ftime = fframe * (double)frameTime;
+			Input.fkeys.Clear();
+			Input.fkeys.AddRange(Input.fpendingKeys);
+			Input.fpendingKeys.Clear();
+			runStarts();
+			mouseEvents();
+			runStarts();
+			runUpdates();
+			Coroutines.run();
+			runDestroys();
+			Input.fkeys.Clear();
+			if (fload >= 0)
+				doLoad();
 		}
 
 		/// <summary>Clears everything (tests): destroys the scene (OnDisable, OnDestroy), forgets pending work,

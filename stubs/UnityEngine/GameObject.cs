@@ -14,10 +14,6 @@ namespace UnityEngine
 		string ftag = "Untagged";
 		int flayer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false, false)
 		{
 		}
@@ -105,12 +101,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			Component[] all = GetComponentsInChildren(type, false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		/// <summary>The components of the type on this object and its descendants (depth first);
 		/// inactive ones only when includeInactive.</summary>
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -118,20 +108,6 @@ namespace UnityEngine
 			List<Component> l = new List<Component>();
 			collect(type, includeInactive, l);
 			return l.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			Component[] all = GetComponentsInChildren(typeof(T), includeInactive);
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++)
-				r[i] = (T)(object)all[i];
-			return r;
 		}
 
 		void collect(Type type, bool includeInactive, List<Component> l)
@@ -162,11 +138,6 @@ namespace UnityEngine
 			if (live && c is Behaviour)
 				Engine.awaken(new List<Behaviour> { (Behaviour)c });
 			return c;
-		}
-
-		public T AddComponent<T>() where T : Component
-		{
-			return (T)AddComponent(typeof(T));
 		}
 
 		/// <summary>The active scene object with the name; a name with '/' is a path of names down the

@@ -82,6 +82,8 @@ namespace UnityEngine
 		}
 
 		static readonly object fskip = new object();
+		/// <summary>The plain objects being copied, outermost first (to cut cycles).</summary>
+		static readonly HashSet<object> fpath = new HashSet<object>(ReferenceEqualityComparer.Instance);
 
 		/// <summary>The engine's own classes whose members are the hierarchy itself (copied by cloneTree).</summary>
 		static bool core(Type k)
@@ -188,9 +190,15 @@ namespace UnityEngine
 				return l;
 			}
 			if (serializableClass(t)) {
-				object n = create(t);
-				copySerialized(v, n, t, map, depth + 1);
-				return n;
+				if (!fpath.Add(v))
+					return fskip; // a cycle back to an object being copied: cut it (the engine cuts at depth 10)
+				try {
+					object n = create(t);
+					copySerialized(v, n, t, map, depth + 1);
+					return n;
+				} finally {
+					fpath.Remove(v);
+				}
 			}
 			return fskip;
 		}

@@ -11,17 +11,12 @@ namespace UnityEngine
 			return (int)Math.Round(f);
 		}
 
-		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-
-		public static float Clamp(float value, float min, float max)
+		public static int Max(int a, int b)
 		{
-			return value < min ? min : (value > max ? max : value);
+			return a > b ? a : b;
 		}
 
-		public static float Clamp01(float value)
+		internal static float Clamp01(float value)
 		{
 			return value < 0f ? 0f : (value > 1f ? 1f : value);
 		}

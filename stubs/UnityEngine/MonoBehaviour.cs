@@ -11,10 +11,5 @@ namespace UnityEngine
 		{
 			return Coroutines.start(this, routine);
 		}
-
-		public void StopAllCoroutines()
-		{
-			Coroutines.stopAll(this);
-		}
 	}
 }

@@ -33,11 +33,6 @@ namespace UnityEngine
 			return prefs().TryGetValue(key, out v) ? v : defaultValue;
 		}
 
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
 		public static void SetString(string key, string value)
 		{
 			prefs()[key] = value ?? "";

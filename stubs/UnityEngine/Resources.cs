@@ -30,11 +30,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path) as T;
-		}
-
 		internal static void cache(string path, Object o)
 		{
 			fcache[path] = o;

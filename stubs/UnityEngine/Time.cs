@@ -10,8 +10,5 @@ namespace UnityEngine
 
 		/// <summary>The frame's duration (a fixed step, Engine.frameTime).</summary>
 		public static float deltaTime { get { return Engine.frameTime; } }
-
-		/// <summary>Frames run so far.</summary>
-		public static int frameCount { get { return Engine.fframe; } }
 	}
 }

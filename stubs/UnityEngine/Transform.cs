@@ -34,12 +34,6 @@ namespace UnityEngine
 			set { flocalPosition = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return flocalRotation; }
-			set { flocalRotation = value; }
-		}
-
 		public Vector3 localScale
 		{
 			get { return flocalScale; }
@@ -67,12 +61,12 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			return position + rotation * mul(lossyScale, p);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			return div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
 		}
@@ -81,11 +75,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers)
 		{
 			flocalRotation = flocalRotation * Quaternion.Euler(eulers);
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z));
 		}
 
 		static Vector3 mul(Vector3 a, Vector3 b)
@@ -175,11 +164,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int GetSiblingIndex()
-		{
-			return fparent != null ? Engine.indexOf(fparent.fchildren, this) : Engine.indexOf(Engine.froots, fgameObject);
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			if (fparent == null) {
@@ -191,16 +175,6 @@ namespace UnityEngine
 			List<Transform> l = fparent.fchildren;
 			Engine.remove(l, this);
 			l.Insert(System.Math.Max(0, System.Math.Min(index, l.Count)), this);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
 		}
 
 		/// <summary>Swaps this Transform for a RectTransform in the same place (AddComponent(RectTransform)).</summary>

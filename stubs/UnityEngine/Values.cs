@@ -16,12 +16,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public override string ToString()
 		{
@@ -42,22 +36,14 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		internal static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
@@ -161,15 +147,6 @@ namespace UnityEngine
 		public float y { get { return fy; } set { fy = value; } }
 		public float width { get { return fwidth; } set { fwidth = value; } }
 		public float height { get { return fheight; } set { fheight = value; } }
-		public float xMin { get { return fx; } }
-		public float yMin { get { return fy; } }
-		public float xMax { get { return fx + fwidth; } }
-		public float yMax { get { return fy + fheight; } }
-
-		public bool Contains(Vector2 p)
-		{
-			return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-		}
 
 		public override string ToString()
 		{
@@ -196,14 +173,9 @@ namespace UnityEngine
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
 		/// <summary>Rotation by Euler angles in degrees: z first, then x, then y (the engine's order).</summary>
-		public static Quaternion Euler(Vector3 euler)
+		internal static Quaternion Euler(Vector3 euler)
 		{
 			return axis(0f, 1f, 0f, euler.y) * axis(1f, 0f, 0f, euler.x) * axis(0f, 0f, 1f, euler.z);
-		}
-
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Euler(new Vector3(x, y, z));
 		}
 
 		static Quaternion axis(float ax, float ay, float az, float degrees)
@@ -213,7 +185,7 @@ namespace UnityEngine
 			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(h));
 		}
 
-		public static Quaternion Inverse(Quaternion q)
+		internal static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
@@ -259,9 +231,6 @@ namespace UnityEngine
 
 		public Vector3 center { get { return fcenter; } set { fcenter = value; } }
 		public Vector3 size { get { return fextents * 2f; } set { fextents = value * 0.5f; } }
-		public Vector3 extents { get { return fextents; } set { fextents = value; } }
-		public Vector3 min { get { return fcenter - fextents; } }
-		public Vector3 max { get { return fcenter + fextents; } }
 	}
 
 	public struct Ray
@@ -278,11 +247,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return forigin; } set { forigin = value; } }
 		public Vector3 direction { get { return fdirection; } set { fdirection = value; } }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return forigin + fdirection * distance;
-		}
 	}
 
 	/// <summary>What Physics.Raycast reports.</summary>
