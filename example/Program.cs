@@ -11,18 +11,18 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	// ---- the scenes: the root prefabs (src/Resources names) and the plain objects holding start components ----
+	// ---- the scenes: the root prefabs (src/Resources names) and plain objects holding start components ----
 	// 0 menu (Game.toMenu), 1 battle (TBattleMap.scene), 2 scenario tile map (TScenario.scene()).
-	// "Canvas" / "Main_Canvas" carry the windows holder (TUIWindows, TUIRes) with the menu or the battle UI.
+	// "Canvas" / "Main_Canvas" / "windows" carry the windows holder (TUIWindows, TUIRes); "net" holds TNet,
+	// "fightInt" TFightInt, "scenario_mode" TGameModeInt; "tilemap" holds the field and the render, whose
+	// camera is the scene's main camera.
 	static readonly Dictionary<int, string[]> scenePrefabs = new Dictionary<int, string[]> {
-		[0] = new[] { "Main Camera", "Canvas", "load_canvas" },
-		[1] = new[] { "Main Camera", "gameField", "Main_Canvas", "load_canvas" },
-		[2] = new[] { "Main Camera", "tilemap_field", "tilemap_render", "windows", "load_canvas" },
+		[0] = new[] { "Main Camera", "Canvas", "load_canvas", "net" },
+		[1] = new[] { "Main Camera", "gameField", "Main_Canvas", "load_canvas", "fightInt", "net" },
+		[2] = new[] { "tilemap", "windows", "load_canvas", "scenario_mode" },
 	};
 	static readonly Dictionary<int, (string name, Type[] components)[]> sceneHolders = new Dictionary<int, (string, Type[])[]> {
-		[0] = new[] { ("game", new[] { typeof(TGameStart), typeof(TNet) }) },
-		[1] = new[] { ("fight", new[] { typeof(TFightInt) }), ("net", new[] { typeof(TNet) }) },
-		[2] = new[] { ("mode", new[] { typeof(TGameModeInt) }) },
+		[0] = new[] { ("game", new[] { typeof(TGameStart) }) },
 	};
 	// Pointer handlers the engine's inspector wires through an EventTrigger (PointerDown / PointerUp).
 	static readonly Dictionary<Type, (string down, string up)> pointerTriggers = new Dictionary<Type, (string, string)> {
@@ -81,8 +81,9 @@ public static class Program
 				report(e);
 			}
 		}
-		foreach (var h in sceneHolders[scene])
-			new GameObject(h.name, h.components);
+		if (sceneHolders.ContainsKey(scene))
+			foreach (var h in sceneHolders[scene])
+				new GameObject(h.name, h.components);
 	}
 
 	/// <summary>Runs one command; false when it was not understood (then no frame runs).</summary>
@@ -283,6 +284,12 @@ public static class Program
 		SpriteRenderer sr = g.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		if (sr != null && sr.enabled && sr.sprite != null)
 			what.Add("sprite " + sprite(sr.sprite));
+		MeshRenderer mr = g.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+		if (mr != null && mr.enabled && mr.material.mainTexture != null)
+			what.Add("texture " + mr.material.mainTexture.width + "x" + mr.material.mainTexture.height);
+		Camera camera = g.GetComponent(typeof(Camera)) as Camera;
+		if (camera != null && camera.enabled)
+			what.Add(camera == Camera.main ? "main camera" : "camera");
 		TextMesh mesh = g.GetComponent(typeof(TextMesh)) as TextMesh;
 		if (mesh != null && !string.IsNullOrEmpty(mesh.text))
 			what.Add("\"" + mesh.text.Replace("\n", "\\n") + "\"");

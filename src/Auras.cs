@@ -372,11 +372,12 @@ public class AHiit_hunter_pet:TAura{// питомец
 public class AHiit_hunter_guard:TAura{// Охрана
 	/// <summary>
 	/// On each enemy: its first move that ends within 2 of the hunter draws the hunter's strike,
-	/// strong when no enemy was that close at the cast.
+	/// strong when no enemy was that close at the cast. Length 3, not 2: a move that ends the
+	/// enemy's turn reaches aftercast only after the next turn began, which may be the hunter's.
 	/// </summary>
 	public override void setup(){
 		debuff=true;
-		length=2;
+		length=3;
 		consumable=true;
 		consumable_charge=1;}
 	public override bool aftercast(TSpell s, bool isCaster){
