@@ -40,9 +40,7 @@ public static class Program
 			Console.WriteLine(help);
 			return 0;
 		}
-		Engine.sceneBuilder = build;
-		Engine.loadScene(0);
-		Engine.frame();
+		boot();
 		bool echo = Console.IsInputRedirected;
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
@@ -53,16 +51,30 @@ public static class Program
 				Console.WriteLine("> " + line);
 			if (line == "quit")
 				break;
-			try {
-				if (!command(line))
-					continue;
-			} catch (Exception e) {
-				report(e);
-			}
-			if (!Engine.quit)
-				Engine.frame();
+			step(line);
 		}
 		return 0;
+	}
+
+	/// <summary>Registers the scene builder and loads scene 0, as the engine does at launch.</summary>
+	public static void boot()
+	{
+		Engine.sceneBuilder = build;
+		Engine.loadScene(0);
+		Engine.frame();
+	}
+
+	/// <summary>Runs one typed command and then one frame (none when the command was not understood).</summary>
+	public static void step(string line)
+	{
+		try {
+			if (!command(line))
+				return;
+		} catch (Exception e) {
+			report(e);
+		}
+		if (!Engine.quit)
+			Engine.frame();
 	}
 
 	static void build(int scene)
