@@ -49,7 +49,7 @@ public class TTrialMode : TGameMode {
 
 	public virtual TBattleOrder getEnemy(float strength)
 	{
-		TBattleOrder o = new TBattleOrder().setup(AITypes.AI, new THero(), false);
+		TBattleOrder o = new TBattleOrder().setup(AITypes.AI, null, false);
 		float cur = 0;
 		float ra = 0;
 		// Adds units until the total is within 0.5 of the target; for example strength 5 stops at
