@@ -55,6 +55,7 @@ public class UIMenuButtons:MonoBehaviour{
   /// pvp data is cleared and the arena locked until a TLoadPvP response arrives.
   /// </summary>
   public virtual void Start(){
+    openMain();
     Game.pvp = null;
     setArenaReady(Game.pvp != null);
     queueButtonUpd(false);
