@@ -23,6 +23,10 @@ public static class Play
 		Config.server_url = server;
 		// A new process would start without the language the last run picked.
 		typeof(Config).GetField("flocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		// A new process would start with no battle running and no mode open.
+		Battle.finish();
+		Game.mode = null;
+		Game.pve = new TPvE();
 		Engine.reset();
 		UnityEngine.Random.InitState(7);
 		Program.boot();
