@@ -236,12 +236,15 @@ public static class Program
 		send(g, "OnMouseDown", b => triggerOf(b).down);
 	}
 
-	/// <summary>Mouse up on the object, then its Button's onClick when the button is interactable.</summary>
+	/// <summary>Mouse up on the object, then the onClick of its Button, or as in the engine of the nearest
+	/// parent's (an icon inside a button), when the button is interactable.</summary>
 	static void up(GameObject g)
 	{
 		Input.mousePosition = screenPoint(g);
 		send(g, "OnMouseUp", b => triggerOf(b).up);
-		Button button = g.GetComponent(typeof(Button)) as Button;
+		Button button = null;
+		for (Transform t = g.transform; t != null && button == null; t = t.parent)
+			button = t.GetComponent(typeof(Button)) as Button;
 		if (button != null && button.isActiveAndEnabled && button.interactable) {
 			try {
 				button.onClick.Invoke();
