@@ -75,7 +75,7 @@ public class TBattleOrder
 		TBattleOrder bo = TBattleOrder.Find(j["name"].str);
 		AITypes AI = (AITypes)Enum.Parse(typeof(AITypes), j["AI"].str);
 		bool flag = j["isLeft"].b;
-		THero hero = new THero();
+		THero hero = null;
 
 		if (j.HasField("hero")) {
 			hero = THero.fromJSON(j["hero"]);
