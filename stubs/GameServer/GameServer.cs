@@ -53,8 +53,8 @@ public class GameServer
 
 	/// <summary>
 	/// turnTimer is the turn length the clients get at login (seconds); when nothing is sent to a running
-	/// match for turnTimer + waitGrace seconds the server adds the "$" wait (the grace lets the client's own
-	/// timeout, which starts after the last move is shown, come first).
+	/// match for turnTimer + waitGrace seconds the server adds the "$" wait (counted from when a player last
+	/// received moves, where its turn begins; the grace lets the client's own timeout come first).
 	/// </summary>
 	public GameServer(int port, int turnTimer = 40, int waitGrace = 5)
 	{
@@ -228,6 +228,8 @@ public class GameServer
 				g.last = now();
 			}
 			int from = Math.Max(0, number(f, "from", 0));
+			// The receiver's turn (and its own timer) begins once these moves are shown.
+			if (from < g.moves.Count) g.last = now();
 			return new JsonObject { ["turns"] = string.Join(separator, g.moves.Skip(from)) }.ToJsonString();
 		}
 		return error("unknown cmd");
