@@ -13,12 +13,13 @@ using Xunit;
 public class ArenaTests : IDisposable
 {
 	const string arena = "Canvas/main_menu/arena", queue = "Canvas/arena/pvp/q_button", exit = "Main_Canvas/exit_button(Clone)";
+	const string knight = "(model)  sprite human  at (-0.33, 0.1, 0)";
 	GameServer server = new GameServer(0, 16, 0).start();
+	string a = "arena-a-" + Guid.NewGuid();
 	Host b;
 
 	public ArenaTests()
 	{
-		string a = "arena-a-" + Guid.NewGuid();
 		// a has played before: 3 won, 2 lost.
 		lock (server) server.players[TNet.sha1(a)] = new GameServer.Player { pid = TNet.sha1(a), win = 3, lost = 2 };
 		Play.start(server: url(), device: a);
@@ -154,6 +155,106 @@ public class ArenaTests : IDisposable
 		// Team one's first unit has the turn: on the left of both screens.
 		Assert.True(x(Play.show(), "(model)/outline(Clone)/left") < 0);
 		Assert.True(x(b.run("show"), "(model)/outline(Clone)/left") < 0);
+		Play.noErrors();
+	}
+
+	static float fill(string screen)
+	{
+		return float.Parse(Regex.Match(screen, @"pvp_timer\(Clone\)/fill .* fill ([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	[Fact]
+	public void turnsMovesAndTimer()
+	{
+		login();
+		enter();
+		const string wait = "sprite spell_DefaultWait";
+		// Not b's turn: its tap does nothing.
+		Assert.DoesNotContain("cmd=move", b.run("tap -0.33 0", "frames 10"));
+		Assert.Contains("Enemy turn", b.run("show"));
+		Play.run("tap -0.33 0");
+		Play.until("Enemy turn");
+		// b's turn begins as a's move arrives: its timer widget starts when 15 of the 16 seconds are left.
+		b.until("\"turns\":\"DefaultMove|");
+		Assert.Equal(0, fill(b.run("frames 20", "show")));
+		Assert.True(fill(b.run("frames 30", "show")) > 0);
+		Assert.Contains(knight, b.run("show"));
+		Assert.DoesNotContain("Enemy turn", b.run("frames 420", "show"));
+		// Time is out: b's unit waits, on b's screen at once, on a's when the server adds the wait.
+		Assert.True(x(b.until(wait), wait) > 0);
+		Assert.Contains("Enemy turn", b.until("Enemy turn"));
+		Assert.True(x(Play.until(wait, 30), wait) > 0);
+		Assert.DoesNotContain("Enemy turn", Play.until("spell_bar(Clone)/4/image"));
+		Play.noErrors();
+	}
+
+	// The x of each living unit's hp bar.
+	static float[] bars(string screen)
+	{
+		return screen.Split('\n').Where(l => l.Contains("hp_bar(Clone)/progress")).Select(l => x(l, "progress")).ToArray();
+	}
+
+	[Fact]
+	public void exitSurrenders()
+	{
+		login();
+		enter();
+		GameServer.Match g = server.players[TNet.key()].game;
+		Play.run("click " + exit);
+		Assert.Contains("Do you want to surrender?", Play.show());
+		Play.run("click Main_Canvas/dialog(Clone)/y");
+		// a's team (left) dies on both screens; both results reach the server.
+		both("Defeat", "Victory");
+		for (DateTime end = DateTime.Now.AddSeconds(10); g.done.Count < 2; Thread.Sleep(5)) {
+			Assert.True(DateTime.Now < end, "the results never came");
+			Play.run("frames 3");
+			b.run("frames 3");
+		}
+		float[] left = bars(Play.show()), right = bars(b.run("show"));
+		Assert.True(left.Length == 6 && left.All(v => v > 0), string.Join(" ", left));
+		Assert.True(right.Length == 6 && right.All(v => v > 0), string.Join(" ", right));
+		Play.run("click Main_Canvas/screen_endGame(Clone)/next");
+		b.run("click Main_Canvas/screen_endGame(Clone)/next");
+		login();
+		Assert.Contains("Wins <b>3</b> - <b>3</b> Defeats", Play.show());
+		Assert.Contains("Wins <b>1</b> - <b>0</b> Defeats", b.run("show"));
+		Play.noErrors();
+	}
+
+	[Fact]
+	public void loginResumesRunningGame()
+	{
+		login();
+		enter();
+		Play.run("tap -0.33 0");
+		Play.until("Enemy turn");
+		b.until(knight);
+		// a's host starts again: its login finds the game running and reconnects with the moves so far.
+		Play.start(Play.prefs, server: url(), device: a);
+		string s = Play.until(knight);
+		Assert.Contains("Enemy turn", s);
+		// The battle goes on: b's move (once its knight may act) reaches a.
+		b.until("gameField/cells/6_3  sprite cell_movable");
+		b.run("tap 0.55 0");
+		Play.until("(model)  sprite human  at (0.55, 0.1, 0)");
+		Assert.DoesNotContain("Enemy turn", Play.until("spell_bar(Clone)/4/image"));
+		Play.noErrors();
+	}
+
+	[Fact]
+	public void outOfTurnExitAndRefusedMove()
+	{
+		login();
+		enter();
+		// Exit on the enemy's turn only tells to wait: no surrender.
+		string s = b.run("click " + exit, "frames 3", "show");
+		Assert.Contains("You can surrender only in your turn.", s);
+		Assert.DoesNotContain("KillTeam", s);
+		// A move the server refuses (turn -1: no such game) returns to the menu with the network error.
+		lock (server) server.players[TNet.key()].game = null;
+		Play.run("tap -0.33 0");
+		s = Play.until("Connection failed");
+		Assert.Contains("Trial", s);
 		Play.noErrors();
 	}
 }
