@@ -84,6 +84,7 @@ public class ArenaTests : IDisposable
 			try { p.StandardInput.WriteLine("quit"); } catch (IOException) { }
 			if (!p.WaitForExit(3000))
 				p.Kill();
+			File.Delete(p.StartInfo.Environment["UNITY_PREFS"]);
 		}
 	}
 
@@ -147,7 +148,7 @@ public class ArenaTests : IDisposable
 		Play.run("click " + queue);
 		s = Play.until("Canvas/arena/back  image 300x60\n");
 		Assert.Contains("Find match", s);
-		Assert.Empty(server.queue);
+		lock (server) Assert.Empty(server.queue);
 		enter();
 		GameServer.Match g = server.players[TNet.key()].game;
 		Assert.Equal(g.map, Battle.fight.map.name());
@@ -231,6 +232,9 @@ public class ArenaTests : IDisposable
 		b.until(knight);
 		// a's host starts again: its login finds the game running and reconnects with the moves so far.
 		Play.start(Play.prefs, server: url(), device: a);
+		// The arena opens for the few frames until the game's answer loads the battle (one frame a look).
+		for (DateTime end = DateTime.Now.AddSeconds(10); !Play.show().Contains("Quick online game"); Thread.Sleep(1))
+			Assert.True(DateTime.Now < end, "the arena never opened");
 		string s = Play.until(knight);
 		Assert.Contains("Enemy turn", s);
 		// The battle goes on: b's move (once its knight may act) reaches a.
