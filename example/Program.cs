@@ -119,11 +119,13 @@ public static class Program
 			return true;
 		case "press":
 			if ((g = find(arg)) == null) return false;
-			down(g);
+			if (inScene(g)) Input.mouseDown(screenPoint(g));
+			else down(g);
 			return true;
 		case "release":
 			if ((g = find(arg)) == null) return false;
-			up(g);
+			if (inScene(g)) Input.mouseUp();
+			else up(g);
 			return true;
 		case "tap":
 			Input.mouseDown(Camera.main.WorldToScreenPoint(new Vector3(number(w[1]), 0, number(w[2]))));
@@ -140,6 +142,16 @@ public static class Program
 		}
 		Console.WriteLine("? unknown command: " + line + "\n" + help);
 		return false;
+	}
+
+	/// <summary>A scene object (a unit) is pressed where it shows: the engine hands the press to the collider
+	/// under that point (the field), as for a tap.</summary>
+	static bool inScene(GameObject g)
+	{
+		Transform t = g.transform;
+		while (t.parent != null)
+			t = t.parent;
+		return !(t is RectTransform && t.GetComponent(typeof(Canvas)) != null);
 	}
 
 	static float number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

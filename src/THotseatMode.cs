@@ -15,4 +15,11 @@ public class THotseatMode : TGameMode {
 			p1, p2
 		}));
 	}
+	/// <summary>
+	/// play() has no teams to build another fight from, so the end returns to the menu.
+	/// </summary>
+	public override void onFightEnd()
+	{
+		onFightExit();
+	}
 }
