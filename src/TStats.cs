@@ -64,8 +64,9 @@ public class TStats
 		{
 			amount = stat[(int)e.stat].heal(e.value());
 		}
-		// Heroic spells change stats but are left out of the caster's statistics.
-		if (!e.spell.heroic)
+		// Heroic spells change stats but are left out of the caster's statistics; only hp is
+		// counted, as TStatistic.count has it (a counterattack's spent point is no damage done).
+		if (!e.spell.heroic && e.stat == Stat.hp)
 		{
 			if (e.isDamage)
 			{

@@ -146,4 +146,45 @@ public class BattleTests
 		Assert.False(Battle.active());
 		Play.noErrors();
 	}
+	[Fact]
+	public void aChosenSpellOrAttackFallsBackToTheDefaultAndAnUnusableButtonChoosesNothing()
+	{
+		hotseat();
+		Play.run("click " + bar + "2", "frames 5");
+		Assert.Contains(bar + "2/active", Play.show());
+		Play.run("click " + bar + "2", "frames 5");
+		Assert.DoesNotContain(bar + "2/active", Play.show());
+		// A tap on a cell with no highlight leaves the unit on turn with its default selection.
+		act("tap 2.31 -1.13");
+		Assert.Equal(unit(0, "npc_heavy_armor_knight"), Battle.player().current());
+		act("tap -0.33 0");
+		Play.run("tap -0.33 0", "frames 5", "tap -2.31 1.13", "frames 5");
+		string screen = Play.show();
+		Assert.DoesNotContain("5_3  sprite cell_autoattack", screen);
+		Assert.Contains("8_3  sprite cell_nextTurn", screen);
+		act("tap 0.11 0", "frames 150", "click " + bar + "2");
+		Play.run("click " + bar + "2", "frames 5");
+		screen = Play.show();
+		Assert.Contains(bar + "2/cd  \"3\"", screen);
+		Assert.DoesNotContain(bar + "2/active", screen);
+		Play.noErrors();
+	}
+
+	[Fact]
+	public void aFightEndedByTheLosersOwnAttackShowsTheWinnerAndDamageDoneOnly()
+	{
+		hotseat();
+		TNpc last = unit(1, "npc_heavy_armor_knight");
+		foreach (TNpc n in Battle.players[1].heroes)
+			n.info.stats.stat[(int)Stat.hp].damage(n == last ? hp(n) - 1 : hp(n));
+		Play.run("frames 60");
+		act("tap -0.33 0");
+		act("tap -0.33 0", "frames 5", "tap 0.11 0");
+		string screen = Play.show();
+		// The turn has passed to the winner; the knight's counterattack did 1 hp (its spent point is no damage).
+		Assert.Contains("screen_endGame(Clone)/title  \"Victory\"", screen);
+		Assert.Contains("bg/left/end_npc_l(Clone)/progress_filler/text  \"1\"", screen);
+		Assert.Contains("bg/right/end_npc_r(Clone)/progress_filler/text  \"32\"", screen);
+		Play.noErrors();
+	}
 }
