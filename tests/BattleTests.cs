@@ -7,18 +7,22 @@ public class BattleTests
 {
 	const string bar = "Main_Canvas/spell_bar(Clone)/";
 
-	/// <summary>The arena needs the login answer, so a server stand-in runs on a port of this area.</summary>
-	static void hotseat(string picks = "")
+	/// <summary>Starts a hotseat battle from the arena's hotseat page after the numeral clicks (1 or 2 each)
+	/// and hands back that page as shown before play. The arena needs the login answer, so a server
+	/// stand-in runs on a port of this area.</summary>
+	static string hotseat(string picks = "")
 	{
 		GameServer server = new GameServer(18111).start();
 		try {
 			Play.start(server: "http://127.0.0.1:18111/");
 			Play.until("main_menu/arena  image 300x60\n");
 			Play.run("click Canvas/main_menu/arena", "frames 5", "click Canvas/arena/left", "frames 5");
-			foreach (string p in picks.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
+			foreach (char p in picks)
 				Play.run("click Canvas/arena/hotseat/team" + p);
+			string arena = Play.show();
 			Play.run("click Canvas/arena/hotseat/play");
 			Play.until("spell_DefaultWait");
+			return arena;
 		} finally {
 			server.stop();
 		}
@@ -43,7 +47,10 @@ public class BattleTests
 	[Fact]
 	public void hotseatFromTheArenaPlacesBothTeamsAndHighlightsTheFirstUnit()
 	{
-		hotseat("1 1 1 1 2 2 2 2");
+		// Each numeral runs through the four teams and back.
+		string arena = hotseat("11112222");
+		Assert.Contains("hotseat/team1/text  \"I\"", arena);
+		Assert.Contains("hotseat/team2/text  \"II\"", arena);
 		string screen = Play.show();
 		Assert.Equal(2, Battle.players.Count);
 		Assert.All(Battle.players[0].heroes, n => Assert.True(n.info.position.x < 5));
@@ -146,6 +153,7 @@ public class BattleTests
 		Assert.False(Battle.active());
 		Play.noErrors();
 	}
+
 	[Fact]
 	public void aChosenSpellOrAttackFallsBackToTheDefaultAndAnUnusableButtonChoosesNothing()
 	{
