@@ -56,6 +56,9 @@ public class TTrialMode : TGameMode {
 		// 4.5 or more, and may overshoot.
 		while(cur < strength - 0.5f) {
 			TNpcLevel npc = getEnemyMaxTo(strength - cur, ra > range_units_limt * strength);
+			// A ranged pick that would take ranged strength over the limit is drawn again.
+			if (npc.range && ra + npc.str > range_units_limt * strength)
+				continue;
 			if (npc.range)
 				ra += npc.str;
 			cur += npc.str;
@@ -113,7 +116,10 @@ public class TTrialMode : TGameMode {
 			trial.addRandomObstacles(UnityEngine.Random.Range(1, 4));
 			playFight(trial);
 		}
-		else
+		else {
+			// A resumed fight gets its level back from the mode's data for the loading screen.
+			((TTrialFight)fight).level = level().ToString();
 			playFight(); // Play battle
+		}
 	}
 }
