@@ -58,6 +58,11 @@ public class TrialTests
 		return team.Select(n => TTrialMode.npcs.First(l => l.npc == n.sysname())).Where(l => !rangedOnly || l.range).Sum(l => l.str);
 	}
 
+	static float strength(TBattleOrder o, bool rangedOnly = false)
+	{
+		return o.getHeroes().Select(h => TTrialMode.npcs.First(l => l.npc == h.Npc)).Where(l => !rangedOnly || l.range).Sum(l => l.str);
+	}
+
 	[Fact]
 	public void fightIsAgainstTrialUnitsOnTheRightAndTheyActAlone()
 	{
@@ -104,23 +109,33 @@ public class TrialTests
 		Assert.Contains("\"Defeat\"", endScreen());
 		Play.run("click Main_Canvas/screen_endGame(Clone)/next");
 		Play.until("Canvas/main_menu/trial");
-		Assert.Contains("1", Play.run("click Canvas/main_menu/trial", "frames 3", "show").Split('\n').First(l => l.StartsWith("Canvas/trial/score")));
+		Assert.Contains("Canvas/trial/score  \"Best difficulty level: <b>1</b>\"", Play.run("click Canvas/main_menu/trial", "frames 3", "show"));
 		Assert.Equal("1", Settings.Get("best_pve"));
 		Play.noErrors();
 	}
 
 	[Fact]
-	public void enemyStrengthGrowsWithTheLevelAndRangedStayWithinTheLimit()
+	public void enemyStrengthAndRangedShareFollowTheLevel()
+	{
+		Play.start();
+		Settings.Set("best_pve", "15"); // a returning player starts five levels below the best: level 10
+		Assert.Contains("Level: <b>11</b>", openFight(Play.prefs));
+		idle();
+		Assert.InRange(strength(units(1)), 10 - 0.5f, 10 + 0.2f);
+		Assert.InRange(strength(units(1), true), 0, 10 * TTrialMode.range_units_limt);
+		Play.noErrors();
+	}
+
+	[Fact]
+	public void rangedStrengthNeverPassesTheLimitAtAnyLevel()
 	{
 		Play.start();
 		var mode = new TTrialMode();
 		for (int level = 0; level < 16; level++) {
 			float s = 5 + level * 0.5f;
 			TBattleOrder o = mode.getEnemy(s);
-			var picked = o.getHeroes().Select(h => TTrialMode.npcs.First(l => l.npc == h.Npc)).ToList();
-			Assert.InRange(picked.Sum(l => l.str), s - 0.5f, s + 0.2f);
-			Assert.True(picked.Where(l => l.range).Sum(l => l.str) <= TTrialMode.range_units_limt * s + 0.001f, "level " + level);
-			Assert.False(o.isLeft);
+			Assert.InRange(strength(o), s - 0.5f, s + 0.2f);
+			Assert.True(strength(o, true) <= TTrialMode.range_units_limt * s + 0.001f, "level " + level);
 		}
 	}
 }
