@@ -22,12 +22,14 @@ public class SaveTests
 		int done = Battle.actions.count();
 		Assert.Contains(Battle.actions.log, a => a.caster().info.owner.AI == AITypes.AI);
 		string before = field();
+		string saved = Settings.Get("saveGame");
 
 		Play.start(Play.prefs); // quit and start again
 		Assert.Contains("Level: <b>1</b>", Play.until("load_canvas/background/progress"));
 		TrialTests.idle();
 		Assert.Equal(before, field());
 		Assert.Equal(done, Battle.actions.count());
+		Assert.Equal(saved, Game.mode.toJSON().ToString()); // mode data, map, teams, obstacles and log come back whole
 		TrialTests.act();
 		Assert.True(Battle.actions.count() > done);
 		Play.noErrors();

@@ -30,18 +30,20 @@ public class TrialTests
 		return Battle.players[side].heroes.Where(n => !n.info.dead).ToArray();
 	}
 
-	/// <summary>One human turn as typed taps: attack a highlighted enemy, else walk towards the nearest one.</summary>
+	/// <summary>One human turn as typed taps: attack a highlighted enemy, else walk towards the nearest one, else wait.</summary>
 	internal static void act()
 	{
 		int done = Battle.actions.count();
-		for (int tries = 0; tries < 3 && Battle.actions.count() == done && Battle.started; tries++) {
-			var cells = Regex.Matches(Play.show(), @"gameField/cells/\S+  sprite cell_(\w+)  at \(([-\d.]+), [-\d.]+, ([-\d.]+)\)")
-				.Select(m => (kind: m.Groups[1].Value, x: float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), z: float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture)))
-				.Where(c => c.kind != "nextTurn").ToList();
+		var tapped = new System.Collections.Generic.List<string>();
+		for (int tries = 0; tries < 4 && Battle.actions.count() == done && Battle.started; tries++) {
 			Vector3 enemy = units(1).First().info.position.position;
-			var pick = cells.OrderBy(c => c.kind == "autoattack" ? 0 : c.kind.StartsWith("castable") ? 1 : 2)
-				.ThenBy(c => (new Vector3(c.x, 0, c.z) - new Vector3(enemy.x, 0, enemy.z)).magnitude).FirstOrDefault();
-			Play.run(pick.kind == null ? "click Main_Canvas/spell_bar(Clone)/4" : string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", pick.x, pick.z));
+			string tap = Regex.Matches(Play.show(), @"gameField/cells/\S+  sprite cell_(\w+)  at \(([-\d.]+), [-\d.]+, ([-\d.]+)\)")
+				.Where(m => m.Groups[1].Value != "nextTurn")
+				.OrderBy(m => m.Groups[1].Value == "autoattack" ? 0 : 1)
+				.ThenBy(m => Math.Abs(float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) - enemy.x) + Math.Abs(float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture) - enemy.z))
+				.Select(m => "tap " + m.Groups[2].Value + " " + m.Groups[3].Value).FirstOrDefault(t => !tapped.Contains(t));
+			tapped.Add(tap);
+			Play.run(tap ?? "click Main_Canvas/spell_bar(Clone)/4");
 		}
 		idle();
 	}
