@@ -204,13 +204,13 @@ public class AHiit_Witch_white_fire:TAura{// белый огонь
 		debuff=true;
 		length=4;}
 	/// <summary>
-	/// A physical hit on the target sends a wave of effect 1 over the target's side within
-	/// aoe_range of it, the target included. The wave is not physical, so it can't chain.
+	/// A physical hit on the target sends a wave of effect 1 over everyone within aoe_range of it
+	/// (RU: "нанося всем"), the target included. The wave is not physical, so it can't chain.
 	/// </summary>
 	public override bool aftercast(TEffect e, bool isCaster){
 		if (isCaster || e.target!=target || !e.isDamage || e.stat!=Stat.hp) return false;
 		if (e.school!=SpellSchool.phys || e.spell.heroic) return false;
-		spell.applyEffect(1, target.selector().select(S.range, aoe_range).select(S.friend).data);
+		spell.applyEffect(1, target.selector().select(S.range, aoe_range).data);
 		return false;}}
 ///////// Brotherhood /////////
 [System.Serializable]
@@ -271,17 +271,15 @@ public class ABrotherhood_catch_lighing:TAura{// Шалость
 ///////// Araneskhi /////////
 [System.Serializable]
 public class AAraneskhi_Mark:TAura{// Метка Ара'нешхи
-	[System.NonSerialized]
-	public static int max_marks=3;
 	/// <summary>
-	/// Marks of every caster share one stack, so any Ara'neskhi's marks feed the pray and the
-	/// fireball; a new mark refreshes them all.
+	/// Marks of every caster share one stack with no cap (no text gives one), so any Ara'neskhi's
+	/// marks feed the pray and the fireball; a new mark refreshes them all.
 	/// </summary>
 	public override void setup(){
 		debuff=true;
 		length=4;
 		applyMode=SpellApplyMode.stack;
-		maxStack=max_marks;
+		maxStack=int.MaxValue;
 		stackPerCaster=false;}}
 [System.Serializable]
 public class AAraneskhi_pray:TAura{// Молитва

@@ -27,14 +27,15 @@ public class Hiit_hunter_guard : TSpell {
 	}
 
 	/// <summary>
-	/// Id 0 is the strong hit, id 1 the weak one; any other id gives null.
+	/// Id 0 is the weak hit, id 1 the strong one (the tooltip's "increase to %e1%"); any other id
+	/// gives null.
 	/// </summary>
 	public override TEffect effects (int id){
 		switch(id){
 		case 0:
-			return new TEffect().setup(dmg_strong,true,Stat.hp,this);
-		case 1:
 			return new TEffect().setup(dmg_weak,true,Stat.hp,this);
+		case 1:
+			return new TEffect().setup(dmg_strong,true,Stat.hp,this);
 		}
 		
 		return null;

@@ -691,7 +691,8 @@ public class Araneskhi_pray:DefaultWait{
 	public static TNpcSelector getMarked(TNpc caster){
 		return caster.selector().select(S.enemy).select(S.aura, "AAraneskhi_Mark", 1);}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		return base.fillTooltip(s).format("resist", spellResist).format("length", 1);}
+		// The prayer's resist goes in before the wait's own (15) would fill the same key.
+		return base.fillTooltip(s.format("resist", spellResist)).format("length", 1);}
 	public override TEffect effects(int id){
 		switch(id){
 			case 0:{
