@@ -369,7 +369,7 @@ public class AHiit_hunter_pet:TAura{// питомец
 [System.Serializable]
 public class AHiit_hunter_guard:TAura{// Охрана
 	/// <summary>
-	/// On each enemy: its first move that ends within 2 of the hunter draws the hunter's strike,
+	/// On each enemy: its first move (a push too) that ends within 2 of the hunter draws his strike,
 	/// strong when no enemy was that close at the cast. Length 3, not 2: a move that ends the
 	/// enemy's turn reaches aftercast only after the next turn began, which may be the hunter's.
 	/// </summary>
@@ -379,7 +379,7 @@ public class AHiit_hunter_guard:TAura{// Охрана
 		consumable=true;
 		consumable_charge=1;}
 	public override bool aftercast(TSpell s, bool isCaster){
-		if (!isCaster || s.caster!=target || s.school!=SpellSchool.sys_move || s is StepFromTarget) return false;
+		if (!isCaster || s.caster!=target || s.school!=SpellSchool.sys_move) return false;
 		TNpc hunter=spell.caster;
 		if (target.info.dead || hunter.info.dead) return false;
 		if (target.info.position.range(hunter.info.position)>2) return false;
