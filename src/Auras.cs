@@ -204,13 +204,13 @@ public class AHiit_Witch_white_fire:TAura{// белый огонь
 		debuff=true;
 		length=4;}
 	/// <summary>
-	/// A physical hit on the target sends a wave of effect 1 over the target's side within
-	/// aoe_range of it, the target included. The wave is not physical, so it can't chain.
+	/// A physical hit on the target sends a wave of effect 1 over everyone within aoe_range of it
+	/// (RU: "нанося всем"), the target included. The wave is not physical, so it can't chain.
 	/// </summary>
 	public override bool aftercast(TEffect e, bool isCaster){
 		if (isCaster || e.target!=target || !e.isDamage || e.stat!=Stat.hp) return false;
 		if (e.school!=SpellSchool.phys || e.spell.heroic) return false;
-		spell.applyEffect(1, target.selector().select(S.range, aoe_range).select(S.friend).data);
+		spell.applyEffect(1, target.selector().select(S.range, aoe_range).data);
 		return false;}}
 ///////// Brotherhood /////////
 [System.Serializable]
@@ -271,17 +271,15 @@ public class ABrotherhood_catch_lighing:TAura{// Шалость
 ///////// Araneskhi /////////
 [System.Serializable]
 public class AAraneskhi_Mark:TAura{// Метка Ара'нешхи
-	[System.NonSerialized]
-	public static int max_marks=3;
 	/// <summary>
-	/// Marks of every caster share one stack, so any Ara'neskhi's marks feed the pray and the
-	/// fireball; a new mark refreshes them all.
+	/// Marks of every caster share one stack with no cap (no text gives one), so any Ara'neskhi's
+	/// marks feed the pray and the fireball; a new mark refreshes them all.
 	/// </summary>
 	public override void setup(){
 		debuff=true;
 		length=4;
 		applyMode=SpellApplyMode.stack;
-		maxStack=max_marks;
+		maxStack=int.MaxValue;
 		stackPerCaster=false;}}
 [System.Serializable]
 public class AAraneskhi_pray:TAura{// Молитва
@@ -371,7 +369,7 @@ public class AHiit_hunter_pet:TAura{// питомец
 [System.Serializable]
 public class AHiit_hunter_guard:TAura{// Охрана
 	/// <summary>
-	/// On each enemy: its first move that ends within 2 of the hunter draws the hunter's strike,
+	/// On each enemy: its first move (a push too) that ends within 2 of the hunter draws his strike,
 	/// strong when no enemy was that close at the cast. Length 3, not 2: a move that ends the
 	/// enemy's turn reaches aftercast only after the next turn began, which may be the hunter's.
 	/// </summary>
@@ -381,7 +379,7 @@ public class AHiit_hunter_guard:TAura{// Охрана
 		consumable=true;
 		consumable_charge=1;}
 	public override bool aftercast(TSpell s, bool isCaster){
-		if (!isCaster || s.caster!=target || s.school!=SpellSchool.sys_move || s is StepFromTarget) return false;
+		if (!isCaster || s.caster!=target || s.school!=SpellSchool.sys_move) return false;
 		TNpc hunter=spell.caster;
 		if (target.info.dead || hunter.info.dead) return false;
 		if (target.info.position.range(hunter.info.position)>2) return false;
