@@ -79,16 +79,9 @@ public static class Program
 
 	static void build(int scene)
 	{
-		if (!scenePrefabs.ContainsKey(scene)) {
-			Console.WriteLine("? no scene " + scene);
-			return;
-		}
 		foreach (string prefab in scenePrefabs[scene]) {
 			try {
-				if (Resources.Load(prefab) == null)
-					Console.WriteLine("? scene " + scene + ": no prefab " + prefab);
-				else
-					Engine.spawn(prefab);
+				Engine.spawn(prefab);
 			} catch (Exception e) {
 				report(e);
 			}
@@ -266,7 +259,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>Fills an input field: its text and the Text child ("Text") that shows it.</summary>
+	/// <summary>Fills an input field (which shows the text in its textComponent).</summary>
 	static void typeText(GameObject g, string text)
 	{
 		InputField field = g.GetComponent(typeof(InputField)) as InputField;
@@ -275,10 +268,6 @@ public static class Program
 			return;
 		}
 		field.text = text;
-		Transform shown = g.transform.Find("Text");
-		Text t = shown == null ? null : shown.GetComponent(typeof(Text)) as Text;
-		if (t != null)
-			t.text = text;
 	}
 
 	// ---- show ----
@@ -309,10 +298,10 @@ public static class Program
 		if (image != null && image.enabled && image.sprite != null)
 			what.Add("image " + sprite(image.sprite) + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
 		SpriteRenderer sr = g.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-		if (sr != null && sr.enabled && sr.sprite != null)
+		if (sr != null && sr.sprite != null)
 			what.Add("sprite " + sprite(sr.sprite));
 		MeshRenderer mr = g.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
-		if (mr != null && mr.enabled && mr.material.mainTexture != null)
+		if (mr != null && mr.material.mainTexture != null)
 			what.Add("texture " + mr.material.mainTexture.width + "x" + mr.material.mainTexture.height);
 		Camera camera = g.GetComponent(typeof(Camera)) as Camera;
 		if (camera != null && camera.enabled)

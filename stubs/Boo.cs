@@ -53,25 +53,21 @@ namespace UnityScript.Lang
 		}
 
 		/// <summary>
-		/// Walks a list by index, so that Update may write the current element back without
-		/// invalidating the enumeration; other enumerables use their own enumerator.
+		/// Walks a list (the game walks Lists only) by index, so that Update may write the current
+		/// element back without invalidating the enumeration.
 		/// </summary>
 		public static IEnumerator GetEnumerator(object o)
 		{
-			if (o is IList list)
-				return new ListEnumerator(list);
-			return ((IEnumerable)o).GetEnumerator();
+			return new ListEnumerator((IList)o);
 		}
 
 		/// <summary>
-		/// UnityScript writes the loop variable back into the collection after each pass; with an
-		/// index-based enumerator the element is stored at the current index (a list's indexer does
-		/// not disturb the walk). Other enumerators are left alone.
+		/// UnityScript writes the loop variable back into the collection after each pass: it is
+		/// stored at the current index (a list's indexer does not disturb the walk).
 		/// </summary>
 		public static void Update(IEnumerator e, object value)
 		{
-			if (e is ListEnumerator le)
-				le.set(value);
+			((ListEnumerator)e).set(value);
 		}
 
 		private class ListEnumerator : IEnumerator
@@ -102,8 +98,7 @@ namespace UnityScript.Lang
 
 			public void set(object value)
 			{
-				if (findex >= 0 && findex < flist.Count && !flist.IsReadOnly && !ReferenceEquals(flist[findex], value))
-					flist[findex] = value;
+				flist[findex] = value;
 			}
 		}
 	}

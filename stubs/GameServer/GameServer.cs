@@ -97,8 +97,7 @@ public class GameServer
 				string link = Path.GetFileNameWithoutExtension(c.Request.Url.AbsolutePath);
 				string answer;
 				lock (this) answer = this.answer(link, form.AllKeys.Where(k => k != null).ToDictionary(k => k, k => form[k]));
-				if (answer == null) c.Response.StatusCode = 404;
-				byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "not found");
+				byte[] bytes = Encoding.UTF8.GetBytes(answer);
 				c.Response.ContentType = "application/json; charset=utf-8";
 				c.Response.ContentLength64 = bytes.Length;
 				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -111,12 +110,10 @@ public class GameServer
 		}
 	}
 
-	/// <summary>The answer to a post to link ("login", "q", "game", "comment"); null for an unknown link.</summary>
+	/// <summary>The answer to a post to link ("login", "q", "game" or "comment", the client's only links).</summary>
 	public string answer(string link, Dictionary<string, string> f)
 	{
-		string pid;
-		if (!f.TryGetValue("pid", out pid) || string.IsNullOrEmpty(pid))
-			return error("no pid");
+		string pid = f["pid"];
 		Player p;
 		if (!players.TryGetValue(pid, out p))
 			players[pid] = p = new Player { pid = pid };
@@ -124,22 +121,14 @@ public class GameServer
 		case "login": return login(p);
 		case "q": return q(p, f);
 		case "game": return game(p, f);
-		case "comment":
-			string text = f.GetValueOrDefault("text", "");
-			comments.Add(text);
-			Console.WriteLine("comment from " + pid + ": " + text);
-			return new JsonObject { ["result"] = "true" }.ToJsonString();
 		}
-		return null;
+		string text = f["text"];
+		comments.Add(text);
+		Console.WriteLine("comment from " + pid + ": " + text);
+		return new JsonObject { ["result"] = "true" }.ToJsonString();
 	}
 
 	static string error(string s) { return new JsonObject { ["error"] = s }.ToJsonString(); }
-
-	static int number(Dictionary<string, string> f, string k, int none)
-	{
-		int v;
-		return f.ContainsKey(k) && int.TryParse(f[k], out v) ? v : none;
-	}
 
 	// A match is running for a player until that player has sent its result.
 	static bool running(Player p) { return p.game != null && !p.game.done.Contains(p); }
@@ -162,10 +151,8 @@ public class GameServer
 		p.qSeen = now();
 		if (f.ContainsKey("leave")) { queue.Remove(p); p.team = null; p.qSince = -1; }
 		else if (!running(p)) {
-			if (f.ContainsKey("team")) {
-				try { JsonNode.Parse(f["team"]); } catch { return error("bad team"); }
+			if (f.ContainsKey("team"))
 				p.team = f["team"];
-			}
 			// A player that stopped repeating its post (host closed) is not matched; its next repeat
 			// brings it back.
 			queue.RemoveAll(w => now() - w.qSeen > 15);
@@ -191,11 +178,11 @@ public class GameServer
 	string game(Player p, Dictionary<string, string> f)
 	{
 		Match g = p.game;
-		string cmd = f.GetValueOrDefault("cmd", "");
+		string cmd = f["cmd"];
 		if (cmd == "move") {
-			int n = number(f, "turn_num", -2);
-			string turn = f.GetValueOrDefault("turn", "");
-			if (g == null || n < -1 || turn == "") return new JsonObject { ["turn"] = -1 }.ToJsonString();
+			int n = int.Parse(f["turn_num"]);
+			string turn = f["turn"];
+			if (g == null) return new JsonObject { ["turn"] = -1 }.ToJsonString();
 			// turn_num -1: the sender's result ($win / $lost), counted once.
 			if (n == -1) {
 				if (g.done.Add(p)) {
@@ -222,17 +209,15 @@ public class GameServer
 				["myteam"] = g.p1 == p ? 1 : 2, ["game"] = string.Join(separator, g.moves)
 			}.ToJsonString();
 		}
-		if (cmd == "turns") {
-			if (g.done.Count == 0 && now() - g.last >= turnTimer + waitGrace) {
-				g.moves.Add(wait);
-				g.last = now();
-			}
-			int from = Math.Max(0, number(f, "from", 0));
-			// The receiver's turn (and its own timer) begins once these moves are shown.
-			if (from < g.moves.Count) g.last = now();
-			return new JsonObject { ["turns"] = string.Join(separator, g.moves.Skip(from)) }.ToJsonString();
+		// cmd "turns"
+		if (g.done.Count == 0 && now() - g.last >= turnTimer + waitGrace) {
+			g.moves.Add(wait);
+			g.last = now();
 		}
-		return error("unknown cmd");
+		int from = int.Parse(f["from"]);
+		// The receiver's turn (and its own timer) begins once these moves are shown.
+		if (from < g.moves.Count) g.last = now();
+		return new JsonObject { ["turns"] = string.Join(separator, g.moves.Skip(from)) }.ToJsonString();
 	}
 
 	static int setting(string[] args, int i, string env, int none)

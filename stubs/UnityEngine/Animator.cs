@@ -41,7 +41,6 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
 			get { return fcontroller; }
-			set { fcontroller = value; }
 		}
 
 		public float speed
@@ -100,8 +99,6 @@ namespace UnityEngine
 			else if (faction == 2)
 				frame = frame % walkFrames;
 			else
-				frame = 0;
-			if (frame < 0)
 				frame = 0;
 			foreach (Component c in gameObject.GetComponents(typeof(MonoBehaviour))) {
 				FieldInfo f = c.GetType().GetField("sprite_id", BindingFlags.Public | BindingFlags.Instance);

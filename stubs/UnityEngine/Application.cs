@@ -13,8 +13,7 @@ namespace UnityEngine
 	public enum SystemLanguage
 	{
 		English = 10,
-		Russian = 30,
-		Unknown = 42
+		Russian = 30
 	}
 
 	public static class Application
@@ -54,7 +53,8 @@ namespace UnityEngine
 		/// <summary>At the end of the current frame the scene's objects are destroyed and scene i is built (Engine.loadScene).</summary>
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
-			return Engine.queueLoad(index);
+			Engine.loadScene(index);
+			return new AsyncOperation();
 		}
 
 		public static void Quit()

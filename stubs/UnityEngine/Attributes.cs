@@ -9,15 +9,12 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>A heading shown above a field in the inspector.</summary>
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	/// <summary>A heading shown above a field in the inspector (there is no inspector here).</summary>
+	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
 		public HeaderAttribute(string header)
 		{
-			this.header = header;
 		}
 	}
 

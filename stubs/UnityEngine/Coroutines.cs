@@ -1,18 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine): coroutines and what they can wait for
-// (next frame, WaitForSeconds, nested IEnumerator, Coroutine, AsyncOperation, CustomYieldInstruction such as WWW).
+// (next frame, WaitForSeconds, a CustomYieldInstruction such as WWW).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Base of what a coroutine can yield to be resumed later (WaitForSeconds, AsyncOperation).</summary>
-	public class YieldInstruction
-	{
-	}
-
 	/// <summary>Resumes the coroutine once this much game time has passed (counted in whole frames).</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float fseconds;
 
@@ -40,16 +35,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>What Application.LoadLevelAsync returns: done once the scene has been built.</summary>
-	public class AsyncOperation : YieldInstruction
+	/// <summary>What Application.LoadLevelAsync returns (the game does not wait on it).</summary>
+	public class AsyncOperation
 	{
-		internal bool fdone;
-
-		public bool isDone { get { return fdone; } }
 	}
 
-	/// <summary>A running coroutine (what StartCoroutine returns; it can be yielded to wait for its end).</summary>
-	public sealed class Coroutine : YieldInstruction
+	/// <summary>A running coroutine (what StartCoroutine returns).</summary>
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour fowner;
 		internal readonly Stack<IEnumerator> fstack = new Stack<IEnumerator>();
@@ -70,9 +62,7 @@ namespace UnityEngine
 
 		internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine == null)
-				throw new NullReferenceException("routine is null");
-			if (owner.fgameObject == null || !owner.fgameObject.live) {
+			if (!owner.fgameObject.live) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
@@ -124,24 +114,14 @@ namespace UnityEngine
 			object w = co.fwait;
 			if (w is WaitForSeconds)
 				return Time.ftime >= co.funtil - 1e-6;
-			if (w is Coroutine)
-				return ((Coroutine)w).fdone;
-			if (w is AsyncOperation)
-				return ((AsyncOperation)w).fdone;
 			return true;
 		}
 
-		/// <summary>Resumes the coroutines whose wait is over; those of destroyed or inactive hosts end.</summary>
+		/// <summary>Resumes the coroutines whose wait is over (those of deactivated or destroyed hosts were ended by stopFor).</summary>
 		internal static void run()
 		{
 			foreach (Coroutine co in frunning.ToArray()) {
-				if (co.fdone)
-					continue;
-				if (co.fowner.fdestroyed || co.fowner.fgameObject == null || !co.fowner.fgameObject.live) {
-					co.fdone = true;
-					continue;
-				}
-				if (ready(co))
+				if (!co.fdone && ready(co))
 					step(co);
 			}
 			frunning.RemoveAll(c => c.fdone);

@@ -22,11 +22,10 @@ namespace UnityEngine
 		public static readonly List<Exception> errors = new List<Exception>();
 
 		internal static int fframe;
-		internal static readonly List<GameObject> froots = new List<GameObject>();
+		static readonly List<GameObject> froots = new List<GameObject>();
 		static readonly List<Object> fdestroy = new List<Object>();
 		static readonly List<Behaviour> fstartQueue = new List<Behaviour>();
 		static int fload = -1;
-		static AsyncOperation floadOp;
 		static GameObject fmouseTarget;
 
 		// ---- host API ----
@@ -34,17 +33,14 @@ namespace UnityEngine
 		/// <summary>At the end of the current frame every scene object is destroyed (OnDisable, OnDestroy), then sceneBuilder(i) runs.</summary>
 		public static void loadScene(int i)
 		{
-			queueLoad(i);
+			fload = i;
 		}
 
 		/// <summary>Instantiates the prefab Resources.Load(resource) as a scene root KEEPING its name;
 		/// Awake/OnEnable run after the whole tree is built.</summary>
 		public static GameObject spawn(string resource)
 		{
-			GameObject prefab = Resources.Load(resource) as GameObject;
-			if (prefab == null)
-				throw new ArgumentException("no prefab resource '" + resource + "'");
-			return (GameObject)Instancer.instantiate(prefab, null, null, true);
+			return Instancer.instantiate((GameObject)Resources.Load(resource), null, null, true);
 		}
 
 		/// <summary>The scene's root objects (active or not).</summary>
@@ -88,7 +84,6 @@ namespace UnityEngine
 			fstartQueue.Clear();
 			Coroutines.frunning.Clear();
 			fload = -1;
-			floadOp = null;
 			fmouseTarget = null;
 			fframe = 0;
 			Time.ftime = 0;
@@ -127,34 +122,17 @@ namespace UnityEngine
 			return -1;
 		}
 
-		internal static bool remove<T>(List<T> l, T x) where T : class
+		internal static void remove<T>(List<T> l, T x) where T : class
 		{
 			int i = indexOf(l, x);
 			if (i >= 0)
 				l.RemoveAt(i);
-			return i >= 0;
-		}
-
-		internal static AsyncOperation queueLoad(int i)
-		{
-			fload = i;
-			floadOp = new AsyncOperation();
-			return floadOp;
 		}
 
 		internal static void queueDestroy(Object o)
 		{
 			if ((object)o == null || o.fdestroyed)
 				return;
-			GameObject g = o as GameObject;
-			if ((g != null && g.fasset) || (o is Component && ((Component)o).fgameObject != null && ((Component)o).fgameObject.fasset)) {
-				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
-				return;
-			}
-			if (o is Transform) {
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-				return;
-			}
 			if (indexOf(fdestroy, o) < 0)
 				fdestroy.Add(o);
 		}
@@ -315,12 +293,6 @@ namespace UnityEngine
 				if (message(b.GetType(), "Update") != null)
 					send(b, "Update");
 			}
-			foreach (Behaviour b in all) {
-				if (!b.fstarted || b.fdestroyed || !b.isActiveAndEnabled)
-					continue;
-				if (message(b.GetType(), "LateUpdate") != null)
-					send(b, "LateUpdate");
-			}
 		}
 
 		static GameObject underMouse()
@@ -354,13 +326,8 @@ namespace UnityEngine
 					fmouseTarget = underMouse();
 					sendMouse(fmouseTarget, "OnMouseDown");
 				} else {
-					GameObject t = fmouseTarget;
+					sendMouse(fmouseTarget, "OnMouseUp");
 					fmouseTarget = null;
-					if (t == null)
-						continue;
-					sendMouse(t, "OnMouseUp");
-					if (underMouse() == t)
-						sendMouse(t, "OnMouseUpAsButton");
 				}
 			}
 		}
@@ -394,7 +361,6 @@ namespace UnityEngine
 					if (o.fdestroyed)
 						continue;
 					GameObject g = o as GameObject;
-					Component c = o as Component;
 					if (g != null) {
 						destroyTree(g);
 						Transform p = g.ftransform.fparent;
@@ -402,16 +368,6 @@ namespace UnityEngine
 							remove(p.fchildren, g.ftransform);
 						else
 							remove(froots, g);
-					} else if (c != null) {
-						Behaviour b = c as Behaviour;
-						if (b != null) {
-							disable(new List<Behaviour> { b });
-							if (b.fawake)
-								send(b, "OnDestroy");
-						}
-						c.fdestroyed = true;
-						if (c.fgameObject != null)
-							remove(c.fgameObject.fcomponents, c);
 					} else
 						o.fdestroyed = true;
 				}
@@ -429,20 +385,11 @@ namespace UnityEngine
 		static void doLoad()
 		{
 			int i = fload;
-			AsyncOperation op = floadOp;
 			fload = -1;
-			floadOp = null;
 			destroyScene();
 			fdestroy.Clear();
-			fstartQueue.RemoveAll(b => b.fdestroyed);
-			Coroutines.frunning.RemoveAll(c => c.fowner.fdestroyed);
 			fmouseTarget = null;
-			if (sceneBuilder != null)
-				sceneBuilder(i);
-			else
-				Debug.LogWarning("Engine.sceneBuilder is not set: scene " + i + " is empty");
-			if (op != null)
-				op.fdone = true;
+			sceneBuilder(i);
 		}
 	}
 }

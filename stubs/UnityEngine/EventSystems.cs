@@ -33,7 +33,7 @@ namespace UnityEngine.EventSystems
 	/// - results are topmost first: the reverse of drawing order, which is hierarchy order (parent
 	///   before children, siblings by index, scene roots in order).
 	/// </summary>
-	public class EventSystem : UIBehaviour
+	public class EventSystem : MonoBehaviour
 	{
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{

@@ -12,7 +12,6 @@ namespace UnityEngine
 		/// <summary>Part of a loaded asset (a prefab): not in the scene, gets no messages.</summary>
 		internal bool fasset;
 		string ftag = "Untagged";
-		int flayer;
 
 		public GameObject(string name) : this(name, false, false)
 		{
@@ -41,12 +40,6 @@ namespace UnityEngine
 		{
 			get { return ftag; }
 			set { ftag = value ?? "Untagged"; }
-		}
-
-		public int layer
-		{
-			get { return flayer; }
-			set { flayer = value; }
 		}
 
 		public bool activeSelf { get { return factive; } }
@@ -121,17 +114,9 @@ namespace UnityEngine
 				t.fgameObject.collect(type, includeInactive, l);
 		}
 
-		/// <summary>Adds a new component of the type (Awake/OnEnable at once when the object is active in the scene).
-		/// Adding RectTransform turns the Transform into a RectTransform.</summary>
+		/// <summary>Adds a new component of the type (Awake/OnEnable at once when the object is active in the scene).</summary>
 		public Component AddComponent(Type type)
 		{
-			if (type == typeof(Transform))
-				return ftransform;
-			if (type == typeof(RectTransform)) {
-				if (!(ftransform is RectTransform))
-					ftransform.becomeRect();
-				return ftransform;
-			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.fgameObject = this;
 			fcomponents.Add(c);
@@ -140,45 +125,30 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>The active scene object with the name; a name with '/' is a path of names down the
-		/// hierarchy (a leading '/' starts at a root). Null when there is none.</summary>
+		/// <summary>The first active scene object with the name (depth first from the roots; the game gives
+		/// plain names, no paths), or null.</summary>
 		public static GameObject Find(string name)
 		{
-			if (name == null)
-				return null;
-			bool fromRoot = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject root in Engine.sceneRoots()) {
-				GameObject g = find(root, parts, fromRoot);
+				GameObject g = find(root, name);
 				if (g != null)
 					return g;
 			}
 			return null;
 		}
 
-		static GameObject find(GameObject g, string[] parts, bool fromRoot)
+		static GameObject find(GameObject g, string name)
 		{
 			if (!g.factive || g.fdestroyed)
 				return null;
-			if (g.name == parts[parts.Length - 1] && matchesUp(g, parts, fromRoot))
+			if (g.name == name)
 				return g;
 			foreach (Transform t in g.ftransform.fchildren.ToArray()) {
-				GameObject r = find(t.fgameObject, parts, fromRoot);
+				GameObject r = find(t.fgameObject, name);
 				if (r != null)
 					return r;
 			}
 			return null;
-		}
-
-		static bool matchesUp(GameObject g, string[] parts, bool fromRoot)
-		{
-			Transform t = g.ftransform;
-			for (int i = parts.Length - 1; i >= 0; i--) {
-				if (t == null || t.fgameObject.name != parts[i])
-					return false;
-				t = t.fparent;
-			}
-			return !fromRoot || t == null;
 		}
 	}
 }

@@ -5,12 +5,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32
+		Escape = 27
 	}
 
 	public static class Input
@@ -51,7 +46,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Host: the mouse button goes up (at the current mousePosition); the next frame sends
-		/// OnMouseUp (and OnMouseUpAsButton when still over it) to the object that got the down.</summary>
+		/// OnMouseUp to the object that got the down.</summary>
 		public static void mouseUp()
 		{
 			fmouse.Add(new KeyValuePair<MouseEvent, Vector3>(MouseEvent.Up, fmousePosition));

@@ -10,20 +10,11 @@ namespace UnityEngine
 {
 	internal static class Instancer
 	{
-		/// <summary>Copies the original (a GameObject, or a Component's GameObject) as a new scene root;
-		/// Awake/OnEnable run after the whole copy exists. A Component original gives the copy's matching component.</summary>
-		internal static Object instantiate(Object original, Vector3? position, Quaternion? rotation, bool keepName)
+		/// <summary>Copies the original as a new scene root; Awake/OnEnable run after the whole copy exists.</summary>
+		internal static GameObject instantiate(GameObject src, Vector3? position, Quaternion? rotation, bool keepName)
 		{
-			if ((object)original == null || original.fdestroyed)
+			if ((object)src == null || src.fdestroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			Component comp = original as Component;
-			GameObject src = comp != null ? comp.fgameObject : original as GameObject;
-			if (src == null) {
-				Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-				copy.fdestroyed = false;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = cloneTree(src, map, pairs);
@@ -37,7 +28,7 @@ namespace UnityEngine
 			Engine.addRoot(root);
 			if (root.live)
 				Engine.awaken(Engine.behaviours(root, true));
-			return comp != null ? (Object)map[comp] : root;
+			return root;
 		}
 
 		static void setScene(GameObject g)
@@ -52,7 +43,6 @@ namespace UnityEngine
 			Transform st = src.ftransform;
 			GameObject g = new GameObject(src.name, true, st is RectTransform);
 			g.tag = src.tag;
-			g.layer = src.layer;
 			g.factive = src.factive;
 			Transform t = g.ftransform;
 			t.flocalPosition = st.flocalPosition;
@@ -92,11 +82,6 @@ namespace UnityEngine
 				|| k == typeof(Transform) || k == typeof(RectTransform) || k == typeof(GameObject);
 		}
 
-		internal static bool engineType(Type t)
-		{
-			return t.Assembly == typeof(Object).Assembly;
-		}
-
 		static bool frameworkType(Type t)
 		{
 			return t.Assembly == typeof(object).Assembly || t.Assembly.GetName().Name.StartsWith("System");
@@ -112,12 +97,10 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
-		/// <summary>A plain class the engine serializes by value: [Serializable] (not the framework's own) or the engine's.</summary>
-		internal static bool serializableClass(Type t)
+		/// <summary>A plain class the engine serializes by value: [Serializable], the game's or the engine's (not the framework's, no delegate).</summary>
+		static bool serializableClass(Type t)
 		{
-			if (!t.IsClass || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t) || typeof(Object).IsAssignableFrom(t))
-				return false;
-			if (frameworkType(t))
+			if (typeof(Delegate).IsAssignableFrom(t) || frameworkType(t))
 				return false;
 			return t.IsDefined(typeof(SerializableAttribute), false);
 		}
@@ -163,13 +146,8 @@ namespace UnityEngine
 				return v;
 			if (depth >= 10)
 				return fskip;
-			if (t.IsValueType) {
-				if (engineType(t) || frameworkType(t))
-					return v;
-				object box = RuntimeHelpers.GetObjectValue(v);
-				copySerialized(v, box, t, map, depth + 1);
-				return box;
-			}
+			if (t.IsValueType)
+				return v; // the engine's and the framework's (the game declares no struct)
 			if (t.IsArray) {
 				Array a = (Array)v;
 				if (a.Rank != 1)

@@ -30,22 +30,14 @@ namespace UnityEngine
 		private float fremainingDistance;
 		private Vector3 fvelocity;
 
-		public float speed
-		{
-			get { return fspeed; }
-			set { fspeed = value; }
-		}
-
 		public float radius
 		{
 			get { return fradius; }
-			set { fradius = value; }
 		}
 
 		public float height
 		{
 			get { return fheight; }
-			set { fheight = value; }
 		}
 
 		public bool pathPending

@@ -44,34 +44,20 @@ namespace UnityEngine
 			return this == (Object)other;
 		}
 
-		public override int GetHashCode()
-		{
-			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Instancer.instantiate(original, null, null, false);
-		}
-
+		/// <summary>The game instantiates GameObjects only.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Instancer.instantiate(original, position, rotation, false);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instancer.instantiate(original, null, null, false);
+			return Instancer.instantiate((GameObject)original, position, rotation, false);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Instancer.instantiate(original, position, rotation, false);
+			return (T)(Object)Instancer.instantiate((GameObject)(Object)original, position, rotation, false);
 		}
 
 		/// <summary>Destroys the object at the end of the current frame.</summary>

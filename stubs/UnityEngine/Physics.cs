@@ -14,14 +14,6 @@ namespace UnityEngine
 	{
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = new Vector3(1, 0.1f, 1);
-		[SerializeField]
-		private bool fenabled = true;
-
-		public bool enabled
-		{
-			get { return fenabled; }
-			set { fenabled = value; }
-		}
 
 		internal void box(out Vector3 min, out Vector3 max)
 		{
@@ -45,18 +37,14 @@ namespace UnityEngine
 	public static class Physics
 	{
 		/// <summary>
-		/// The nearest enabled collider on an active object that the ray enters within maxDistance
+		/// The nearest collider on an active object that the ray enters within maxDistance
 		/// (a ray starting inside a box does not hit that box, as in the engine).
 		/// </summary>
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 o = ray.origin;
 			Vector3 d = ray.direction;
-			float len = (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
-			if (len == 0)
-				return false;
-			d = new Vector3(d.x / len, d.y / len, d.z / len);
 			float best = float.PositiveInfinity;
 			Collider found = null;
 			List<Collider> all = new List<Collider>();
@@ -73,7 +61,6 @@ namespace UnityEngine
 				return false;
 			hitInfo.collider = found;
 			hitInfo.point = new Vector3(o.x + d.x * best, o.y + d.y * best, o.z + d.z * best);
-			hitInfo.distance = best;
 			return true;
 		}
 
@@ -82,8 +69,7 @@ namespace UnityEngine
 			if (!t.gameObject.activeSelf)
 				return;
 			foreach (Component c in t.gameObject.GetComponents(typeof(Collider)))
-				if (((Collider)c).enabled)
-					all.Add((Collider)c);
+				all.Add((Collider)c);
 			for (int i = 0; i < t.childCount; i++)
 				gather(t.GetChild(i), all);
 		}

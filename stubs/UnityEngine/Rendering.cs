@@ -10,18 +10,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField]
-		private bool fenabled = true;
-		[SerializeField]
 		private int fsortingOrder;
 		[SerializeField]
 		private int fsortingLayerID;
 		private Material fmaterial;
-
-		public bool enabled
-		{
-			get { return fenabled; }
-			set { fenabled = value; }
-		}
 
 		public int sortingOrder
 		{
@@ -102,7 +94,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		private Texture fmainTexture;
-		private Color fcolor = Color.white;
 
 		internal Material()
 		{
@@ -112,12 +103,6 @@ namespace UnityEngine
 		{
 			get { return fmainTexture; }
 			set { fmainTexture = value; }
-		}
-
-		public Color color
-		{
-			get { return fcolor; }
-			set { fcolor = value; }
 		}
 	}
 

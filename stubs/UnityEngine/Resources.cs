@@ -14,20 +14,13 @@ namespace UnityEngine
 		/// call; null when there is no such resource.</summary>
 		public static Object Load(string path)
 		{
-			if (path == null)
-				return null;
 			Object o;
 			if (fcache.TryGetValue(path, out o))
 				return o;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			if (!File.Exists(file))
 				return null;
-			try {
-				return Prefab.load(path, file);
-			} catch {
-				fcache.Remove(path);
-				throw;
-			}
+			return Prefab.load(path, file);
 		}
 
 		internal static void cache(string path, Object o)

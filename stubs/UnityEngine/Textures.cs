@@ -61,8 +61,6 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			if (width < 0 || height < 0)
-				throw new ArgumentException("Texture2D: negative size " + width + "x" + height);
 			setSize(width, height);
 			fpixels = new Color[width * height];
 		}
@@ -84,8 +82,6 @@ namespace UnityEngine
 		/// </summary>
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
-			if (colors == null)
-				throw new ArgumentNullException("colors");
 			if (x < 0 || y < 0 || blockWidth < 0 || blockHeight < 0 || x + blockWidth > width || y + blockHeight > height)
 				throw new ArgumentException("Texture rectangle is out of bounds (" + x + "," + y + " " + blockWidth + "x" + blockHeight + " in " + width + "x" + height + ")");
 			if (colors.Length < blockWidth * blockHeight)

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return fparent; }
-			set { SetParent(value, true); }
+			set { SetParent(value); }
 		}
 
 		public int childCount { get { return fchildren.Count; } }
@@ -50,7 +50,6 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return fparent == null ? flocalRotation : fparent.rotation * flocalRotation; }
-			set { flocalRotation = fparent == null ? value : Quaternion.Inverse(fparent.rotation) * value; }
 		}
 
 		/// <summary>World scale (the product of the local scales up the chain).</summary>
@@ -92,21 +91,11 @@ namespace UnityEngine
 			return new Vector3(div(a.x, b.x), div(a.y, b.y), div(a.z, b.z));
 		}
 
-		/// <summary>Re-parents keeping the world position, rotation and scale.</summary>
+		/// <summary>Re-parents under p (the game always gives one) keeping the world position, rotation and scale.</summary>
 		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
-		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if ((object)p == (object)fparent)
 				return;
-			for (Transform t = p; t != null; t = t.fparent)
-				if (t == this) {
-					Debug.LogError("SetParent: " + name + " cannot become a child of itself or of its descendant");
-					return;
-				}
 			GameObject go = fgameObject;
 			bool was = go.live;
 			Vector3 wp = position;
@@ -117,21 +106,10 @@ namespace UnityEngine
 			else
 				Engine.removeRoot(go);
 			fparent = p;
-			if (p != null)
-				p.fchildren.Add(this);
-			else if (!go.fasset)
-				Engine.addRoot(go);
-			if (worldPositionStays) {
-				if (p == null) {
-					flocalPosition = wp;
-					flocalRotation = wr;
-					flocalScale = ws;
-				} else {
-					flocalPosition = p.InverseTransformPoint(wp);
-					flocalRotation = Quaternion.Inverse(p.rotation) * wr;
-					flocalScale = div(ws, p.lossyScale);
-				}
-			}
+			p.fchildren.Add(this);
+			flocalPosition = p.InverseTransformPoint(wp);
+			flocalRotation = Quaternion.Inverse(p.rotation) * wr;
+			flocalScale = div(ws, p.lossyScale);
 			Engine.activationChanged(go, was);
 		}
 
@@ -140,8 +118,6 @@ namespace UnityEngine
 		{
 			Transform t = this;
 			foreach (string part in n.Split('/')) {
-				if (part.Length == 0)
-					continue;
 				Transform next = null;
 				foreach (Transform c in t.fchildren)
 					if (c.fgameObject.name == part) {
@@ -164,39 +140,12 @@ namespace UnityEngine
 			return false;
 		}
 
+		/// <summary>Moves it among its parent's children (the game moves children only).</summary>
 		public void SetSiblingIndex(int index)
 		{
-			if (fparent == null) {
-				if (fgameObject.fasset || !Engine.remove(Engine.froots, fgameObject))
-					return;
-				Engine.froots.Insert(System.Math.Max(0, System.Math.Min(index, Engine.froots.Count)), fgameObject);
-				return;
-			}
 			List<Transform> l = fparent.fchildren;
 			Engine.remove(l, this);
 			l.Insert(System.Math.Max(0, System.Math.Min(index, l.Count)), this);
-		}
-
-		/// <summary>Swaps this Transform for a RectTransform in the same place (AddComponent(RectTransform)).</summary>
-		internal void becomeRect()
-		{
-			RectTransform r = new RectTransform();
-			GameObject go = fgameObject;
-			r.fgameObject = go;
-			r.fparent = fparent;
-			r.fchildren = fchildren;
-			r.flocalPosition = flocalPosition;
-			r.flocalRotation = flocalRotation;
-			r.flocalScale = flocalScale;
-			foreach (Transform c in fchildren)
-				c.fparent = r;
-			if (fparent != null)
-				fparent.fchildren[Engine.indexOf(fparent.fchildren, this)] = r;
-			go.fcomponents[Engine.indexOf(go.fcomponents, (Component)this)] = r;
-			go.ftransform = r;
-			fchildren = new List<Transform>();
-			fparent = null;
-			fdestroyed = true;
 		}
 	}
 
@@ -226,12 +175,6 @@ namespace UnityEngine
 		{
 			get { return fsizeDelta; }
 			set { fsizeDelta = value; }
-		}
-
-		/// <summary>The rectangle in local space, around the pivot (the centre).</summary>
-		public Rect rect
-		{
-			get { return new Rect(-fsizeDelta.x * 0.5f, -fsizeDelta.y * 0.5f, fsizeDelta.x, fsizeDelta.y); }
 		}
 
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)

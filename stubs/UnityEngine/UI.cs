@@ -1,19 +1,12 @@
-// Stand-in for the Unity UI package (UnityEngine.UI, UnityEngine.EventSystems.UIBehaviour): graphics, buttons, input fields and canvases as plain data (nothing is drawn).
+// Stand-in for the Unity UI package (UnityEngine.UI): graphics, buttons, input fields and canvases as plain data (nothing is drawn).
 using System;
-
-namespace UnityEngine.EventSystems
-{
-	public class UIBehaviour : MonoBehaviour
-	{
-	}
-}
 
 namespace UnityEngine.UI
 {
 	/// <summary>
 	/// A drawn UI element. raycastTarget marks it as hit by EventSystem.RaycastAll.
 	/// </summary>
-	public class Graphic : UnityEngine.EventSystems.UIBehaviour
+	public class Graphic : MonoBehaviour
 	{
 		[SerializeField]
 		private Color fcolor = Color.white;
@@ -38,15 +31,11 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class MaskableGraphic : Graphic
-	{
-	}
-
 	/// <summary>
 	/// preferredWidth/Height are measured without wrapping: the longest line is fontSize/2 per
 	/// character wide, and each line is fontSize * 1.15 high (an empty text measures 0 x 0).
 	/// </summary>
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField]
 		private string ftext = "";
@@ -81,7 +70,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField]
 		private Sprite fsprite;
@@ -110,7 +99,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Selectable : UnityEngine.EventSystems.UIBehaviour
+	public class Selectable : MonoBehaviour
 	{
 		[SerializeField]
 		private bool finteractable = true;
@@ -169,7 +158,7 @@ namespace UnityEngine.UI
 	}
 
 	/// <summary>Sits on a canvas; the hit test itself is EventSystem.RaycastAll.</summary>
-	public class GraphicRaycaster : UnityEngine.EventSystems.UIBehaviour
+	public class GraphicRaycaster : MonoBehaviour
 	{
 	}
 }

@@ -16,11 +16,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -78,11 +73,6 @@ namespace UnityEngine
 			double dot = (from.x * to.x + from.y * to.y + from.z * to.z) / den;
 			dot = Math.Max(-1.0, Math.Min(1.0, dot));
 			return (float)(Math.Acos(dot) * 180.0 / Math.PI);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
 	}
 
@@ -145,13 +135,8 @@ namespace UnityEngine
 
 		public float x { get { return fx; } set { fx = value; } }
 		public float y { get { return fy; } set { fy = value; } }
-		public float width { get { return fwidth; } set { fwidth = value; } }
-		public float height { get { return fheight; } set { fheight = value; } }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", fx, fy, fwidth, fheight);
-		}
+		public float width { get { return fwidth; } }
+		public float height { get { return fheight; } }
 	}
 
 	/// <summary>A rotation (unit quaternion).</summary>
@@ -210,11 +195,6 @@ namespace UnityEngine
 				v.y + q.w * ty + (q.z * tx - q.x * tz),
 				v.z + q.w * tz + (q.x * ty - q.y * tx));
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
-		}
 	}
 
 	/// <summary>An axis-aligned box.</summary>
@@ -229,8 +209,8 @@ namespace UnityEngine
 			fextents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return fcenter; } set { fcenter = value; } }
-		public Vector3 size { get { return fextents * 2f; } set { fextents = value * 0.5f; } }
+		public Vector3 center { get { return fcenter; } }
+		public Vector3 size { get { return fextents * 2f; } }
 	}
 
 	public struct Ray
@@ -238,15 +218,15 @@ namespace UnityEngine
 		Vector3 forigin;
 		Vector3 fdirection;
 
+		/// <summary>The direction is normalised (the game's rays come from Camera.ScreenPointToRay, never zero).</summary>
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			forigin = origin;
-			float m = direction.magnitude;
-			fdirection = m > 0f ? direction / m : direction;
+			fdirection = direction / direction.magnitude;
 		}
 
-		public Vector3 origin { get { return forigin; } set { forigin = value; } }
-		public Vector3 direction { get { return fdirection; } set { fdirection = value; } }
+		public Vector3 origin { get { return forigin; } }
+		public Vector3 direction { get { return fdirection; } }
 	}
 
 	/// <summary>What Physics.Raycast reports.</summary>
@@ -254,10 +234,8 @@ namespace UnityEngine
 	{
 		Collider fcollider;
 		Vector3 fpoint;
-		float fdistance;
 
 		public Collider collider { get { return fcollider; } set { fcollider = value; } }
 		public Vector3 point { get { return fpoint; } set { fpoint = value; } }
-		public float distance { get { return fdistance; } set { fdistance = value; } }
 	}
 }

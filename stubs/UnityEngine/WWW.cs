@@ -38,8 +38,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Starts the request at construction on a background task: a POST of data with the given
-	/// headers (a GET when data is null). A coroutine that yields it resumes once isDone. Then
-	/// text is the answer's body (UTF-8) and error is null for a 2xx answer, "<code> <reason>"
+	/// content headers (the form's Content-Type). A coroutine that yields it resumes once it is done.
+	/// Then text is the answer's body (UTF-8) and error is null for a 2xx answer, "<code> <reason>"
 	/// for another status, or the failure's message when no answer came (e.g. connection refused).
 	/// </summary>
 	public class WWW : CustomYieldInstruction
@@ -52,16 +52,10 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null)
-				request.Content = new ByteArrayContent(postData);
-			if (headers != null)
-				foreach (KeyValuePair<string, string> h in headers) {
-					if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null) {
-						request.Content.Headers.Remove(h.Key);
-						request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-					}
-				}
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+			request.Content = new ByteArrayContent(postData);
+			foreach (KeyValuePair<string, string> h in headers)
+				request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			Task.Run(() => send(request));
 		}
 
@@ -80,11 +74,6 @@ namespace UnityEngine
 				request.Dispose();
 				fdone = true;
 			}
-		}
-
-		public bool isDone
-		{
-			get { return fdone; }
 		}
 
 		public string text
