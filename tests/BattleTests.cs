@@ -9,12 +9,12 @@ public class BattleTests
 
 	/// <summary>Starts a hotseat battle from the arena's hotseat page after the numeral clicks (1 or 2 each)
 	/// and hands back that page as shown before play. The arena needs the login answer, so a server
-	/// stand-in runs on a port of this area.</summary>
+	/// stand-in runs on a free port (a fixed one clashes when two checkouts run the tests at once).</summary>
 	static string hotseat(string picks = "")
 	{
-		GameServer server = new GameServer(18111).start();
+		GameServer server = new GameServer(0).start();
 		try {
-			Play.start(server: "http://127.0.0.1:18111/");
+			Play.start(server: "http://127.0.0.1:" + server.port + "/");
 			Play.until("main_menu/arena  image 300x60\n");
 			Play.run("click Canvas/main_menu/arena", "frames 5", "click Canvas/arena/left", "frames 5");
 			foreach (char p in picks)
