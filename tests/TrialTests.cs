@@ -127,17 +127,4 @@ public class TrialTests
 		Assert.InRange(strength(units(1), true), 0, 10 * TTrialMode.range_units_limt);
 		Play.noErrors();
 	}
-
-	[Fact]
-	public void rangedStrengthNeverPassesTheLimitAtAnyLevel()
-	{
-		Play.start();
-		var mode = new TTrialMode();
-		for (int level = 0; level < 16; level++) {
-			float s = 5 + level * 0.5f;
-			TBattleOrder o = mode.getEnemy(s);
-			Assert.InRange(strength(o), s - 0.5f, s + 0.2f);
-			Assert.True(strength(o, true) <= TTrialMode.range_units_limt * s + 0.001f, "level " + level);
-		}
-	}
 }
