@@ -88,15 +88,14 @@ public static class BattleMap {
 	/// Second step of a movable spell: choose the cell to cast from. A control spell carries over.
 	/// </summary>
 	public static void selectFor(TSpell s, TNpc t, TSpellButton b) {
-		TClickAction a = new TClickMoveSpell(s, t, b);
-		if (fcurrent != null)
-			fcurrent.setOnClick(a);
-		else
-			onClick(a);
+		fselectCell(new TClickMoveSpell(s, t, b));
 	}
 
 	public static void selectFor(TSpell s, TCell t, TSpellButton b) {
-		TClickAction a = new TClickMoveSpell(s, t, b);
+		fselectCell(new TClickMoveSpell(s, t, b));
+	}
+
+	static void fselectCell(TClickAction a) {
 		if (fcurrent != null)
 			fcurrent.setOnClick(a);
 		else

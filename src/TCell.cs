@@ -83,10 +83,6 @@ public class TCell {
 		fobstacle = true;
 	}
 
-	public virtual bool obstacle() {
-		return fobstacle;
-	}
-
 	/// <summary>
 	/// Hex distance; 1 means neighbours.
 	/// </summary>

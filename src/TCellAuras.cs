@@ -13,16 +13,6 @@ public class TCellAuras {
 		auras = new List<TCellAura>();
 	}
 
-	/// <summary>
-	/// Registers the aura and takes in the living units already within its radius.
-	/// </summary>
-	public virtual void add(TCellAura a) {
-		auras.Add(a);
-		foreach (TPlayer p in Battle.players)
-			foreach (TNpc n in p.heroes)
-				check(a, n);
-	}
-
 	public virtual void moved(TNpc n) {
 		foreach (TCellAura a in auras.ToArray())
 			check(a, n);

@@ -218,37 +218,16 @@ public class TField : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The sprite of a highlight kind: a white hexagon outline of the cell's size (100 pixels a
-	/// world unit) and the effect's width, tinted by the effect's colour; its texture is named
-	/// "cell_" + the kind.
+	/// The sprite of a highlight kind: a blank placeholder of the cell's size (100 pixels a world
+	/// unit), tinted by the effect's colour; its texture is named "cell_" + the kind.
 	/// </summary>
 	public virtual Sprite highlightSprite(TCellEffect e) {
-		if (!fsprites.ContainsKey(e.kind))
-			fsprites[e.kind] = outline(e.width, "cell_" + e.kind);
-		return fsprites[e.kind];
-	}
-
-	Sprite outline(float border, string name) {
-		int w = Mathf.Max(1, Mathf.RoundToInt(stepX * 100));
-		// A pointy-top hex is 4/3 of the row step high.
-		int h = Mathf.Max(1, Mathf.RoundToInt(stepZ * 4f / 3f * 100));
-		float bu = border / (stepX / 2f);
-		float bv = border / (stepZ * 2f / 3f);
-		Color[] px = new Color[w * h];
-		for (int j = 0; j < h; j++) {
-			for (int i = 0; i < w; i++) {
-				float u = Math.Abs((i + 0.5f) / w * 2f - 1f);
-				float v = Math.Abs((j + 0.5f) / h * 2f - 1f);
-				bool inside = u <= 1f && v <= 1f - u / 2f;
-				bool inner = u <= 1f - bu && v <= 1f - bv - u / 2f;
-				px[j * w + i] = (inside && !inner) ? Color.white : Color.clear;
-			}
+		if (!fsprites.ContainsKey(e.kind)) {
+			// A pointy-top hex is 4/3 of the row step high.
+			Texture2D tex = new Texture2D(Mathf.Max(1, Mathf.RoundToInt(stepX * 100)), Mathf.Max(1, Mathf.RoundToInt(stepZ * 4f / 3f * 100)));
+			tex.name = "cell_" + e.kind;
+			fsprites[e.kind] = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		}
-		Texture2D tex = new Texture2D(w, h, TextureFormat.RGBA32, false);
-		tex.name = name;
-		tex.filterMode = FilterMode.Point;
-		tex.SetPixels(px);
-		tex.Apply();
-		return Sprite.Create(tex, new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f));
+		return fsprites[e.kind];
 	}
 }

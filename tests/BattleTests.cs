@@ -44,6 +44,15 @@ public class BattleTests
 		return n.info.stats.stat[(int)Stat.hp].value();
 	}
 
+	/// <summary>Every unit of the right side but last drops to 0 hp (and dies), last to 1.</summary>
+	static TNpc leaveOnly(TNpc last)
+	{
+		foreach (TNpc n in Battle.players[1].heroes)
+			n.info.stats.stat[(int)Stat.hp].damage(n == last ? hp(n) - 1 : hp(n));
+		Play.run("frames 60");
+		return last;
+	}
+
 	[Fact]
 	public void hotseatFromTheArenaPlacesBothTeamsAndHighlightsTheFirstUnit()
 	{
@@ -115,10 +124,7 @@ public class BattleTests
 	{
 		hotseat();
 		// Speeds the fight up: every enemy but the mace drops to 0 hp (and dies), the mace to 1.
-		TNpc last = unit(1, "npc_heavy_armor_mace");
-		foreach (TNpc n in Battle.players[1].heroes)
-			n.info.stats.stat[(int)Stat.hp].damage(n == last ? hp(n) - 1 : hp(n));
-		Play.run("frames 60");
+		TNpc last = leaveOnly(unit(1, "npc_heavy_armor_mace"));
 		act("click " + bar + "4");
 		// The dead knight's turn is passed over.
 		Assert.Equal(unit(0, "npc_heavy_armor_mace"), Battle.player().current());
@@ -182,10 +188,7 @@ public class BattleTests
 	public void aFightEndedByTheLosersOwnAttackShowsTheWinnerAndDamageDoneOnly()
 	{
 		hotseat();
-		TNpc last = unit(1, "npc_heavy_armor_knight");
-		foreach (TNpc n in Battle.players[1].heroes)
-			n.info.stats.stat[(int)Stat.hp].damage(n == last ? hp(n) - 1 : hp(n));
-		Play.run("frames 60");
+		TNpc last = leaveOnly(unit(1, "npc_heavy_armor_knight"));
 		act("tap -0.33 0");
 		act("tap -0.33 0", "frames 5", "tap 0.11 0");
 		string screen = Play.show();
