@@ -14,15 +14,12 @@ public static class Program
 	// ---- the scenes: the root prefabs (src/Resources names) and plain objects holding start components ----
 	// 0 menu (Game.toMenu), 1 battle (TBattleMap.scene), 2 scenario tile map (TScenario.scene()).
 	// "Canvas" / "Main_Canvas" / "windows" carry the windows holder (TUIWindows, TUIRes); "net" holds TNet,
-	// "fightInt" TFightInt, "scenario_mode" TGameModeInt; "tilemap" holds the field and the render, whose
-	// camera is the scene's main camera.
+	// "game" TGameStart, "fightInt" TFightInt, "scenario_mode" TGameModeInt; "tilemap" holds the field and the
+	// render, whose camera is the scene's main camera.
 	static readonly Dictionary<int, string[]> scenePrefabs = new Dictionary<int, string[]> {
-		[0] = new[] { "Main Camera", "Canvas", "load_canvas", "net" },
+		[0] = new[] { "Main Camera", "Canvas", "load_canvas", "net", "game" },
 		[1] = new[] { "Main Camera", "gameField", "Main_Canvas", "load_canvas", "fightInt", "net" },
 		[2] = new[] { "tilemap", "windows", "load_canvas", "scenario_mode" },
-	};
-	static readonly Dictionary<int, (string name, Type[] components)[]> sceneHolders = new Dictionary<int, (string, Type[])[]> {
-		[0] = new[] { ("game", new[] { typeof(TGameStart) }) },
 	};
 	// Pointer handlers the engine's inspector wires through an EventTrigger (PointerDown / PointerUp).
 	static readonly Dictionary<Type, (string down, string up)> pointerTriggers = new Dictionary<Type, (string, string)> {
@@ -86,9 +83,6 @@ public static class Program
 				report(e);
 			}
 		}
-		if (sceneHolders.ContainsKey(scene))
-			foreach (var h in sceneHolders[scene])
-				new GameObject(h.name, h.components);
 	}
 
 	/// <summary>Runs one command; false when it was not understood (then no frame runs).</summary>
