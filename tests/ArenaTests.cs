@@ -135,8 +135,8 @@ public class ArenaTests : IDisposable
 		Assert.Contains("Wins <b>0</b> - <b>0</b> Defeats", b.run("show"));
 		Play.run("frames 30", "click " + queue);
 		string s = Play.show();
-		// The queue button is locked only until the server's answer, which may come within the click's frame.
 		Assert.Contains("Passed time: <b>0</b>", s);
+		Assert.Contains(queue + "  image 300x60  [disabled]", s);
 		Assert.Contains("Canvas/arena/back  image 300x60  [disabled]", s);
 		// Once the server answers, the button leaves the queue; back and the page arrows stay locked.
 		s = Play.until(queue + "  image 300x60\n");

@@ -17,8 +17,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A yield instruction that keeps the coroutine waiting, checked each frame, while keepWaiting is true
-	/// (run as a nested routine: checked at once when yielded, then once a frame).</summary>
+	/// <summary>A yield instruction that keeps the coroutine waiting while keepWaiting is true
+	/// (checked once a frame from the frame after it is yielded, never within the step that yielded it).</summary>
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -74,7 +74,7 @@ namespace UnityEngine
 			return co;
 		}
 
-		/// <summary>Runs the routine up to its next yield that waits (nested routines run at once).</summary>
+		/// <summary>Runs the routine up to its next yield that waits (nested routines run at once; a yield instruction waits).</summary>
 		static void step(Coroutine co)
 		{
 			while (!co.fdone) {
@@ -94,7 +94,7 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is IEnumerator) {
+				if (y is IEnumerator && !(y is CustomYieldInstruction)) {
 					co.fstack.Push((IEnumerator)y);
 					continue;
 				}
@@ -114,6 +114,8 @@ namespace UnityEngine
 			object w = co.fwait;
 			if (w is WaitForSeconds)
 				return Time.ftime >= co.funtil - 1e-6;
+			if (w is CustomYieldInstruction)
+				return !((CustomYieldInstruction)w).keepWaiting;
 			return true;
 		}
 
