@@ -2,9 +2,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The default selection of a human unit on turn: the cells it can walk to (movable) and the
-/// enemies its attack can reach (autoattack), with the attack's effect preview on them. A tap on a
-/// move cell walks there; a tap on such an enemy attacks it, at once when it is in reach from where
-/// the unit stands, otherwise by asking for the cell to attack from.
+/// enemies its attack can reach (autoattack, none while the attack is on cooldown), with the
+/// attack's effect preview on them. A tap on a move cell walks there; a tap on such an enemy
+/// attacks it, at once when it is in reach from where the unit stands, otherwise by asking for
+/// the cell to attack from.
 /// </summary>
 [System.Serializable]
 public class TClickDefault : TClickAction {
@@ -19,7 +20,7 @@ public class TClickDefault : TClickAction {
 		var spell_ef = new List<TDisplayEffect>();
 		foreach (TPlayer p in Battle.players)
 			foreach (TNpc n in p.heroes)
-				if (!n.info.dead && !n.info.owner.friend(npc.info.owner) && spell.checkFor(n, null)) {
+				if (!n.info.dead && !n.info.owner.friend(npc.info.owner) && spell.cooldown() <= 0 && spell.checkFor(n, null)) {
 					attack.Add(n.info.position);
 					spell.setup(npc, n);
 					spell_ef.AddRange(getDisplayEffects());

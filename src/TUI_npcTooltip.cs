@@ -50,8 +50,9 @@ public class TUI_npcTooltip : TUIWindow
             row.transform.localScale = Vector3.one;
             row.transform.localPosition = new Vector3(0, -i * ((RectTransform)row.transform).sizeDelta.y, 0);
             a.icon().setupImage(row.GetComponent<Image>());
-            string aname = (a.spell != null) ? a.spell.name() : a.id();
-            row.transform.Find("text").GetComponent<Text>().text = (a.length > 0) ? aname + " (" + a.length + ")" : aname;
+            // A spell with no text in the language (the locale answers null) leaves the row without a name.
+            string aname = (a.spell == null) ? a.id() : (Config.locale().spell(a.spell.id()) != null) ? a.spell.name() : string.Empty;
+            row.transform.Find("text").GetComponent<Text>().text = ((a.length > 0) ? aname + " (" + a.length + ")" : aname).Trim();
         }
         window.transform.Find("ability_desc").GetComponent<Text>().text = (string)data["ability_desc"];
     }

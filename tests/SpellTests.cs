@@ -205,14 +205,21 @@ public class SpellTests
 	[Fact]
 	public void wizardStrikesTwiceStormsAndShrugsOffAStun()
 	{
-		fight("brotherhood_wizard@5,3", "heavy_armor_mace@4,3 bowman@4,4");
+		// One cell off the centre, so the storm leaves the mace alive after the attack too.
+		fight("brotherhood_wizard@4,3", "heavy_armor_mace@5,3 bowman@5,4");
 		play("bar 0", "tap brotherhood_wizard", "bar 1");
 		Assert.Equal(94, hp("heavy_armor_mace"));
 		Assert.Equal(44, hp("bowman"));
+		// The chain attack hits once a turn (its cooldown): a second tap is refused, no attack cell lit.
+		play("tap heavy_armor_mace");
+		Assert.Equal(76, hp("heavy_armor_mace"));
+		play("tap heavy_armor_mace");
+		Assert.Equal(76, hp("heavy_armor_mace"));
+		Assert.DoesNotContain("cell_autoattack", Play.show());
 		play("bar 2");
-		Assert.Equal(13, hp("heavy_armor_mace"));
+		Assert.Equal(16, hp("heavy_armor_mace"));
 		Assert.True(U("bowman").info.dead);
-		play("bar 1", "tap brotherhood_wizard", "cell 6 3");
+		play("bar 1", "tap brotherhood_wizard", "cell 5 3");
 		Assert.Equal(0, auras("brotherhood_wizard", "AStun") + auras("brotherhood_wizard", "ABrotherhood_thunder_armor"));
 		Assert.True(U("heavy_armor_mace").info.dead);
 		Play.until("Victory");
