@@ -68,7 +68,7 @@ public static class Program
 			if (!command(line))
 				return;
 		} catch (Exception e) {
-			report(e);
+			Engine.logException(e);
 		}
 		if (!Engine.quit)
 			Engine.frame();
@@ -80,7 +80,7 @@ public static class Program
 			try {
 				Engine.spawn(prefab);
 			} catch (Exception e) {
-				report(e);
+				Engine.logException(e);
 			}
 		}
 	}
@@ -142,14 +142,6 @@ public static class Program
 	}
 
 	static float number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-
-	static void report(Exception e)
-	{
-		if (e is TargetInvocationException && e.InnerException != null)
-			e = e.InnerException;
-		Engine.errors.Add(e);
-		Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
-	}
 
 	// ---- finding objects: names joined by '/', from a root; "name#2" is the second active sibling of that name ----
 
@@ -215,7 +207,7 @@ public static class Program
 				try {
 					m?.Invoke(b, null);
 				} catch (Exception e) {
-					report(e);
+					Engine.logException(e);
 				}
 			}
 		}
@@ -248,7 +240,7 @@ public static class Program
 			try {
 				button.onClick.Invoke();
 			} catch (Exception e) {
-				report(e);
+				Engine.logException(e);
 			}
 		}
 	}

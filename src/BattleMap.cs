@@ -14,13 +14,6 @@ public static class BattleMap {
 	static TClickAction fcurrent;
 
 	/// <summary>
-	/// The click action taps go to now, or null.
-	/// </summary>
-	public static TClickAction current() {
-		return fcurrent;
-	}
-
-	/// <summary>
 	/// Builds the field for the map and drops what the previous battle left.
 	/// </summary>
 	public static void create(TBattleMap map) {

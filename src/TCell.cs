@@ -17,11 +17,6 @@ public class TCell {
 	public Vector3 position;
 	public TCube cube;
 	/// <summary>
-	/// The highlight drawn on the cell now, or null.
-	/// </summary>
-	[NonSerialized]
-	public TCellEffect effect;
-	/// <summary>
 	/// The highlight object (TField builds it; inactive while nothing is drawn).
 	/// </summary>
 	[NonSerialized]
@@ -120,7 +115,6 @@ public class TCell {
 	/// Shows the highlight e, or hides it when e is null.
 	/// </summary>
 	public virtual void highlight(TCellEffect e) {
-		effect = e;
 		if (view == null)
 			return;
 		view.SetActive(e != null);

@@ -114,17 +114,4 @@ public class TCube {
 		int h = BattleMap.field != null ? BattleMap.field.height : Config.Battlefield_size_y;
 		return c.toPoint().fitRect(w, h);
 	}
-
-	public override bool Equals(object o) {
-		TCube c = o as TCube;
-		return c != null && c.x == x && c.y == y && c.z == z;
-	}
-
-	public override int GetHashCode() {
-		return x * 7919 + z;
-	}
-
-	public override string ToString() {
-		return "(" + x + "," + y + "," + z + ")";
-	}
 }

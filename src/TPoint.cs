@@ -36,8 +36,4 @@ public class TPoint {
 			ret[i] = new TPoint(src[i].x + dx, src[i].y + dy);
 		return ret;
 	}
-
-	public override string ToString() {
-		return "(" + x + "," + y + ")";
-	}
 }

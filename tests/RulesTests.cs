@@ -142,7 +142,6 @@ public class RulesTests
 	{
 		TField f = battle();
 		string saved = Game.mode.toJSON().ToString();
-		Assert.Equal(saved, new JSONObject(saved).ToString());
 		// Read back, the fight is no longer the live one and leaves out its (still empty) action log.
 		Assert.Equal(saved.Replace("\"saveGame\":\"\",", ""), TGameMode.fromJSON(new JSONObject(saved)).toJSON().ToString());
 

@@ -38,7 +38,7 @@ public class ScenarioTests
 		string screen = Play.show();
 		Assert.Contains("windows/message(Clone)/text  \"512 | 320\"", screen);
 		Assert.Contains("tilemap/render/screen  texture 512x320", screen);
-		Assert.Equal("(10,10)", r.camera_target.ToString());
+		Assert.Equal((10, 10), (r.camera_target.x, r.camera_target.y));
 		// Around tile (10,10) the whole view lies on the map: every pixel is the blend, none the clear colour.
 		Assert.True(shown(r).All(c => same(c, blend())));
 		Play.noErrors();
@@ -49,7 +49,7 @@ public class ScenarioTests
 	{
 		TTileMapRender r = open();
 		Play.run("click windows/message(Clone)/y", "tap -20 20");
-		Assert.Equal("(1,1)", r.camera_target.ToString());
+		Assert.Equal((1, 1), (r.camera_target.x, r.camera_target.y));
 		Assert.Contains("tilemap/render  main camera  at (-20.16, 1, 20.16)", Play.show());
 		// Drawn around the map's corner now: the top-left of the view is off the map and clear, the rest tiles.
 		Color[] px = shown(r);
@@ -58,7 +58,7 @@ public class ScenarioTests
 		Assert.True(same(px[w - 1], blend()), "bottom-right pixel " + px[w - 1]);
 
 		Play.run("tap 30 0");
-		Assert.Equal("(1,1)", r.camera_target.ToString());
+		Assert.Equal((1, 1), (r.camera_target.x, r.camera_target.y));
 		Assert.Contains("tilemap/render  main camera  at (-20.16, 1, 20.16)", Play.show());
 		Play.noErrors();
 	}

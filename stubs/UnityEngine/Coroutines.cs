@@ -63,7 +63,7 @@ namespace UnityEngine
 		internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.fgameObject.live) {
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on '" + owner.name + "': its object is not active, so nothing runs.");
 				return null;
 			}
 			Coroutine co = new Coroutine();

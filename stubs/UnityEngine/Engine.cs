@@ -174,8 +174,11 @@ namespace UnityEngine
 				Coroutines.start((MonoBehaviour)b, routine);
 		}
 
-		internal static void logException(Exception e)
+		/// <summary>Records and prints an exception thrown by game code (a reflection call's by its inner one).</summary>
+		public static void logException(Exception e)
 		{
+			if (e is TargetInvocationException && e.InnerException != null)
+				e = e.InnerException;
 			errors.Add(e);
 			Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
 		}
