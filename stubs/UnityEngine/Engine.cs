@@ -166,7 +166,7 @@ namespace UnityEngine
 			try {
 				r = m.Invoke(b, null);
 			} catch (TargetInvocationException e) {
-				logException(e.InnerException ?? e);
+				logException(e);
 				return;
 			}
 			IEnumerator routine = r as IEnumerator;
