@@ -11,9 +11,9 @@ public class TLocaleString{
 	public virtual string value(){return fvalue;}
 	
 	/// <summary>
-	/// Matches placeholders of the form %key% with the key as given.
+	/// Matches placeholders of the form %key% with the key lowercased, as format replaces them.
 	/// </summary>
-	public virtual bool haveKey(string key){return fvalue.IndexOf("%"+key+"%")>=0;}
+	public virtual bool haveKey(string key){return fvalue.IndexOf("%"+key.ToLower()+"%")>=0;}
 	
 	/// <summary>
 	/// Mutates and returns this for chaining; only the lowercased key is replaced, and the value is

@@ -224,12 +224,11 @@ public static class Settings{
 	
 	/// <summary>
 	/// lastOpened holds a prefix; the parsed number is passed back as that prefix string, so a
-	/// missing value gives -1 and opens nothing.
+	/// missing value gives -1 and opens nothing, and so does a prefix no longer listed.
 	/// </summary>
 	public static bool openLast(){
 		var n=UnityBuiltins.parseInt(Get("lastOpened","-1"));
-		if(n>=0) Settings.open(n.ToString());
-		return n>=0;
+		return n>=0 && Settings.open(n.ToString());
 	}
 	
 	

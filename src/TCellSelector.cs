@@ -53,8 +53,9 @@ public class TCellSelector {
 		return false;
 	}
 	public virtual TCell pathPrevious(TCell c) {
-		if (!have(c)) return null;
+		// Recalculating first drops a cell that can't be walked to, so it gives null too.
 		prepareData(S.moveRange, -1);
+		if (!have(c)) return null;
 		return fdata[c].prevCell;
 	}
 
@@ -65,9 +66,9 @@ public class TCellSelector {
 	private void calcMoveRange(int range) {
 		if (!freCalcMoveData) return;
 
-		// A negative range means no limit, taken as the larger map side, which is enough steps to
-		// reach any reachable cell.
-		if (range < 0) range = Mathf.Max(BattleMap.field.width, BattleMap.field.height);//map size
+		// A negative range means no limit, taken as the number of cells on the map, which is enough
+		// steps to reach any reachable cell however long the detour.
+		if (range < 0) range = BattleMap.field.width * BattleMap.field.height;//map size
 
 		List<TCell> done								= new List<TCell>();
 		List<TMoveCell> n_fdata							= new List<TMoveCell>();

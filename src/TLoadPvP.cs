@@ -46,7 +46,8 @@ using UnityEngine.UI;
             if(j["game"].b) {
                 // Finding a game stops further repeats of this queue request.
                 interrupt = true;
-                Game.menu().queueSet(PvPq.connect);
+                if(Game.menu() != null)
+                    Game.menu().queueSet(PvPq.connect);
             }
             if(Game.menu() != null)
                 Game.menu().queueButtonUpd(false);

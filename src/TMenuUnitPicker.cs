@@ -56,7 +56,8 @@ public class TMenuUnitPicker:MonoBehaviour{
       // scrolled so its column lines up with the view.
       if(current == n){
         selectUnit(u, n);
-        float x1 = -startX;
+        // startX may already have moved on to the next column, so the card's own x is used.
+        float x1 = width/2 - u.transform.localPosition.x;
         Vector3 lp = place.localPosition;
         lp.x = x1;
         place.localPosition = lp;

@@ -99,9 +99,12 @@ public class TModel : MonoBehaviour
 			return;
 		}
 		// A callback that is still pending is fired, through stop_animation, before it is
-		// replaced.
+		// replaced; the requested animation is set again after the Idle that stop_animation sets.
 		if(finishCallback != null)
+		{
 			stop_animation();
+			setAnim((int)animation);
+		}
 		finishCallback = callback;
 	}
 	public virtual void stop_animation()

@@ -81,9 +81,9 @@ public class TNpc : MonoBehaviour
 		obstacle.shape = NavMeshObstacleShape.Capsule;
 		obstacle.radius = agent.radius;
 		obstacle.height = agent.height;
-		// This uses Model.transform, so it throws when Model is null, even though a warning was
-		// logged above.
-		NpcCanvas = (GameObject)(Instantiate(NpcCanvas,Model.transform.position,Model.transform.rotation));
+		// Without a model, for which a warning was logged above, the canvas is placed at the unit.
+		Transform at = (Model != null) ? Model.transform : transform;
+		NpcCanvas = (GameObject)(Instantiate(NpcCanvas,at.position,at.rotation));
 		NpcCanvas.transform.SetParent (transform);
 		float num = NpcCanvas.transform.position.z + canvas_offset;
 		Vector3 pos = NpcCanvas.transform.position;
@@ -125,9 +125,13 @@ public class TNpc : MonoBehaviour
 	public virtual void move(TMoveInfo info)
 	{
 		// The previous move's callback runs at once when it is superseded. Passing null only does
-		// this.
+		// this. It is cleared before the call, so arrival does not run it again.
 		if(moveInfo != null && moveInfo.callback != null)
-			moveInfo.callback();
+		{
+			Action callback = moveInfo.callback;
+			moveInfo.callback = null;
+			callback();
+		}
 		if(info!=null)
 		{
 			freeze(false);

@@ -118,9 +118,8 @@ public class TNpcSelector
             case S.speed: return n.info.stats.stat[1].value();
             case S.power: return n.info.stats.stat[2].value();
             case S.armor: return n.info.stats.stat[4].value();
-            // Integer division: with max 250, value 100 gives 100 / 2 = 50. A max below 100
-            // divides by zero.
-            case S.hpPercent: return n.info.stats.stat[0].value() / (n.info.stats.stat[0].max()/100);
+            // Whole percent, rounded down: with max 250, value 100 gives 10000 / 250 = 40.
+            case S.hpPercent: return n.info.stats.stat[0].value() * 100 / n.info.stats.stat[0].max();
         }
         return 0;
     }
@@ -241,9 +240,9 @@ public class TNpcSelector
     }
     public virtual TNpcSelector  select(S s, int lessOrEqValue){
         List<TNpc> data = new List<TNpc>();
-        // The else binds to the inner if, not to the integer check, so a non-integer stat never
-        // reaches the bool branch and still clears data.
-        if (TSHelper.type(s) == SType.@int) foreach(TNpc d in this.data) if (getInt(d, s) <= lessOrEqValue) data.Add(d);
+        // Integer stats keep values up to lessOrEqValue, bool stats those that hold; any other
+        // stat leaves data unchanged.
+        if (TSHelper.type(s) == SType.@int) { foreach(TNpc d in this.data) if (getInt(d, s) <= lessOrEqValue) data.Add(d); }
         else if (TSHelper.type(s) == SType.@bool) foreach(TNpc d2 in this.data) if (getBool(d2, s, lessOrEqValue)) data.Add(d2);
         else return this;
         this.data = data.ToArray();

@@ -95,7 +95,7 @@ public class TSpell
 
 	public virtual string name()
 	{
-		return fillTooltip(Lang.spell(id()).Get("name")).value();
+		return fillName(Lang.spell(id()).Get("name")).value();
 	}
 
 	public virtual TEffect effects(int id)
@@ -304,10 +304,10 @@ public class TSpell
 		caster.info.cooldowns.use(this);
 		fconsume(caster.info.stats.Cast(this));
 		// Rechecked from the caster's current cell because the move cast beforehand may have
-		// changed position or state.
+		// changed position or state. A failed recheck ends here; Cast runs finish after it.
 		if (negated || !sys_check(null))
 		{
-			finish();
+			return;
 		}
 		else
 		{
@@ -397,8 +397,7 @@ public class TSpell
 			caster.info.spell_log.Add(this);
 			fCastNpc(position, cell2);
 		}
-		// Also reached after fCastNpc already finished on a failed recheck, so finish can run
-		// twice for one cast.
+		// Also reached after a failed recheck in fCastNpc, so finish runs once for every cast.
 		finish();
 	}
 

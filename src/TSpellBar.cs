@@ -34,9 +34,8 @@ public class TSpellBar : MonoBehaviour {
 			return;
 			
 		for (var i = 0; i < spells.Length; i++){
-			// Spells past the configured count are dropped; returning here also skips the wait
-			// button.
-			if (i >= Config.spellbar_button_count) return;
+			// Spells past the configured count are dropped; the wait button still follows.
+			if (i >= Config.spellbar_button_count) break;
 			buttons[i].setSpell(n, spells[i].id());
 			buttons[i].gameObject.SetActive(true);
 		}

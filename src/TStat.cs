@@ -41,7 +41,7 @@ public class TStat {
 
 	public virtual void refil(){
 		if(autoRefill)
-			heal (max() - value ());
+			heal (max() - fcurrent);
 	}
 
 	public virtual void Set(int max, int current) {

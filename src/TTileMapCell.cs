@@ -88,6 +88,10 @@ public class TTileMapCell : object
 		JSONObject j = new JSONObject(JSONObject.Type.OBJECT);
 		j.SetField("x",coords.x);
 		j.SetField("y",coords.y);
+		JSONObject t = new JSONObject(JSONObject.Type.ARRAY);
+		foreach(TTile tile in tiles)
+			t.Add(new JSONObject(JSONObject.Type.STRING) {str = tile.name});
+		j.SetField("tiles",t);
 		return j;
 	}
 	public TTileMapCell(JSONObject j) : base()
@@ -96,6 +100,8 @@ public class TTileMapCell : object
 		tiles = new List<TTile>();
 		objects = new List<TTileMapObject>();
 		coords = new TPoint((int)j["x"].n, (int)j["y"].n);
+		foreach(JSONObject t in j["tiles"].list)
+			Add(TTile.Get(t.str));
 	}
 	public TTileMapCell(TPoint position) : base()
 	{

@@ -224,11 +224,12 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
 
     /// <summary>
     /// Closes the owner's previous window first, so the dictionary and the list never hold two
-    /// windows for the same owner.
+    /// windows for the same owner. A window opened again while open is kept and moved to the top.
     /// </summary>
     public virtual void fAdd(TUIWindow w)
     {
-        this.close(w.owner);
+        if (!this.orderedWindows.Remove(w))
+            this.close(w.owner);
         this.windows[w.owner] = w;
         this.orderedWindows.Add(w);
     }

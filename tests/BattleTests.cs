@@ -92,8 +92,11 @@ public class BattleTests
 		string screen = Play.show();
 		Assert.DoesNotContain(bar + "0/active", screen);
 		Assert.Contains("cell_movable", screen);
+		// A unit with more spells than buttons still gets the wait button.
+		unit(1, "npc_heavy_armor_mace").info.spellbook.Add("Knight_Swipe");
 		act("click " + bar + "4");
 		Assert.Equal(unit(1, "npc_heavy_armor_mace"), Battle.player().current());
+		Assert.Contains(bar + "4/image  image spell_DefaultWait", Play.show());
 		Play.noErrors();
 	}
 

@@ -72,6 +72,7 @@ public class RulesTests
 		for (TCell x = far; x != c; x = all.pathPrevious(x), steps++)
 			Assert.Equal(1, x.range(all.pathPrevious(x)));
 		Assert.Equal(7, steps);
+		Assert.Null(c.selector().pathPrevious(c.neighbor(1)));
 		Assert.True(all.select(S.moveRange, S.eq, 7).have(far));
 
 		// A unit walks as far as its speed and never onto a taken cell.
@@ -112,6 +113,13 @@ public class RulesTests
 		Assert.Equal(29, m.value());                         // 30 + 6 + 3 = 39, less 25% = 29.25
 		m.mod(-3);
 		Assert.Equal(0, m.value());
+
+		// A healer's pick: the lowest share of hp (70 of 130 is below 66 of 120), whatever the max.
+		List<TNpc> team = Battle.player().heroes;
+		TNpc knight = team.First(h => h.sysname() == "npc_heavy_armor_knight"), swordsman = team.First(h => h.sysname() == "npc_heavy_armor_swordsman");
+		knight.info.stats.stat[(int)Stat.hp].damage(knight.info.stats.stat[(int)Stat.hp].max() - 70);
+		swordsman.info.stats.stat[(int)Stat.hp].damage(swordsman.info.stats.stat[(int)Stat.hp].max() - 66);
+		Assert.Same(knight, new TNpcSelector(n).fill(team.ToArray()).low(S.hpPercent));
 	}
 
 	[Fact]

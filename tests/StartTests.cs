@@ -21,6 +21,10 @@ public class StartTests
 		Play.start(Play.prefs);
 		Assert.Equal(4, Settings.playerCount());
 		Assert.Contains("Canvas/battleorder_list/team_num  \"III\"", Play.run("click Canvas/main_menu/team", "show"));
+		// With the last team opened gone there is none to open: the run starts as a first one.
+		Settings.Delete(Settings.current());
+		Play.start(Play.prefs);
+		Assert.Equal(4, Settings.playerCount());
 		Play.noErrors();
 	}
 }
