@@ -1,17 +1,11 @@
 using System;
-using Boo.Lang.Runtime;
 
 public static class SpellBook
 {
 	public static TSpell GetSpell(string s)
 	{
-		Type type = global::System.Type.GetType(s);
-		object obj = Activator.CreateInstance(type);
-		if (!(obj is TSpell))
-		{
-			obj = RuntimeServices.Coerce(obj, typeof(TSpell));
-		}
-		TSpell tSpell = (TSpell)obj;
+		Type type = Type.GetType(s);
+		TSpell tSpell = (TSpell)Activator.CreateInstance(type);
 		// prepare runs here and again in setup, so it must be safe to call twice.
 		tSpell.prepare();
 		return tSpell;
@@ -21,7 +15,7 @@ public static class SpellBook
 	{
 		TSpell spell2 = GetSpell(spell);
 		TSpell result;
-		if (RuntimeServices.EqualityOperator(spell2, null))
+		if (spell2 == null)
 		{
 			result = null;
 		}
@@ -41,14 +35,14 @@ public static class SpellBook
 	public static bool Check(string spell, TNpc caster, object target, TCell fromCell)
 	{
 		TSpell spell2 = GetSpell(spell, caster, target);
-		return (!RuntimeServices.EqualityOperator(spell2, null)) ? spell2.sys_check(fromCell) : false;
+		return (spell2 != null) ? spell2.sys_check(fromCell) : false;
 	}
 
 	public static TSpell Cast(string spell, TNpc caster, object target, TCell moveTo = null)
 	{
 		TSpell spell2 = GetSpell(spell, caster, target);
 		TSpell result;
-		if (RuntimeServices.EqualityOperator(spell2, null))
+		if (spell2 == null)
 		{
 			result = null;
 		}
@@ -79,12 +73,7 @@ public static class SpellBook
 
 	public static TAura GetAura(string s)
 	{
-		Type type = global::System.Type.GetType(s);
-		object obj = Activator.CreateInstance(type);
-		if (!(obj is TAura))
-		{
-			obj = RuntimeServices.Coerce(obj, typeof(TAura));
-		}
-		return (TAura)obj;
+		Type type = Type.GetType(s);
+		return (TAura)Activator.CreateInstance(type);
 	}
 }

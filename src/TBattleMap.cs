@@ -40,6 +40,6 @@ public class TBattleMap {
 	}
 	
 	public virtual string name(){
-		return UnityRuntimeServices.GetTypeOf(this).Name;
+		return GetType().Name;
 	}
 }

@@ -19,7 +19,7 @@ public class TModel_human : TModel
 		// Action 3 is replaced by the negated weapon type, so each weapon has its own animation
 		// value.
 		if(value == 3)
-			value = UnityBuiltins.parseInt((int)weaponType) * -1;
+			value = (int)weaponType * -1;
 		base.setAnim(value);
 	}
 	public TModel_human() : base()

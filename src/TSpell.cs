@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class TSpell
@@ -45,7 +43,7 @@ public class TSpell
 
 	public virtual string id()
 	{
-		return UnityRuntimeServices.GetTypeOf(this).Name;
+		return GetType().Name;
 	}
 
 	public virtual void perform()
@@ -150,7 +148,7 @@ public class TSpell
 		{
 			// Exact type match, so subclasses of TNpc or TCell are not treated as units or cells
 			// and the check fails.
-			result = (RuntimeServices.EqualityOperator(target.GetType(), typeof(TNpc)));
+			result = (target.GetType() == typeof(TNpc));
 			if (result)
 			{
 				result = (this.sys_check(caster, target as TNpc, c));
@@ -159,7 +157,7 @@ public class TSpell
 			// match a TNpc, so the result stays false.
 			if (!result)
 			{
-				result = (RuntimeServices.EqualityOperator(target.GetType(), typeof(TCell)));
+				result = (target.GetType() == typeof(TCell));
 				if (result)
 				{
 					result = (this.sys_check(caster, target as TCell, c));
@@ -180,7 +178,7 @@ public class TSpell
 		{
 			bool a = false;
 			// A null fromCell means the caster casts from where it stands.
-			if (RuntimeServices.EqualityOperator(fromCell, null))
+			if (fromCell == null)
 			{
 				fromCell = caster.info.position;
 			}
@@ -238,7 +236,7 @@ public class TSpell
 		else
 		{
 			bool a = false;
-			if (RuntimeServices.EqualityOperator(fromCell, null))
+			if (fromCell == null)
 			{
 				fromCell = caster.info.position;
 			}
@@ -265,7 +263,7 @@ public class TSpell
 					bool f = movable;
 					if (f)
 					{
-						f = RuntimeServices.EqualityOperator(target, fromCell);
+						f = target == fromCell;
 					}
 					if (!f)
 					{
@@ -327,7 +325,7 @@ public class TSpell
 				});
 			}
 			// A cell target is faced directly; a unit target is faced through its position.
-			caster.info.faceTo((!RuntimeServices.EqualityOperator(target.GetType(), typeof(TNpc))) ? (target as TCell) : (target as TNpc).info.position);
+			caster.info.faceTo((target.GetType() != typeof(TNpc)) ? (target as TCell) : (target as TNpc).info.position);
 			if (castingAnimation != Anim.None)
 			{
 				TA_Animation tA_Animation = new TA_Animation();
@@ -335,7 +333,7 @@ public class TSpell
 				tA_Animation.Set("animation", castingAnimation.ToString());
 				Battle.playSystem.add(tA_Animation);
 			}
-			if (showEffect && !RuntimeServices.EqualityOperator(icon(), null))
+			if (showEffect && icon() != null)
 			{
 				TA_Effect tA_Effect = new TA_Effect();
 				tA_Effect.Set("target", target);
@@ -345,17 +343,9 @@ public class TSpell
 			// Animation and effect are queued before perform so the play system shows them ahead
 			// of the spell's results.
 			perform();
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(counterattackers);
-			while (enumerator.MoveNext())
+			foreach (TNpc tNpc in counterattackers)
 			{
-				object obj = enumerator.Current;
-				if (!(obj is TNpc))
-				{
-					obj = RuntimeServices.Coerce(obj, typeof(TNpc));
-				}
-				TNpc tNpc = (TNpc)obj;
 				SpellBook.Cast(tNpc.info.spellbook.Get("counterattack"), tNpc, caster, null);
-				UnityRuntimeServices.Update(enumerator, tNpc);
 			}
 			end();
 		}
@@ -386,7 +376,7 @@ public class TSpell
 			TCell cell2 = cell;
 			// Moves first with nextTurn off so the move does not pass the turn before the spell
 			// itself resolves.
-			if (movable && !RuntimeServices.EqualityOperator(cell, null) && !RuntimeServices.EqualityOperator(cell, caster.info.position))
+			if (movable && cell != null && cell != caster.info.position)
 			{
 				TSpell spell = SpellBook.GetSpell(caster.info.spellbook.Get("move"), caster, cell);
 				spell.nextTurn = false;
@@ -412,7 +402,6 @@ public class TSpell
 	/// </summary>
 	public virtual void applyEffect(int id, TNpc[] targets)
 	{
-		TSpell tSpell = this;
 		List<TAura> list = new List<TAura>();
 		List<TEffect> list2 = new List<TEffect>();
 		foreach (TNpc tNpc in targets)
@@ -431,20 +420,12 @@ public class TSpell
 		}
 		// Caster-side auras triggered by any target are consumed once each, deduplicated across
 		// targets.
-		tSpell.fconsume(list.ToArray());
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(list2);
-		while (enumerator.MoveNext())
+		fconsume(list.ToArray());
+		foreach (TEffect tEffect in list2)
 		{
-			object obj = enumerator.Current;
-			if (!(obj is TEffect))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(TEffect));
-			}
-			TEffect tEffect = (TEffect)obj;
 			if (!tEffect.negated)
 			{
-				tSpell.fconsume(tEffect.target.info.stats.Recive(tEffect));
-				UnityRuntimeServices.Update(enumerator, tEffect);
+				fconsume(tEffect.target.info.stats.Recive(tEffect));
 			}
 		}
 	}
@@ -461,7 +442,7 @@ public class TSpell
 	public virtual TDisplayEffect[] getDisplayEffects()
 	{
 		TDisplayEffect[] result;
-		if (RuntimeServices.EqualityOperator(dispalyEffect(), null))
+		if (dispalyEffect() == null)
         {
             result = new TDisplayEffect[0];
         }
@@ -469,8 +450,7 @@ public class TSpell
         {
             List<TEffect> list = new List<TEffect>();
             List<TEffect> list2 = new List<TEffect>();
-            TNpc[] array = this.targets().data;
-            foreach (TNpc tNpc in array)
+            foreach (TNpc tNpc in this.targets().data)
             {
                 TEffect tEffect = this.dispalyEffect();
                 tEffect.setTarget(tNpc);
@@ -480,43 +460,25 @@ public class TSpell
                     list.Add(tEffect);
                 }
             }
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(list);
-            while (enumerator.MoveNext())
+            foreach (TEffect tEffect in list)
             {
-                object obj = enumerator.Current;
-                if (!(obj is TEffect))
-                {
-                    obj = RuntimeServices.Coerce(obj, typeof(TEffect));
-                }
-                TEffect tEffect = (TEffect)obj;
                 tEffect.target.info.stats.auraSystem.applyEffect(tEffect, false);
-                UnityRuntimeServices.Update(enumerator, tEffect);
                 // Negated effects are collected and removed afterwards because the list is being
                 // enumerated.
                 if (tEffect.negated)
                 {
                     list2.Add(tEffect);
-                    UnityRuntimeServices.Update(enumerator, tEffect);
                 }
             }
-            IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(list2);
-            while (enumerator2.MoveNext())
+            foreach (TEffect tEffect in list2)
             {
-            	object obj = enumerator2.Current;
-            	if (!(obj is TEffect))
-            	{
-            		obj = RuntimeServices.Coerce(obj, typeof(TEffect));
-            	}
-            	TEffect tEffect = (TEffect)obj;
             	list.Remove(tEffect);
-            	UnityRuntimeServices.Update(enumerator2, tEffect);
             }
-            TDisplayEffect[] array2 = new TDisplayEffect[list.Count];
+            result = new TDisplayEffect[list.Count];
             for (int j = 0; j < list.Count; j++)
             {
-                array2[j] = new TDisplayEffect(list[j]);
+                result[j] = new TDisplayEffect(list[j]);
             }
-            result = array2;
         }
         return result;
 	}
@@ -538,25 +500,25 @@ public class TSpell
 			// targets_result.
 			if (radius > 0)
 			{
-				if (RuntimeServices.EqualityOperator(target.GetType(), typeof(TNpc)))
+				if (target.GetType() == typeof(TNpc))
 				{
 					result = (target as TNpc).selector().select(S.range, radius).select(targets_result);
 					return result;
 				}
-				if (RuntimeServices.EqualityOperator(target.GetType(), typeof(TCell)))
+				if (target.GetType() == typeof(TCell))
 				{
 					result = (target as TCell).selector().select(S.range, radius).toNpcs(caster).select(targets_result);
 					return result;
 				}
 			}
-			if (RuntimeServices.EqualityOperator(target.GetType(), typeof(TNpc)))
+			if (target.GetType() == typeof(TNpc))
 			{
 				result = new TNpcSelector(caster).fill(new TNpc[]
 				{
 					target as TNpc
 				});
 			}
-			else if (RuntimeServices.EqualityOperator(target.GetType(), typeof(TCell)))
+			else if (target.GetType() == typeof(TCell))
 			{
 				TNpc n = (target as TCell).npc();
 				result = ((!(n == null)) ? new TNpcSelector(caster).fill(new TNpc[]
@@ -585,7 +547,6 @@ public class TSpell
 
 	public virtual TAura[] applyAura(string id, TNpc[] targets, Dictionary<string, object> aura_data)
 	{
-		TSpell tSpell = this;
 		List<TAura> list = new List<TAura>();
 		List<TAura> list2 = new List<TAura>();
 		foreach (TNpc tNpc in targets)
@@ -604,23 +565,14 @@ public class TSpell
 		}
 		// list is reused after consumption to gather only the auras that were not negated and were
 		// received.
-		tSpell.fconsume(list.ToArray());
+		fconsume(list.ToArray());
 		list.Clear();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(list2);
-		while (enumerator.MoveNext())
+		foreach (TAura tAura in list2)
 		{
-			object obj = enumerator.Current;
-			if (!(obj is TAura))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(TAura));
-			}
-			TAura tAura = (TAura)obj;
 			if (!tAura.negated)
 			{
-				tSpell.fconsume(tAura.target.info.stats.Recive(tAura));
-				UnityRuntimeServices.Update(enumerator, tAura);
+				fconsume(tAura.target.info.stats.Recive(tAura));
 				list.Add(tAura);
-				UnityRuntimeServices.Update(enumerator, tAura);
 			}
 		}
 		return list.ToArray();
@@ -635,8 +587,7 @@ public class TSpell
 			Battle.turn.nextTurn();
 		}
 		caster.info.stats.auraSystem.aftercast(this, true);
-		TNpc[] array = targets().data;
-		foreach (TNpc tNpc in array)
+		foreach (TNpc tNpc in targets().data)
 		{
 			tNpc.info.stats.auraSystem.aftercast(this, false);
 		}
@@ -644,8 +595,7 @@ public class TSpell
 
 	private void fconsume(TAura[] auras)
 	{
-		TAura[] array = auras;
-		foreach (TAura tAura in array)
+		foreach (TAura tAura in auras)
 		{
 			tAura.consume(this);
 		}

@@ -1,6 +1,5 @@
 // Stand-in for the UnityScript/Boo runtime helpers (Boo.Lang, Boo.Lang.Runtime, UnityScript.Lang) that converted UnityScript code calls.
 using System;
-using System.Collections;
 
 namespace Boo.Lang
 {
@@ -19,7 +18,7 @@ namespace Boo.Lang.Runtime
 	{
 		/// <summary>
 		/// Boo's `==`: the same reference is equal; a null side is equal only to what equals null;
-		/// otherwise the left operand's Equals decides (Type equality included).
+		/// otherwise the left operand's Equals decides.
 		/// </summary>
 		public static bool EqualityOperator(object lhs, object rhs)
 		{
@@ -31,92 +30,20 @@ namespace Boo.Lang.Runtime
 				return lhs.Equals(null);
 			return lhs.Equals(rhs);
 		}
-
-		/// <summary>
-		/// Called only when value is not already of the target type. Nothing needs converting here,
-		/// so the value comes back unchanged and the caller's cast fails as Boo's coercion would.
-		/// </summary>
-		public static object Coerce(object value, Type toType)
-		{
-			return value;
-		}
 	}
 }
 
 namespace UnityScript.Lang
 {
-	public static class UnityRuntimeServices
+	/// <summary>
+	/// UnityScript's global functions.
+	/// </summary>
+	public static class UnityBuiltins
 	{
-		public static Type GetTypeOf(object o)
+		/// <summary>Throws on text that is not a whole number, like the engine's.</summary>
+		public static int parseInt(string s)
 		{
-			return o.GetType();
+			return int.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 		}
-
-		/// <summary>
-		/// Walks a list (the game walks Lists only) by index, so that Update may write the current
-		/// element back without invalidating the enumeration.
-		/// </summary>
-		public static IEnumerator GetEnumerator(object o)
-		{
-			return new ListEnumerator((IList)o);
-		}
-
-		/// <summary>
-		/// UnityScript writes the loop variable back into the collection after each pass: it is
-		/// stored at the current index (a list's indexer does not disturb the walk).
-		/// </summary>
-		public static void Update(IEnumerator e, object value)
-		{
-			((ListEnumerator)e).set(value);
-		}
-
-		private class ListEnumerator : IEnumerator
-		{
-			private readonly IList flist;
-			private int findex = -1;
-
-			public ListEnumerator(IList list)
-			{
-				flist = list;
-			}
-
-			public object Current
-			{
-				get { return flist[findex]; }
-			}
-
-			public bool MoveNext()
-			{
-				findex++;
-				return findex < flist.Count;
-			}
-
-			public void Reset()
-			{
-				findex = -1;
-			}
-
-			public void set(object value)
-			{
-				flist[findex] = value;
-			}
-		}
-	}
-}
-
-/// <summary>
-/// UnityScript's global functions (UnityScript.Lang.UnityBuiltins in the engine).
-/// </summary>
-public static class UnityBuiltins
-{
-	/// <summary>Throws on text that is not a whole number, like the engine's.</summary>
-	public static int parseInt(string s)
-	{
-		return int.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
-	}
-
-	public static int parseInt(int i)
-	{
-		return i;
 	}
 }
