@@ -181,7 +181,7 @@ static public class Battle {
 		if(started)
 			Game.save();
 		playSystem.add(
-				(TPlayAction)new TA_EndGame()
+				new TA_EndGame()
 				);
 
 		finish();

@@ -56,7 +56,7 @@ public static class BattleMap {
 		if (n == before && n.info.owner.AI == AITypes.Player && !n.info.dead) {
 			onClick(new TClickDefault(n, null));
 			Battle.playSystem.add(
-				((TPlayAction)new TA_UpdateUI()).Set("npc", n)
+				new TA_UpdateUI().Set("npc", n)
 				.Set("player", Battle.viewPlayer())
 			);
 		}

@@ -9,6 +9,6 @@ public class DefaultDeath:TSpell{
     targets_select = SpellTargets.self;
   }
   public override void perform(){
-    ( caster as TNpc ).info.die();
+    caster.info.die();
   }
 }

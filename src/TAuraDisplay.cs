@@ -23,11 +23,11 @@ public class TAuraDisplay : UnityEngine.MonoBehaviour
         for (int i = 0; i < c; i++)
         {
             // The icon prefab comes from the battle UI resources, so those must be loaded first.
-            aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Battle.UI.windows.res.aura_display_img, ((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.rotation);
-            aab.transform.SetParent(((UnityEngine.Component)this).transform);
+            aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Battle.UI.windows.res.aura_display_img, this.transform.position, this.transform.rotation);
+            aab.transform.SetParent(this.transform);
             aab.transform.localScale = UnityEngine.Vector3.one;
             (aab.transform as UnityEngine.RectTransform).anchoredPosition = new UnityEngine.Vector2(grow_direction * i, 0);
-            ((UnityEngine.UI.Graphic)(UnityEngine.UI.Image)aab.GetComponent(typeof(UnityEngine.UI.Image))).color = this.color;
+            ((UnityEngine.UI.Image)aab.GetComponent(typeof(UnityEngine.UI.Image))).color = this.color;
             auras.Add(aab);
         }
     }

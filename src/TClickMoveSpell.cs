@@ -15,7 +15,7 @@ public class TClickMoveSpell : TClickAction {
 	public TClickMoveSpell(TSpell s, TNpc target, TSpellButton button):base(s, button){
 		this.target = target;
 		// Targets a unit; the cells listed are the positions from which the spell can reach it.
-		spell.setup(actor as TNpc, target);
+		spell.setup(actor, target);
 		TCell[] cells = actor.selector().castableFrom(spell, target).data;
 		var eff_auto = effects(CellEffects.autoattack);
 		var ap_cell = actor.info.position;

@@ -11,7 +11,7 @@ public class TCombatText : UnityEngine.MonoBehaviour
 
     public void Start()
     {
-        UnityEngine.UI.Text t = (UnityEngine.UI.Text)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.UI.Text));
+        UnityEngine.UI.Text t = (UnityEngine.UI.Text)this.GetComponent(typeof(UnityEngine.UI.Text));
         t.text = this.value;
         // The colour enum value is used directly as an index into Config.TextColors.
         t.color = Config.TextColors[(int)color];
@@ -19,9 +19,9 @@ public class TCombatText : UnityEngine.MonoBehaviour
 
     public void Update()
     {
-        ((UnityEngine.Component)this).transform.position += speed * UnityEngine.Time.deltaTime;
+        this.transform.position += speed * UnityEngine.Time.deltaTime;
         this.time += UnityEngine.Time.deltaTime;
         if (this.time >= lifeTime)
-            UnityEngine.GameObject.Destroy(((UnityEngine.Component)this).gameObject);
+            UnityEngine.GameObject.Destroy(this.gameObject);
     }
 }

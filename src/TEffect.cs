@@ -84,7 +84,7 @@ public class TEffect
 
 	public virtual  float calcDefence(float f, int resist)
 	{
-		return (float)(f * (resist / 100f));
+		return f * (resist / 100f);
 	}
 
 	public virtual  float calcCustom(float f)

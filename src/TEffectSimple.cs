@@ -22,7 +22,7 @@ public class TEffectSimple : UnityEngine.MonoBehaviour
         {
             float x = this.spr.sprite.bounds.size.x;
             float y = this.spr.sprite.bounds.size.y;
-            ((UnityEngine.Component)this).transform.localScale = new UnityEngine.Vector3(targetSize / x, targetSize / y, 1);
+            this.transform.localScale = new UnityEngine.Vector3(targetSize / x, targetSize / y, 1);
         }
     }
 
@@ -48,6 +48,6 @@ public class TEffectSimple : UnityEngine.MonoBehaviour
             this.spr.color = c;
         }
         if (this.pos >= max)
-            UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+            UnityEngine.Object.Destroy(this.gameObject);
     }
 }

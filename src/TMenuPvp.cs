@@ -1,5 +1,4 @@
 using System;
-using Object = UnityEngine.Object;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,19 +36,17 @@ public class TMenuPvp : MonoBehaviour
   {
     // The page object's name is used as the key into the "pvp_tabs" pack, so the object names must
     // match those keys.
-    page_title.text = Lang.menu("pvp_tabs").Get(((Object)p).name).value();
+    page_title.text = Lang.menu("pvp_tabs").Get(p.name).value();
 
-    int a = 0;
-    GameObject[] b = pages;
     // Every page is switched on or off so that only the chosen one stays active.
-    for (int c = ((Array)b).Length; a < c; ++a) b[a].SetActive((Object)b[a] == (Object)p);
+    for (int a = 0; a < pages.Length; ++a) pages[a].SetActive(pages[a] == p);
   }
 
   public virtual void lclick()
   {
     page = page - 1;
     // Stepping left from the first page wraps to the last.
-    if (page < 0) page = ((Array)pages).Length - 1;
+    if (page < 0) page = pages.Length - 1;
     openPage(pages[page]);
   }
 
@@ -57,7 +54,7 @@ public class TMenuPvp : MonoBehaviour
   {
     page = page + 1;
     // Stepping right from the last page wraps to the first.
-    if (page >= ((Array)pages).Length) page = 0;
+    if (page >= pages.Length) page = 0;
     openPage(pages[page]);
   }
 

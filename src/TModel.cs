@@ -36,7 +36,7 @@ public class TModel : MonoBehaviour
 			return;
 		fanim = value;
 		animator.speed = 1;
-		animator.SetFloat("Action",((float)(value)));
+		animator.SetFloat("Action",value);
 		// The layer flips on each change so that the state name alternates between the "a." and
 		// "b." prefixes while the direction stays the same.
 		layer = !layer;
@@ -79,7 +79,7 @@ public class TModel : MonoBehaviour
 	{
 		sprite = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
 		parent = owner.transform;
-		npc = (TNpc)((GameObject)parent.gameObject).GetComponent(typeof(TNpc));
+		npc = (TNpc)parent.gameObject.GetComponent(typeof(TNpc));
 		agent = (NavMeshAgent)parent.gameObject.GetComponent(typeof(NavMeshAgent));
 		animator = (Animator)GetComponent(typeof(Animator));
 		controller = animator.runtimeAnimatorController;

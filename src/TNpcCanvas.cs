@@ -72,11 +72,11 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void setTurn(int i, UnityEngine.Color c)
     {
-        ((UnityEngine.Component)((UnityEngine.Component)this.turn_num).transform.parent).gameObject.SetActive((i > 0));
+        this.turn_num.transform.parent.gameObject.SetActive((i > 0));
         if (i > 0)
         {
             this.turn_num.text = i.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            ((UnityEngine.UI.Graphic)this.turn_num).color = c;
+            this.turn_num.color = c;
         }
     }
 
@@ -87,8 +87,8 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
     public virtual void setup(TNpc owner)
     {
         this.owner = owner;
-        UnityEngine.GameObject s = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.ProgressBar, ((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.rotation);
-        s.transform.SetParent(((UnityEngine.Component)this).gameObject.transform);
+        UnityEngine.GameObject s = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.ProgressBar, this.transform.position, this.transform.rotation);
+        s.transform.SetParent(this.gameObject.transform);
         s.transform.localScale = UnityEngine.Vector3.one;
         this.hpBar = (TProgressBar)s.GetComponent(typeof(TProgressBar));
         this.hpBar.w = Config.Npc_hp_bar_width;
@@ -97,8 +97,8 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
         this.outline = (TOutline)owner.Model.GetComponent(typeof(TOutline));
         this.outline.width = Config.Npc_turn_outline_width;
 
-        s = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.TurnNumBar, ((UnityEngine.Component)this.hpBar).gameObject.transform.position, ((UnityEngine.Component)this).transform.rotation);
-        s.transform.SetParent(((UnityEngine.Component)this).gameObject.transform);
+        s = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.TurnNumBar, this.hpBar.gameObject.transform.position, this.transform.rotation);
+        s.transform.SetParent(this.gameObject.transform);
         s.transform.localScale = UnityEngine.Vector3.one;
         UnityEngine.Vector3 pos = s.transform.position;
         // Moves the badge left by half the bar width plus half its own width; dividing by 200
@@ -107,24 +107,24 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
         double d = pos.x - (this.hpBar.w / 200  + (s.transform as UnityEngine.RectTransform).sizeDelta.x / 200);
         pos.x = (float)d;
         s.transform.position = pos;
-        this.turn_num = (UnityEngine.UI.Text)((UnityEngine.Component)s.transform.Find("text")).GetComponent(typeof(UnityEngine.UI.Text));
+        this.turn_num = (UnityEngine.UI.Text)s.transform.Find("text").GetComponent(typeof(UnityEngine.UI.Text));
         setTurn(0, UnityEngine.Color.white);
 
-        this.auras_buff = createAuraBar(((UnityEngine.Component)this.hpBar).gameObject.transform.position, true);
-        this.auras_debuff = createAuraBar(((UnityEngine.Component)this.hpBar).gameObject.transform.position, false);
+        this.auras_buff = createAuraBar(this.hpBar.gameObject.transform.position, true);
+        this.auras_debuff = createAuraBar(this.hpBar.gameObject.transform.position, false);
 
-        this.speech = (TSpeechBubble)((UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.speechBubble, ((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.rotation)).GetComponent(typeof(TSpeechBubble));
-        ((UnityEngine.Component)this.speech).transform.SetParent(((UnityEngine.Component)this).gameObject.transform);
-        ((UnityEngine.Component)this.speech).transform.localScale = UnityEngine.Vector3.one;
-        ((UnityEngine.Component)this.speech).gameObject.SetActive(false);
+        this.speech = (TSpeechBubble)((UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.speechBubble, this.transform.position, this.transform.rotation)).GetComponent(typeof(TSpeechBubble));
+        this.speech.transform.SetParent(this.gameObject.transform);
+        this.speech.transform.localScale = UnityEngine.Vector3.one;
+        this.speech.gameObject.SetActive(false);
     }
 
     public virtual TAuraDisplay createAuraBar(UnityEngine.Vector3 pos, bool buff)
     {
         UnityEngine.Color color = (!buff) ? Config.Npc_aura_display_debuff : Config.Npc_aura_display_buff;
         float grow_direction = (!buff) ? -4 : 4;
-        UnityEngine.GameObject aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.auraDisplay, pos, ((UnityEngine.Component)this).transform.rotation);
-        aab.transform.SetParent(((UnityEngine.Component)this).gameObject.transform);
+        UnityEngine.GameObject aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.auraDisplay, pos, this.transform.rotation);
+        aab.transform.SetParent(this.gameObject.transform);
         aab.transform.localScale = UnityEngine.Vector3.one;
 
         // Debuffs start at the right end of the bar and grow left by 4 per icon. Buffs start near
@@ -171,7 +171,7 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
 
     public virtual void combatText(string value, Config.TextColor color)
     {
-        UnityEngine.GameObject ctgo = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.CombatText, ((UnityEngine.Component)this).transform.position, ((UnityEngine.Component)this).transform.rotation);
+        UnityEngine.GameObject ctgo = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.CombatText, this.transform.position, this.transform.rotation);
         ctgo.transform.SetParent(this.transform);
         ctgo.transform.localScale = UnityEngine.Vector3.one;
         TCombatText ct = (TCombatText)ctgo.GetComponent(typeof(TCombatText));
@@ -181,7 +181,7 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
 
     public virtual void hp(float value)
     {
-        ((UnityEngine.Component)this.hpBar).gameObject.SetActive((value > 0));
+        this.hpBar.gameObject.SetActive((value > 0));
         this.hpBar.value = value;
     }
 }

@@ -73,7 +73,7 @@ using UnityEngine.UI;
                 Color color = renderer.color;
                 // The emitter starts fully transparent.
                 color.a = 0;
-                (osn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = color;
+                renderer.color = color;
             }
             finish();
         }

@@ -46,6 +46,6 @@ public class TSpeechBubble : UnityEngine.MonoBehaviour
         if (h < min_y) h = min_y;
         if (h > max_y) h = max_y;
 
-        (((UnityEngine.Component)this).transform as UnityEngine.RectTransform).sizeDelta = new UnityEngine.Vector2(w + border_x, h + border_y);
+        (this.transform as UnityEngine.RectTransform).sizeDelta = new UnityEngine.Vector2(w + border_x, h + border_y);
     }
 }

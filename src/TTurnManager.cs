@@ -52,7 +52,7 @@ public class TTurnManager
 		if(n.info.owner.AI == AITypes.Player)
 			BattleMap.onClick(new TClickDefault(n, null));
 		Battle.playSystem.add(
-				((TPlayAction)new TA_UpdateUI()).Set("npc", n)
+				new TA_UpdateUI().Set("npc", n)
 			.Set("player", Battle.viewPlayer())
 		);
 		

@@ -67,7 +67,7 @@ public class TUIWindow
 
     protected virtual GameObject canvas()
     {
-        return ((UnityEngine.Component)this.manager.canvas).gameObject;
+        return this.manager.canvas.gameObject;
     }
 
     public virtual void open()
@@ -80,9 +80,9 @@ public class TUIWindow
     /// </summary>
     protected virtual GameObject createWindow(GameObject window)
     {
-        this.window = ((GameObject)UnityEngine.Object.Instantiate(((UnityEngine.Object)window), Vector3.zero, window.transform.rotation));
+        this.window = ((GameObject)UnityEngine.Object.Instantiate(window, Vector3.zero, window.transform.rotation));
         this.window.transform.SetParent(this.canvas().transform);
-        this.window.transform.localScale = new Vector3((float)0, (float)0, (float)0);
+        this.window.transform.localScale = Vector3.zero;
         // Without an owner the window object itself becomes the owner.
         if ((owner == null))
             owner = this.window;

@@ -15,7 +15,7 @@ public class TUI_npcDesc : TUIWindow
         TNpc npc = (TNpc)data["npc"];
         string sn = npc.sysname();
         // Text comes from the localised entry "desc" under the creature's system name.
-        string desc = Lang.npc(sn).Get("desc").value() as string;
+        string desc = Lang.npc(sn).Get("desc").value();
         window.transform.Find("desc").GetComponent<Text>().text = desc;
     }
 }

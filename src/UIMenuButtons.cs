@@ -117,13 +117,13 @@ public class UIMenuButtons:MonoBehaviour{
   public virtual void swichTeam1(){
     team1 ++;
     if(team1 >= 4)team1 = 0;
-    (teamNum1.GetComponent(typeof(Text)) as Text).text = TMenu_getTeamNum.toRimNumber(team1+1);
+    teamNum1.text = TMenu_getTeamNum.toRimNumber(team1+1);
   }
 
   public virtual void swichTeam2(){
     team2 ++;
     if(team2 >= 4)team2 = 0;
-    (teamNum2.GetComponent(typeof(Text)) as Text).text = TMenu_getTeamNum.toRimNumber(team2+1);
+    teamNum2.text = TMenu_getTeamNum.toRimNumber(team2+1);
   }
 
   public virtual void queueButtonUpd(bool begin){
