@@ -43,11 +43,10 @@ static public class Battle {
 	static public TPlayer  winner()
 	{
 		TPlayer result = null;
-		foreach (TPlayer i_loopVar in players) {
-			TPlayer t_i_iter = i_loopVar;
-			if(t_i_iter.AI != AITypes.Script && !t_i_iter.lost() )
+		foreach (TPlayer p in players) {
+			if(p.AI != AITypes.Script && !p.lost() )
                 if(result==null){
-                    result = t_i_iter;
+                    result = p;
                 }else
                     return null;
 		}
@@ -60,9 +59,8 @@ static public class Battle {
 	static public bool  draw()
 	{
 		var c=0;
-		foreach (TPlayer i_loopVar in players) {
-			TPlayer t_i_iter = i_loopVar;
-			if(t_i_iter.AI != AITypes.Script && t_i_iter.lost() )
+		foreach (TPlayer p in players) {
+			if(p.AI != AITypes.Script && p.lost() )
 				c++;			
 		}
 		return c > 1;
@@ -114,10 +112,9 @@ static public class Battle {
 	
 	static public TPlayer  otherPlayer(TPlayer cp)
 	{
-		foreach (TPlayer i_loopVar in players) {
-			TPlayer t_i_iter = i_loopVar;
-			if(cp != t_i_iter && t_i_iter.AI != AITypes.Script)
-				return t_i_iter;
+		foreach (TPlayer p in players) {
+			if(cp != p && p.AI != AITypes.Script)
+				return p;
 		}
 		return null;
 	}
@@ -134,11 +131,10 @@ static public class Battle {
 	{
 		var p = ((player().AI == AITypes.Player)?(player()):null);
 		if(p==null)
-			foreach (TPlayer i_loopVar in players) {
-				TPlayer t_iter = i_loopVar;
-				if(t_iter.AI == AITypes.Player)
+			foreach (TPlayer pl in players) {
+				if(pl.AI == AITypes.Player)
 				{
-					p = t_iter;
+					p = pl;
 					break;
 				}
 			}

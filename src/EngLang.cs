@@ -27,10 +27,7 @@ public class EngLang : TLocale
   /// </summary>
   public override TLangPack spell(string id)
   {
-    // The id is copied into a local so the switch and the string comparisons in the default branch
-    // test the same value.
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       // The wait action is listed with spells so it gets a tooltip like any other ability.
       case "DefaultWait":
@@ -184,22 +181,22 @@ public class EngLang : TLocale
       default:
         {
           // Each match returns at once, so only one pack is ever built per call.
-          if ("Bowman_moveAttack" == valueOfIdUntyped) return new TLangPack("name", "Attack On Move").Set("desc", "You may move before making an attack.");
-          else if ("Bowman_flame_arrow" == valueOfIdUntyped) return new TLangPack("name", "Fire Arrow").Set("desc", "Deals %e% damage and silences target for %length_silence% turns. Deals %e1% damage every turn for %length% turns.");
-          else if ("Bowman_signal_arrow" == valueOfIdUntyped) return new TLangPack("name", "Signal Arrow").Set("desc", "All allies (except you) gain %power% ability power.");
-          else if ("Hiit_Witch_fear" == valueOfIdUntyped) return new TLangPack("name", "Brain Damage").Set("desc", "Target deals attack damage to self and moves back %step% steps.");
-          else if ("Hiit_Witch_white_water" == valueOfIdUntyped) return new TLangPack("name", "Water of White Source").Set("desc", "You heal yourself for %e1% and increase magic resistance by %resist_self%. Heal target for %e% and increase magic resistance by %resist%.");
-          else if ("Hiit_Witch_white_fire" == valueOfIdUntyped) return new TLangPack("name", "White Fire").Set("desc", "Deals %e% damage. For %length% turns physical attacks will cause wave of flame within %aoe_range% range around the target dealing %e1% damage.");
-          else if ("Brotherhood_thunder_armor" == valueOfIdUntyped) return new TLangPack("name", "Storm armor").Set("desc", "Passive: while you are able to cast spells your armor is increased by %armor%%. Active: invulnerability against next stun or silence.");
-          else if ("Brotherhood_catch_lighing" == valueOfIdUntyped) return new TLangPack("name", "Lightning strike").Set("desc", "Deals %e% damage in 1 range, at the start of the next turn deals additional %e1% damage.");
-          else if ("Brotherhood_storm" == valueOfIdUntyped) return new TLangPack("name", "Thunderstorm").Set("desc", "Deals the total of  %e1% to %e2% (%e%) damage to all enemies. Damage depends on the caster's position, closer to the center of the field - more damage.");
-          else if ("Araneskhi_pray" == valueOfIdUntyped) return new TLangPack("name", "Pray").Set("desc", "All marked enemies take %e1% damage for each Ara'neskhi mark, all allies get %resist%% magic resistance.");
-          else if ("Araneskhi_inspiration" == valueOfIdUntyped) return new TLangPack("name", "Inspiration").Set("desc", "Increase target ability power by %power%. Target melee attacks will apply mark of Ara'neskhi. Duration %length% turns. Cannot be cast on self.");
-          else if ("Araneskhi_fireball" == valueOfIdUntyped) return new TLangPack("name", "Fireball").Set("desc", "Deals %e1% damage and additionally %e2% damage for each Ara'neskhi mark on target.");
-          else if ("Araneskhi_rush" == valueOfIdUntyped) return new TLangPack("name", "Rush").Set("desc", "Increase ally magic resistance by %resist%%, when target take damage target gain 1 speed and %power% ability power. Effect can't occur more than %charges% times.");
-          else if ("Hiit_hunter_command" == valueOfIdUntyped) return new TLangPack("name", "Command").Set("desc", "Order your pet to move or attack.");
-          else if ("Hiit_hunter_guard" == valueOfIdUntyped) return new TLangPack("name", "Guard").Set("desc", "You move on position and prepare to defend it. Every enemy that come close to you will be attacked for %e% damage. If the radius of the attack has no enemies, the damage will increase to %e1%.");
-          else if ("Hiit_hunter_battle_trance" == valueOfIdUntyped) return new TLangPack("name", "Battle Trance").Set("desc", "You and you pet gain %e2% ability power and restore %e% health. Effect is doubled if no enemies between Hunter and his pet.");
+          if ("Bowman_moveAttack" == id) return new TLangPack("name", "Attack On Move").Set("desc", "You may move before making an attack.");
+          else if ("Bowman_flame_arrow" == id) return new TLangPack("name", "Fire Arrow").Set("desc", "Deals %e% damage and silences target for %length_silence% turns. Deals %e1% damage every turn for %length% turns.");
+          else if ("Bowman_signal_arrow" == id) return new TLangPack("name", "Signal Arrow").Set("desc", "All allies (except you) gain %power% ability power.");
+          else if ("Hiit_Witch_fear" == id) return new TLangPack("name", "Brain Damage").Set("desc", "Target deals attack damage to self and moves back %step% steps.");
+          else if ("Hiit_Witch_white_water" == id) return new TLangPack("name", "Water of White Source").Set("desc", "You heal yourself for %e1% and increase magic resistance by %resist_self%. Heal target for %e% and increase magic resistance by %resist%.");
+          else if ("Hiit_Witch_white_fire" == id) return new TLangPack("name", "White Fire").Set("desc", "Deals %e% damage. For %length% turns physical attacks will cause wave of flame within %aoe_range% range around the target dealing %e1% damage.");
+          else if ("Brotherhood_thunder_armor" == id) return new TLangPack("name", "Storm armor").Set("desc", "Passive: while you are able to cast spells your armor is increased by %armor%%. Active: invulnerability against next stun or silence.");
+          else if ("Brotherhood_catch_lighing" == id) return new TLangPack("name", "Lightning strike").Set("desc", "Deals %e% damage in 1 range, at the start of the next turn deals additional %e1% damage.");
+          else if ("Brotherhood_storm" == id) return new TLangPack("name", "Thunderstorm").Set("desc", "Deals the total of  %e1% to %e2% (%e%) damage to all enemies. Damage depends on the caster's position, closer to the center of the field - more damage.");
+          else if ("Araneskhi_pray" == id) return new TLangPack("name", "Pray").Set("desc", "All marked enemies take %e1% damage for each Ara'neskhi mark, all allies get %resist%% magic resistance.");
+          else if ("Araneskhi_inspiration" == id) return new TLangPack("name", "Inspiration").Set("desc", "Increase target ability power by %power%. Target melee attacks will apply mark of Ara'neskhi. Duration %length% turns. Cannot be cast on self.");
+          else if ("Araneskhi_fireball" == id) return new TLangPack("name", "Fireball").Set("desc", "Deals %e1% damage and additionally %e2% damage for each Ara'neskhi mark on target.");
+          else if ("Araneskhi_rush" == id) return new TLangPack("name", "Rush").Set("desc", "Increase ally magic resistance by %resist%%, when target take damage target gain 1 speed and %power% ability power. Effect can't occur more than %charges% times.");
+          else if ("Hiit_hunter_command" == id) return new TLangPack("name", "Command").Set("desc", "Order your pet to move or attack.");
+          else if ("Hiit_hunter_guard" == id) return new TLangPack("name", "Guard").Set("desc", "You move on position and prepare to defend it. Every enemy that come close to you will be attacked for %e% damage. If the radius of the attack has no enemies, the damage will increase to %e1%.");
+          else if ("Hiit_hunter_battle_trance" == id) return new TLangPack("name", "Battle Trance").Set("desc", "You and you pet gain %e2% ability power and restore %e% health. Effect is doubled if no enemies between Hunter and his pet.");
           // Reached only when no id in the chain matched; control falls through to the null return
           // below.
           break;
@@ -216,8 +213,7 @@ public class EngLang : TLocale
   /// </summary>
   public override TLangPack npc(string id)
   {
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       case "npc_brotherhood_wizard":
         {
@@ -378,18 +374,18 @@ public class EngLang : TLocale
         {
           // Several spider ids share the name "Spider" and differ only by ability text, which is
           // what tells them apart in the interface.
-          if ("npc_trial_meele_weak" == valueOfIdUntyped) return new TLangPack("name", "Skeleton").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_range_weak" == valueOfIdUntyped) return new TLangPack("name", "Skeleton Archer").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_meele" == valueOfIdUntyped) return new TLangPack("name", "Skeleton Warrior").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_meele_fast" == valueOfIdUntyped) return new TLangPack("name", "Skeleton Raider").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_caster_single" == valueOfIdUntyped) return new TLangPack("name", "Skeleton of Frost").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_caster_heal" == valueOfIdUntyped) return new TLangPack("name", "Skeleton Necromant").Set("desc", "").Set("ability_desc", "Heals");
-          else if ("npc_trial_caster_aoe" == valueOfIdUntyped) return new TLangPack("name", "Skeleton of Fire").Set("desc", "").Set("ability_desc", "Area of Effect damage");
-          else if ("npc_trial_meele_strong" == valueOfIdUntyped) return new TLangPack("name", "Skeleton Knight").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_spider_cleave" == valueOfIdUntyped) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Cleave attack");
-          else if ("npc_trial_spider_explode" == valueOfIdUntyped) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Explode on death");
-          else if ("npc_trial_spider_stun" == valueOfIdUntyped) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Third poisoning stuns");
-          else if ("npc_trial_spider_vamp" == valueOfIdUntyped) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Vampiric poison");
+          if ("npc_trial_meele_weak" == id) return new TLangPack("name", "Skeleton").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_range_weak" == id) return new TLangPack("name", "Skeleton Archer").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_meele" == id) return new TLangPack("name", "Skeleton Warrior").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_meele_fast" == id) return new TLangPack("name", "Skeleton Raider").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_caster_single" == id) return new TLangPack("name", "Skeleton of Frost").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_caster_heal" == id) return new TLangPack("name", "Skeleton Necromant").Set("desc", "").Set("ability_desc", "Heals");
+          else if ("npc_trial_caster_aoe" == id) return new TLangPack("name", "Skeleton of Fire").Set("desc", "").Set("ability_desc", "Area of Effect damage");
+          else if ("npc_trial_meele_strong" == id) return new TLangPack("name", "Skeleton Knight").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_spider_cleave" == id) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Cleave attack");
+          else if ("npc_trial_spider_explode" == id) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Explode on death");
+          else if ("npc_trial_spider_stun" == id) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Third poisoning stuns");
+          else if ("npc_trial_spider_vamp" == id) return new TLangPack("name", "Spider").Set("desc", "").Set("ability_desc", "Vampiric poison");
           break;
         }
     }
@@ -402,8 +398,7 @@ public class EngLang : TLocale
   /// </summary>
   public override TLangPack menu(string id)
   {
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       case "player1":
         {

@@ -26,8 +26,7 @@ public class RussianLang : TLocale
   /// </summary>
   public override TLangPack spell(string id)
   {
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       // A doubled percent such as %armor%% is the token followed by a literal percent sign, so a
       // value of 30 reads as "30%".
@@ -185,22 +184,22 @@ public class RussianLang : TLocale
         {
           // These ids must be spelled the same as in the English chain, or one language returns
           // null where the other finds text.
-          if ("Bowman_moveAttack" == valueOfIdUntyped) return new TLangPack("name", "Атака в движении").Set("desc", "Вы атакуете с возможностью изменить позицию.");
-          else if ("Bowman_flame_arrow" == valueOfIdUntyped) return new TLangPack("name", "Горящая стрела").Set("desc", "Наносит цели %e% урона и запрещает на %length_silence% ход произносить заклинания. В течении %length% ходов, каждый ход цель дополнительно получает %e1% урона.");
-          else if ("Bowman_signal_arrow" == valueOfIdUntyped) return new TLangPack("name", "Сигнальный выстрел").Set("desc", "Все союзники (кроме вас) получают %power% силы способностей.");
-          else if ("Hiit_Witch_fear" == valueOfIdUntyped) return new TLangPack("name", "Помутнение рассудка").Set("desc", "Цель атакует сама себя атакой ближнего боя и отходит на %step% шага.");
-          else if ("Hiit_Witch_white_water" == valueOfIdUntyped) return new TLangPack("name", "Вода белого источника").Set("desc", "Вы исцеляете себя на %e1% и повышаете сопротивление магии на %resist_self%%. Исцеляете цель на %e% и повышаете сопротивление к магии на %resist%%.");
-          else if ("Hiit_Witch_white_fire" == valueOfIdUntyped) return new TLangPack("name", "Белый огонь").Set("desc", "Наносит цели %e% урона, в течении %length% ходов физические атаки по цели будут вызывать волну огня в радиусе %aoe_range% нанося всем %e1% урона.");
-          else if ("Brotherhood_thunder_armor" == valueOfIdUntyped) return new TLangPack("name", "Грозовой доспех").Set("desc", "Пассивно: пока вы можете применять заклинания броня повышена на %armor%%. Активно: неуязвимость к следующему эффекту контроля или эффекту запрещающему произносить заклинания.");
-          else if ("Brotherhood_catch_lighing" == valueOfIdUntyped) return new TLangPack("name", "Удар молнии").Set("desc", "Наносит %e% урон в радиусе 1, в начале следующего хода наносит еще %e1% урона.");
-          else if ("Brotherhood_storm" == valueOfIdUntyped) return new TLangPack("name", "Гроза").Set("desc", "Наносит суммарно от %e1% до %e2% (%e%) урона всем противникам, зависит от близости заклинателя к центру поля.");
-          else if ("Araneskhi_pray" == valueOfIdUntyped) return new TLangPack("name", "Молитва").Set("desc", "Все помеченные враги получают %e1% урона за каждую метку, все союзники получают %resist%% сопротивления магии.");
-          else if ("Araneskhi_inspiration" == valueOfIdUntyped) return new TLangPack("name", "Воодушевление").Set("desc", "Цель получает %power% силы способностей и ее атаки ближнего боя накладывают метку Ара'несхи. Длительность %length% хода. Нельзя использовать на себя.");
-          else if ("Araneskhi_fireball" == valueOfIdUntyped) return new TLangPack("name", "Огненный шар").Set("desc", "Наносит %e1% урона и дополнительно %e2% урона за каждую метку Ара'несхи на цели.");
-          else if ("Araneskhi_rush" == valueOfIdUntyped) return new TLangPack("name", "Раш").Set("desc", "Повышает сопротивление магии цели на %resist%%, при получении урона цель получает 1 скорость и %power% силы способностей. Эффект срабатывает не более %charges% раз.");
-          else if ("Hiit_hunter_command" == valueOfIdUntyped) return new TLangPack("name", "Команда").Set("desc", "Приказать вашему питомцу двигаться или атаковать.");
-          else if ("Hiit_hunter_guard" == valueOfIdUntyped) return new TLangPack("name", "Охрана").Set("desc", "Вы идете на позицию и готовитесь ее защищать, каждый кто подойдет к вам будет атакован на %e% урона. Если в радиусе атаки нет врагов, урон увеличится до %e1%.");
-          else if ("Hiit_hunter_battle_trance" == valueOfIdUntyped) return new TLangPack("name", "Боевой транс").Set("desc", "Вы и питомец получаете %e2% силы способностей и восстанавливаете %e% здоровья. Эффект удваивается если между вами и питомцем нет вражеских юнитов.");
+          if ("Bowman_moveAttack" == id) return new TLangPack("name", "Атака в движении").Set("desc", "Вы атакуете с возможностью изменить позицию.");
+          else if ("Bowman_flame_arrow" == id) return new TLangPack("name", "Горящая стрела").Set("desc", "Наносит цели %e% урона и запрещает на %length_silence% ход произносить заклинания. В течении %length% ходов, каждый ход цель дополнительно получает %e1% урона.");
+          else if ("Bowman_signal_arrow" == id) return new TLangPack("name", "Сигнальный выстрел").Set("desc", "Все союзники (кроме вас) получают %power% силы способностей.");
+          else if ("Hiit_Witch_fear" == id) return new TLangPack("name", "Помутнение рассудка").Set("desc", "Цель атакует сама себя атакой ближнего боя и отходит на %step% шага.");
+          else if ("Hiit_Witch_white_water" == id) return new TLangPack("name", "Вода белого источника").Set("desc", "Вы исцеляете себя на %e1% и повышаете сопротивление магии на %resist_self%%. Исцеляете цель на %e% и повышаете сопротивление к магии на %resist%%.");
+          else if ("Hiit_Witch_white_fire" == id) return new TLangPack("name", "Белый огонь").Set("desc", "Наносит цели %e% урона, в течении %length% ходов физические атаки по цели будут вызывать волну огня в радиусе %aoe_range% нанося всем %e1% урона.");
+          else if ("Brotherhood_thunder_armor" == id) return new TLangPack("name", "Грозовой доспех").Set("desc", "Пассивно: пока вы можете применять заклинания броня повышена на %armor%%. Активно: неуязвимость к следующему эффекту контроля или эффекту запрещающему произносить заклинания.");
+          else if ("Brotherhood_catch_lighing" == id) return new TLangPack("name", "Удар молнии").Set("desc", "Наносит %e% урон в радиусе 1, в начале следующего хода наносит еще %e1% урона.");
+          else if ("Brotherhood_storm" == id) return new TLangPack("name", "Гроза").Set("desc", "Наносит суммарно от %e1% до %e2% (%e%) урона всем противникам, зависит от близости заклинателя к центру поля.");
+          else if ("Araneskhi_pray" == id) return new TLangPack("name", "Молитва").Set("desc", "Все помеченные враги получают %e1% урона за каждую метку, все союзники получают %resist%% сопротивления магии.");
+          else if ("Araneskhi_inspiration" == id) return new TLangPack("name", "Воодушевление").Set("desc", "Цель получает %power% силы способностей и ее атаки ближнего боя накладывают метку Ара'несхи. Длительность %length% хода. Нельзя использовать на себя.");
+          else if ("Araneskhi_fireball" == id) return new TLangPack("name", "Огненный шар").Set("desc", "Наносит %e1% урона и дополнительно %e2% урона за каждую метку Ара'несхи на цели.");
+          else if ("Araneskhi_rush" == id) return new TLangPack("name", "Раш").Set("desc", "Повышает сопротивление магии цели на %resist%%, при получении урона цель получает 1 скорость и %power% силы способностей. Эффект срабатывает не более %charges% раз.");
+          else if ("Hiit_hunter_command" == id) return new TLangPack("name", "Команда").Set("desc", "Приказать вашему питомцу двигаться или атаковать.");
+          else if ("Hiit_hunter_guard" == id) return new TLangPack("name", "Охрана").Set("desc", "Вы идете на позицию и готовитесь ее защищать, каждый кто подойдет к вам будет атакован на %e% урона. Если в радиусе атаки нет врагов, урон увеличится до %e1%.");
+          else if ("Hiit_hunter_battle_trance" == id) return new TLangPack("name", "Боевой транс").Set("desc", "Вы и питомец получаете %e2% силы способностей и восстанавливаете %e% здоровья. Эффект удваивается если между вами и питомцем нет вражеских юнитов.");
           // Reached only when nothing matched; control goes on to the null return.
           break;
         }
@@ -215,8 +214,7 @@ public class RussianLang : TLocale
   /// </summary>
   public override TLangPack npc(string id)
   {
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       case "npc_brotherhood_wizard":
         {
@@ -371,18 +369,18 @@ public class RussianLang : TLocale
       // ability text.
       default:
         {
-          if ("npc_trial_meele_weak" == valueOfIdUntyped) return new TLangPack("name", "Скелет").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_range_weak" == valueOfIdUntyped) return new TLangPack("name", "Скелет лучник").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_meele" == valueOfIdUntyped) return new TLangPack("name", "Скелет воин").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_meele_fast" == valueOfIdUntyped) return new TLangPack("name", "Скелет налетчик").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_caster_single" == valueOfIdUntyped) return new TLangPack("name", "Ледяной скелет").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_caster_heal" == valueOfIdUntyped) return new TLangPack("name", "Скелет некромант").Set("desc", "").Set("ability_desc", "Исцеляет");
-          else if ("npc_trial_caster_aoe" == valueOfIdUntyped) return new TLangPack("name", "Огненный скелет").Set("desc", "").Set("ability_desc", "Наносит урон по площади");
-          else if ("npc_trial_meele_strong" == valueOfIdUntyped) return new TLangPack("name", "Скелет рыцарь").Set("desc", "").Set("ability_desc", "");
-          else if ("npc_trial_spider_cleave" == valueOfIdUntyped) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Атакует всех вокруг себя");
-          else if ("npc_trial_spider_explode" == valueOfIdUntyped) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Взрывается при смерти");
-          else if ("npc_trial_spider_stun" == valueOfIdUntyped) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Третье отравление оглушает");
-          else if ("npc_trial_spider_vamp" == valueOfIdUntyped) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Вампирический яд");
+          if ("npc_trial_meele_weak" == id) return new TLangPack("name", "Скелет").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_range_weak" == id) return new TLangPack("name", "Скелет лучник").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_meele" == id) return new TLangPack("name", "Скелет воин").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_meele_fast" == id) return new TLangPack("name", "Скелет налетчик").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_caster_single" == id) return new TLangPack("name", "Ледяной скелет").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_caster_heal" == id) return new TLangPack("name", "Скелет некромант").Set("desc", "").Set("ability_desc", "Исцеляет");
+          else if ("npc_trial_caster_aoe" == id) return new TLangPack("name", "Огненный скелет").Set("desc", "").Set("ability_desc", "Наносит урон по площади");
+          else if ("npc_trial_meele_strong" == id) return new TLangPack("name", "Скелет рыцарь").Set("desc", "").Set("ability_desc", "");
+          else if ("npc_trial_spider_cleave" == id) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Атакует всех вокруг себя");
+          else if ("npc_trial_spider_explode" == id) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Взрывается при смерти");
+          else if ("npc_trial_spider_stun" == id) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Третье отравление оглушает");
+          else if ("npc_trial_spider_vamp" == id) return new TLangPack("name", "Паук").Set("desc", "").Set("ability_desc", "Вампирический яд");
           break;
         }
     }
@@ -396,8 +394,7 @@ public class RussianLang : TLocale
   /// </summary>
   public override TLangPack menu(string id)
   {
-    string valueOfIdUntyped = id;
-    switch (valueOfIdUntyped)
+    switch (id)
     {
       case "player1":
         {

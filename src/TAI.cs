@@ -21,7 +21,6 @@ public class TAI
 	public virtual void sys_go()
 	{
 		int gl = Battle.turn.global();
-		int j = Battle.actions.count();
 		if(npc.info.canTurn())
 			go();
 		//double turn fix

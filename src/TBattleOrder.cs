@@ -83,8 +83,7 @@ public class TBattleOrder
 
 		bo.setup(AI, hero, flag);
 		
-		foreach(var _ in j["units"].list) {
-			JSONObject jj = _ as JSONObject;
+		foreach(JSONObject jj in j["units"].list) {
 			bo.add(new TBattleOrderHero(jj));
 		}
 	
@@ -106,8 +105,7 @@ public class TBattleOrder
 	}
 
 	private bool heroHere(TPoint p) {
-		foreach(var _ in heroes) {
-			TBattleOrderHero h = _ as TBattleOrderHero;
+		foreach(TBattleOrderHero h in heroes) {
 			if (h.position.x == p.x && h.position.y == p.y)
 				return true;
 		}

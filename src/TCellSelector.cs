@@ -81,15 +81,12 @@ public class TCellSelector {
 		wave[0].Add(owner);
 		n_fdata.Add(new TMoveCell(owner, owner, 0));
 
-		TCell c;
 		TCell nextCell;		
 
 		for(int step = 1; step <= range; step++) {
 			wave.Add(new List<TCell>());
 
-			foreach(var _ in wave[step - 1]) {
-				c = _ as TCell;
-
+			foreach(TCell c in wave[step - 1]) {
 				for(int i = 0; i <= 5; i++) {
 					nextCell = BattleMap.field.getCloseCell(c.x, c.y, i);
 					// Blocked cells are neither kept nor walked through, so paths never pass an
@@ -113,9 +110,8 @@ public class TCellSelector {
 		// Set members never reached within range are dropped here, so a move-range query also
 		// removes unreachable cells.
 		fdata.Clear();
-		foreach(var _ in n_fdata) {
-			TMoveCell c2 = _ as TMoveCell;
-			fdata[c2.cell] = c2;
+		foreach(TMoveCell c in n_fdata) {
+			fdata[c.cell] = c;
 		}
 
 		freCalcMoveData = false;
@@ -146,8 +142,7 @@ public class TCellSelector {
 			}
 		}
 
-		foreach (var _ in delKeys) {
-			TCell c = _ as TCell;
+		foreach (TCell c in delKeys) {
 			fdata.Remove(c);
 		}
 
@@ -212,8 +207,7 @@ public class TCellSelector {
 			return this;
 		}
 
-		foreach (var _ in delKeys) {
-			TCell c = _ as TCell;
+		foreach (TCell c in delKeys) {
 			fdata.Remove(c);
 		}
 
@@ -248,8 +242,7 @@ public class TCellSelector {
 			}			
 		}
 
-		foreach (var _ in delKeys) {
-			TCell c = _ as TCell;
+		foreach (TCell c in delKeys) {
 			fdata.Remove(c);
 		}
 
@@ -268,13 +261,12 @@ public class TCellSelector {
 	/// </summary>
 	public virtual TCellSelector select(TCell[] val) {
 		List<TMoveCell> n_fdata = new List<TMoveCell>();
-		foreach(var _ in val) {
-			if (fdata.ContainsKey(_))
-				n_fdata.Add(fdata[_]);
+		foreach(TCell c in val) {
+			if (fdata.ContainsKey(c))
+				n_fdata.Add(fdata[c]);
 		}
 		fdata.Clear();
-		foreach(var _ in n_fdata) {
-			TMoveCell c = _ as TMoveCell;
+		foreach(TMoveCell c in n_fdata) {
 			fdata[c.cell] = c;
 		}
 		synsData();
@@ -315,8 +307,8 @@ public class TCellSelector {
 
 	public virtual TCellSelector fill(TCell[] val) {
 		fdata.Clear();
-		foreach(var _ in val) {
-			fdata[_] = new TMoveCell(_);
+		foreach(TCell c in val) {
+			fdata[c] = new TMoveCell(c);
 		}	
 		freCalcMoveData = true;
 		return this;
@@ -347,8 +339,7 @@ public class TCellSelector {
 			}			
 		}
 
-		foreach (var _ in delKeys) {
-			TCell c = _ as TCell;
+		foreach (TCell c in delKeys) {
 			fdata.Remove(c);
 		}
 		synsData();

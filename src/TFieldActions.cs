@@ -46,10 +46,9 @@ public class TFieldActions
 	public virtual string toString()
 	{
 		var s = string.Empty;
-		foreach(System.Object i_loopVar in log)
+		foreach(TFieldAction a in log)
 		{
-			TFieldAction t_iter = ((TFieldAction)i_loopVar);
-			s+= (s!=string.Empty)?(separator+t_iter.toString()):t_iter.toString();
+			s+= (s!=string.Empty)?(separator+a.toString()):a.toString();
 		}
 		return s;
 	}

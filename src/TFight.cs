@@ -69,9 +69,7 @@ public class TFight {
 	public static TFight Find(string s)
 	{
 		System.Type ty = System.Type.GetType(s);
-		object a = System.Activator.CreateInstance(ty);
-		TFight b = (TFight) a;
-		return (b);
+		return (TFight) System.Activator.CreateInstance(ty);
 	}
 	// Events
 	public virtual void sys_event(string e)

@@ -133,8 +133,7 @@ public class TGameMode {
 	public static TGameMode Find(string s)
 	{
 		System.Type ty = System.Type.GetType(s);
-		TGameMode fght = (TGameMode) System.Activator.CreateInstance(ty);
-		return (fght);
+		return (TGameMode) System.Activator.CreateInstance(ty);
 	}
 	public virtual string name()
 	{

@@ -57,9 +57,8 @@ public class TMenuUnitPicker:MonoBehaviour{
       if(current == n){
         selectUnit(u, n);
         // startX may already have moved on to the next column, so the card's own x is used.
-        float x1 = width/2 - u.transform.localPosition.x;
         Vector3 lp = place.localPosition;
-        lp.x = x1;
+        lp.x = width/2 - u.transform.localPosition.x;
         place.localPosition = lp;
       }
     }

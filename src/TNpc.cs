@@ -85,9 +85,8 @@ public class TNpc : MonoBehaviour
 		Transform at = (Model != null) ? Model.transform : transform;
 		NpcCanvas = (GameObject)(Instantiate(NpcCanvas,at.position,at.rotation));
 		NpcCanvas.transform.SetParent (transform);
-		float num = NpcCanvas.transform.position.z + canvas_offset;
 		Vector3 pos = NpcCanvas.transform.position;
-		pos.z = num;
+		pos.z += canvas_offset;
 		NpcCanvas.transform.position = pos;
 		canvas = (TNpcCanvas)(NpcCanvas.GetComponent(typeof(TNpcCanvas)));
 		canvas.setup(this);

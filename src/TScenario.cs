@@ -17,8 +17,7 @@ public class TScenario {
 	public static TScenario Find(string s)
 	{
 		System.Type ty = System.Type.GetType(s);
-		TScenario fght = (TScenario) System.Activator.CreateInstance(ty);
-		return (fght);
+		return (TScenario) System.Activator.CreateInstance(ty);
 	}
 	public virtual JSONObject toJSON()
 	{

@@ -196,16 +196,15 @@ public class TSpell
 			}
 			else
 			{
-				SpellTargets spellTargets_ = this.targets_select;
-				if (spellTargets_ == SpellTargets.self)
+				if (targets_select == SpellTargets.self)
 				{
 					a = (caster == target);
 				}
-				else if (spellTargets_ == SpellTargets.friends)
+				else if (targets_select == SpellTargets.friends)
 				{
 					a = target.info.owner.friend(caster.info.owner);
 				}
-				else if (spellTargets_ == SpellTargets.otherFriends)
+				else if (targets_select == SpellTargets.otherFriends)
 				{
 					bool f = target.info.owner.friend(caster.info.owner);
 					if (f)
@@ -214,7 +213,7 @@ public class TSpell
 					}
 					a = f;
 				}
-				else if (spellTargets_ == SpellTargets.enemy)
+				else if (targets_select == SpellTargets.enemy)
 				{
 					a = !target.info.owner.friend(caster.info.owner);
 				}
@@ -251,12 +250,11 @@ public class TSpell
 			}
 			else
 			{
-				SpellTargets spellTargets_ = this.targets_select;
-				if (spellTargets_ == SpellTargets.cell)
+				if (targets_select == SpellTargets.cell)
 				{
 					a = true;
 				}
-				else if (spellTargets_ == SpellTargets.emptyCell)
+				else if (targets_select == SpellTargets.emptyCell)
 				{
 					// For a movable spell the caster's own destination cell counts as empty even
 					// though the caster will stand there.
@@ -373,7 +371,6 @@ public class TSpell
 		else
 		{
 			TCell position = caster.info.position;
-			TCell cell2 = cell;
 			// Moves first with nextTurn off so the move does not pass the turn before the spell
 			// itself resolves.
 			if (movable && cell != null && cell != caster.info.position)
@@ -385,7 +382,7 @@ public class TSpell
 			// fCastNpc ignores both cell arguments; it rechecks from the caster's position after
 			// the move.
 			caster.info.spell_log.Add(this);
-			fCastNpc(position, cell2);
+			fCastNpc(position, cell);
 		}
 		// Also reached after a failed recheck in fCastNpc, so finish runs once for every cast.
 		finish();

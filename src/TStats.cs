@@ -55,7 +55,7 @@ public class TStats
 		{
 			return affected;
 		}
-		int amount = default(int);
+		int amount;
 		if (e.isDamage)
 		{
 			amount = stat[(int)e.stat].damage(e.value());

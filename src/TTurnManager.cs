@@ -113,15 +113,13 @@ public class TTurnManager
 	public virtual void  reset()
 	{ 
 		int maxl=0;
-		foreach (TPlayer i_loopVar in Battle.players) {
-			TPlayer t_i_iter = i_loopVar;
-			if(maxl<t_i_iter.turnOrder.Count)
-				maxl = t_i_iter.turnOrder.Count;
+		foreach (TPlayer p in Battle.players) {
+			if(maxl<p.turnOrder.Count)
+				maxl = p.turnOrder.Count;
 		}
 		flength = maxl;
-		foreach (TPlayer i_loopVar in Battle.players) {
-			TPlayer t_i_iter = i_loopVar;
-			t_i_iter.resetTurn();
+		foreach (TPlayer p in Battle.players) {
+			p.resetTurn();
 		}
 		fCurrentPlayer=0;
 		turn=1;
@@ -176,12 +174,10 @@ public class TTurnManager
 	//called from sys_turn begin/end
 	private void  pushAurasTimer(TNpc npc, bool beginTurn)
 	{
-		foreach (TPlayer i_loopVar in Battle.players) {
-			TPlayer t_i_iter = i_loopVar;
-			foreach (TNpc i_loopVar2nd in t_i_iter.heroes) {
-				TNpc t_i_iter_2nd = i_loopVar2nd;
-				if(!t_i_iter_2nd.info.dead)
-					t_i_iter_2nd.info.stats.auraSystem.tick(npc, beginTurn);
+		foreach (TPlayer p in Battle.players) {
+			foreach (TNpc n in p.heroes) {
+				if(!n.info.dead)
+					n.info.stats.auraSystem.tick(npc, beginTurn);
 			}
 		}
 	}
@@ -189,15 +185,13 @@ public class TTurnManager
 	//called from fnextTurn
 	private void  globalTurn_tick()
 	{
-		foreach (TPlayer i_loopVar in Battle.players) {
-			TPlayer t_i_iter = i_loopVar;
-			if(t_i_iter.hero!=null)
-				t_i_iter.hero.turnTick();
+		foreach (TPlayer p in Battle.players) {
+			if(p.hero!=null)
+				p.hero.turnTick();
 			
-			foreach (TNpc i_loopVar2nd in t_i_iter.nonTurnHeroes) {
-				TNpc t_i_iter_2nd = i_loopVar2nd;
-				sys_onTurnBegin(t_i_iter_2nd);
-				sys_onTurnEnd(t_i_iter_2nd);
+			foreach (TNpc n in p.nonTurnHeroes) {
+				sys_onTurnBegin(n);
+				sys_onTurnEnd(n);
 			}
 		}
 	}

@@ -57,7 +57,7 @@ public class TUI
             TSpellButton button = (o as TSpellButton);
             TUI_spellTooltip window = new TUI_spellTooltip("spell_tooltip");
             window.Set("spell", button.spell);
-            windows.tooltip(window, (o as TSpellButton).gameObject);
+            windows.tooltip(window, button.gameObject);
         }
         //Окно подсказок для существа
         if (o.GetType() == typeof(TNpc))

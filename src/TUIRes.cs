@@ -36,17 +36,15 @@ public class TUIRes : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual TSpellIcon spellIcon(string s)
     {
-        TSpellIcon osi = null;
         // Linear search: cost grows with the number of icons ever requested.
         foreach (TSpellIcon element in spellIcons)
         {
-            osi = ((TSpellIcon)element);
-            if (s == osi.name)
+            if (s == element.name)
             {
-                return osi;
+                return element;
             }
         }
-        osi = new TSpellIcon();
+        TSpellIcon osi = new TSpellIcon();
         osi.name = s;
         osi.color = this.defaultColor;
         spellIcons.Add(osi);
@@ -59,16 +57,14 @@ public class TUIRes : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual TAuraIcon auraIcon(string s)
     {
-        TAuraIcon osi= null;
         foreach (TAuraIcon element in auraIcons)
         {
-            osi = ((TAuraIcon)element);
-            if (s == osi.name)
+            if (s == element.name)
             {
-                return osi;
+                return element;
             }
         }
-        osi = new TAuraIcon();
+        TAuraIcon osi = new TAuraIcon();
         osi.name = s;
         osi.color = this.defaultColor;
         auraIcons.Add(osi);
