@@ -82,7 +82,7 @@ public class AKnight_Mace_Strike:TAura{// Удар
 		buffs=new TBuff[]{new TBuff(-Knight_Mace_Strike.debuff_armor, Stat.resist_phys, this)};}}
 [System.Serializable]
 public class AKnight_Mace_Suppress:TAura{// Дисоциация
-	// The numbers Knight_Mace_Suppress.fillTooltip types in.
+	// The numbers Knight_Mace_Suppress.fillTooltip shows.
 	[System.NonSerialized]
 	public static int power=15;
 	[System.NonSerialized]

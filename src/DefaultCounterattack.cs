@@ -19,8 +19,8 @@ public class DefaultCounterattack:TSpell{
   }
 
   public override bool check(TCell c){
-    // Only allowed while stat index 3 is above zero.
-    return caster.info.stats.stat[3].value() > 0;
+    // Only allowed while the counterattack stat is above zero.
+    return caster.info.stats.stat[(int)Stat.counterattack].value() > 0;
   }
   public override void perform(){
     // The point is spent before the hit lands.

@@ -84,7 +84,7 @@ public class TModel : MonoBehaviour
 		animator = (Animator)GetComponent(typeof(Animator));
 		controller = animator.runtimeAnimatorController;
 		turn(angle);
-		setAnim(1);
+		setAnim((int)Anim.Idle);
 		base_color = sprite.color;
 	}
 	public virtual void play(Anim animation, System.Action callback)

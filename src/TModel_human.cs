@@ -16,9 +16,9 @@ public class TModel_human : TModel
 	}
 	public override void setAnim(int value)
 	{
-		// Action 3 is replaced by the negated weapon type, so each weapon has its own animation
-		// value.
-		if(value == 3)
+		// The attack action is replaced by the negated weapon type, so each weapon has its own
+		// animation value.
+		if(value == (int)Anim.Attack)
 			value = (int)weaponType * -1;
 		base.setAnim(value);
 	}

@@ -113,13 +113,13 @@ public class TNpcSelector
 
     int getInt(TNpc n, S s){
         switch(s){
-            case S.hp: return n.info.stats.stat[0].value();
+            case S.hp: return n.info.stats.stat[(int)Stat.hp].value();
             case S.range: return n.info.position.range(owner.info.position);
-            case S.speed: return n.info.stats.stat[1].value();
-            case S.power: return n.info.stats.stat[2].value();
-            case S.armor: return n.info.stats.stat[4].value();
+            case S.speed: return n.info.stats.stat[(int)Stat.speed].value();
+            case S.power: return n.info.stats.stat[(int)Stat.power].value();
+            case S.armor: return n.info.stats.stat[(int)Stat.resist_phys].value();
             // Whole percent, rounded down: with max 250, value 100 gives 10000 / 250 = 40.
-            case S.hpPercent: return n.info.stats.stat[0].value() * 100 / n.info.stats.stat[0].max();
+            case S.hpPercent: return n.info.stats.stat[(int)Stat.hp].value() * 100 / n.info.stats.stat[(int)Stat.hp].max();
         }
         return 0;
     }
@@ -204,7 +204,7 @@ public class TNpcSelector
     /// <summary>
     /// Cells reachable within the owner's maximum speed stat.
     /// </summary>
-    public virtual TCellSelector  movable(){ return owner.info.position.selector().select(S.moveRange, owner.info.stats.stat[1].max());}
+    public virtual TCellSelector  movable(){ return owner.info.position.selector().select(S.moveRange, owner.info.stats.stat[(int)Stat.speed].max());}
     public virtual TCellSelector  castableFrom(TSpell spell, TNpc target){
         // A negative range means no range limit, so every movable cell counts.
         if (spell.range > -1){

@@ -55,9 +55,9 @@ using UnityEngine.UI;
         public override void result() {
             TNpc npc = this.data["npc"] as TNpc;
             int value = (int)this.data["value"];
-            // Converts hp to a 0..1 fraction of the first stat's max, e.g. 30 of max 120 gives
+            // Converts hp to a 0..1 fraction of the hp stat's max, e.g. 30 of max 120 gives
             // 30/1.2/100 = 0.25.
-            npc.canvas.hp(value / (npc.info.stats.stat[0].max() / 100.0F) / 100.0F);
+            npc.canvas.hp(value / (npc.info.stats.stat[(int)Stat.hp].max() / 100.0F) / 100.0F);
         }
     }
     [Serializable]

@@ -182,9 +182,9 @@ public class TSpell
 			{
 				fromCell = caster.info.position;
 			}
-			// Movable spells extend reach by stat 1, e.g. range 1 with stat 1 at 3 reaches 4
+			// Movable spells extend reach by the speed stat, e.g. range 1 with speed 3 reaches 4
 			// cells.
-			int num = range + ((!movable) ? 0 : caster.info.stats.stat[1].value());
+			int num = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
 			// A negative range removes the distance limit.
 			if (range > -1 && fromCell.range(target.info.position) > num)
 			{
@@ -239,7 +239,7 @@ public class TSpell
 			{
 				fromCell = caster.info.position;
 			}
-			int num = range + ((!movable) ? 0 : caster.info.stats.stat[1].value());
+			int num = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
 			if (range > -1 && fromCell.range(target) > num)
 			{
 				result = false;
@@ -626,8 +626,8 @@ public class TSpell
 
 	public virtual TSpell setup(TNpc caster, object target)
 	{
-		// Power defaults to the caster's stat 2.
-		setup(caster, target, caster.info.stats.stat[2].value());
+		// Power defaults to the caster's power stat.
+		setup(caster, target, caster.info.stats.stat[(int)Stat.power].value());
 		return this;
 	}
 }

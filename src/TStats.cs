@@ -107,15 +107,15 @@ public class TStats
 	{
 		if (stat == Stat.hp)
 		{
-			Battle.playSystem.add(new TA_HpUpdate().Set("npc", npc).Set("value", this.stat[0].value()).Set("isDamage", isDamage));
+			Battle.playSystem.add(new TA_HpUpdate().Set("npc", npc).Set("value", this.stat[(int)Stat.hp].value()).Set("isDamage", isDamage));
 			var text = new TA_CombatText();
 			text.Set("npc", npc);
 			text.Set("text", value.ToString());
 			text.Set("color", ((!isDamage) ? Config.TextColor.heal.ToString() : Config.TextColor.damage.ToString()));
 			Battle.playSystem.add(text);
 		}
-		// Index 0 is read as hp; the dead flag keeps death from being cast twice.
-		if (stat == Stat.hp && this.stat[0].value() == 0 && !npc.info.dead)
+		// The dead flag keeps death from being cast twice.
+		if (stat == Stat.hp && this.stat[(int)Stat.hp].value() == 0 && !npc.info.dead)
 		{
 			SpellBook.Cast(npc.info.spellbook.Get("death"), npc, null, null);
 		}

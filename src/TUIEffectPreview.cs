@@ -44,8 +44,7 @@ public class TUIEffectPreview{
 			else if(!e.isDamage && hp+e.value>hpm) v=(hpm-hp).ToString();
 			else v=e.value.ToString();
 			if(e.approx) v="~"+v;
-			// TextColors index 0 is used for damage and index 1 for healing.
-			var col=Config.TextColors[e.isDamage ? 0 : 1];
+			var col=Config.TextColors[(int)(e.isDamage ? Config.TextColor.damage : Config.TextColor.heal)];
 			o.Add(showText(e.cell.position,v,col));
 		}
 		lastEffects=o.ToArray();

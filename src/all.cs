@@ -69,7 +69,7 @@ public class Knight_ShieldHit:TSpell{// Удар щитом
 		movable=true;
 		Cooldown=2;}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		return base.fillTooltip(s).format("speed", 3);}
+		return base.fillTooltip(s).format("speed", AKnight_ShieldHit.speed);}
 	public override TEffect effects(int id){
 		switch (id){
 			case 0:{
@@ -181,11 +181,9 @@ public class Knight_Mace_Suppress:TSpell{// Дисоциация
 	public override TEffect effects(int id){
 		return (new TEffect()).setup(1, true, Stat.hp, this);}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		// Tooltip values are typed in here, not read from the aura, so they must be kept in line
-		// with it by hand.
-		s.format("power", 15);
-		s.format("speed", 1);
-		s.format("counterattack", 1);
+		s.format("power", AKnight_Mace_Suppress.power);
+		s.format("speed", AKnight_Mace_Suppress.speed);
+		s.format("counterattack", AKnight_Mace_Suppress.counterattack);
 		return s.format("length", 1);}
 	public override void perform(){
 		applyEffect(0);
@@ -234,10 +232,10 @@ public class Warrior_Shout:TSpell{// Боевой клич
 		targets_result=SpellTargets.otherFriends;}
 	public override TLocaleString fillTooltip(TLocaleString s){
 		s.format("power", power_coif);
-		s.format("speed", 1);
+		s.format("speed", AWarrior_Shout_friends.speed);
 		// The tooltip doubles the value to match the single-target caster bonus set in perform.
 		s.format("power_friend", power_coif*2);
-		s.format("speed_friend", 2);
+		s.format("speed_friend", AWarrior_Shout_friend.speed);
 		return s.format("length", 2);}
 	public override TNpcSelector targets(){
 		// Self-cast affects all other friends within the radius; casting on one ally affects only
@@ -471,8 +469,8 @@ public class Hiit_Witch_white_water: TSpell{// белая вода
 			default:{
 				return null;}}}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		s.format("resist", 20);
-		s.format("resist_self", 10);
+		s.format("resist", AHiit_Witch_white_water.resist);
+		s.format("resist_self", AHiit_Witch_white_water_self.resist);
 		return s.format("length", 1);}
 	public override void perform(){
 		// The caster's own heal and aura are applied before the target's, always to the caster
@@ -492,7 +490,7 @@ public class Hiit_Witch_white_fire: TSpell{// белый огонь
 		range=-1;
 		nextTurn=false;}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		s.format("aoe_range", 2);
+		s.format("aoe_range", AHiit_Witch_white_fire.aoe_range);
 		return s.format("length", 2);}
 	public override TEffect effects(int id){
 		switch (id){
@@ -596,7 +594,7 @@ public class Brotherhood_catch_lighing:TSpell{// Шалость
 		radius=1;
 		nextTurn=false;}
 	public override TLocaleString fillTooltip(TLocaleString s){
-		s.format("aoe_range", 1);
+		s.format("aoe_range", radius);
 		s.format("power", 25);
 		return s.format("length", 2);}
 	public override TEffect effects(int id){
