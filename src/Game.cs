@@ -14,9 +14,9 @@ static public class Game {
 
 	static public UIMenuButtons menu()
 	{
-        var camera_script_object = GameObject.Find("Canvas");
-        if (camera_script_object == null) return null;
-		return (UIMenuButtons)camera_script_object.GetComponent(typeof(UIMenuButtons));
+        var canvas = GameObject.Find("Canvas");
+        if (canvas == null) return null;
+		return (UIMenuButtons)canvas.GetComponent(typeof(UIMenuButtons));
 	}
 
 	//---secure exit

@@ -46,13 +46,13 @@ public class Hiit_hunter_guard : TSpell {
 	}
 	
 	public override void perform (){
-		var map1 = new Dictionary<string,object> ();
+		var aura_data = new Dictionary<string,object> ();
 		
 		// Strong only when no enemy is within range 2 of the caster at cast time; the flag is
 		// stored in the aura data.
-		map1 ["strong"] = caster.selector().select(S.range, 2).select(S.enemy).empty();
+		aura_data ["strong"] = caster.selector().select(S.range, 2).select(S.enemy).empty();
 
 		// The aura is applied to every enemy, since targets() selects them all.
-		applyAura ("AHiit_hunter_guard",targets().data,map1);
+		applyAura ("AHiit_hunter_guard",targets().data,aura_data);
 	}
 }

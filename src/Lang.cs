@@ -33,22 +33,23 @@ public class TLocaleString{
 [Serializable]
 public class TLangPack{
 	private Dictionary<string,string> data;
-	private bool db;
+	private bool initialized;
 	
 	/// <summary>
-	/// Each constructor starts with an empty dictionary; db is always false at that point.
+	/// Each constructor starts with an empty dictionary; initialized is always false at that
+	/// point.
 	/// </summary>
 	public TLangPack(){
-		if(db==false){
+		if(initialized==false){
 			data=new Dictionary<string,string>();
-			db=true;
+			initialized=true;
 		}
 	}
 	
 	public TLangPack(string k,string v){
-		if(db==false){
+		if(initialized==false){
 			data=new Dictionary<string,string>();
-			db=true;
+			initialized=true;
 		}
 		Set(k,v);
 	}

@@ -132,11 +132,11 @@ public static class Settings{
 	public static void createForNewGame(){
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
-		var id1=New(new THero());
+		var first=New(new THero());
 		New(new THero());
 		New(new THero());
 		New(new THero());
-		open(id1);
+		open(first);
 	}
 	
 	/// <summary>

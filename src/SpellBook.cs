@@ -13,16 +13,16 @@ public static class SpellBook
 
 	public static TSpell GetSpell(string spell, TNpc caster, object target)
 	{
-		TSpell spell2 = GetSpell(spell);
+		TSpell instance = GetSpell(spell);
 		TSpell result;
-		if (spell2 == null)
+		if (instance == null)
 		{
 			result = null;
 		}
 		else
 		{
-			spell2.setup(caster, target);
-			result = spell2;
+			instance.setup(caster, target);
+			result = instance;
 		}
 		return result;
 	}
@@ -34,15 +34,15 @@ public static class SpellBook
 
 	public static bool Check(string spell, TNpc caster, object target, TCell fromCell)
 	{
-		TSpell spell2 = GetSpell(spell, caster, target);
-		return (spell2 != null) ? spell2.sys_check(fromCell) : false;
+		TSpell instance = GetSpell(spell, caster, target);
+		return (instance != null) ? instance.sys_check(fromCell) : false;
 	}
 
 	public static TSpell Cast(string spell, TNpc caster, object target, TCell moveTo = null)
 	{
-		TSpell spell2 = GetSpell(spell, caster, target);
+		TSpell instance = GetSpell(spell, caster, target);
 		TSpell result;
-		if (spell2 == null)
+		if (instance == null)
 		{
 			result = null;
 		}
@@ -50,11 +50,11 @@ public static class SpellBook
 		{
 			// The spell is returned even when the check fails, so a non-null result does not mean
 			// it was cast.
-			if (spell2.sys_check(moveTo))
+			if (instance.sys_check(moveTo))
 			{
-				spell2.Cast(moveTo);
+				instance.Cast(moveTo);
 			}
-			result = spell2;
+			result = instance;
 		}
 		return result;
 	}

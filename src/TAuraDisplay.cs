@@ -13,7 +13,7 @@ public class TAuraDisplay : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void setCount(int c)
     {
-        UnityEngine.GameObject aab = null;
+        UnityEngine.GameObject icon = null;
         foreach (UnityEngine.GameObject each in this.auras)
         {
             UnityEngine.Object.Destroy(each);
@@ -23,12 +23,12 @@ public class TAuraDisplay : UnityEngine.MonoBehaviour
         for (int i = 0; i < c; i++)
         {
             // The icon prefab comes from the battle UI resources, so those must be loaded first.
-            aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Battle.UI.windows.res.aura_display_img, this.transform.position, this.transform.rotation);
-            aab.transform.SetParent(this.transform);
-            aab.transform.localScale = UnityEngine.Vector3.one;
-            (aab.transform as UnityEngine.RectTransform).anchoredPosition = new UnityEngine.Vector2(grow_direction * i, 0);
-            ((UnityEngine.UI.Image)aab.GetComponent(typeof(UnityEngine.UI.Image))).color = this.color;
-            auras.Add(aab);
+            icon = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Battle.UI.windows.res.aura_display_img, this.transform.position, this.transform.rotation);
+            icon.transform.SetParent(this.transform);
+            icon.transform.localScale = UnityEngine.Vector3.one;
+            (icon.transform as UnityEngine.RectTransform).anchoredPosition = new UnityEngine.Vector2(grow_direction * i, 0);
+            ((UnityEngine.UI.Image)icon.GetComponent(typeof(UnityEngine.UI.Image))).color = this.color;
+            auras.Add(icon);
         }
     }
 }

@@ -34,9 +34,9 @@ public class TBattleOrder
 			new TPoint(0, 6)
 		};
 		// One scale entry per Stat, indexed by the enum value, all starting at 1.
-		Stat[] ll = ((Stat[])Enum.GetValues(typeof(Stat)));
-		scale = new float[ll.Length];
-		foreach(Stat s in ll) scale[(int)s] = 1;
+		Stat[] stats = ((Stat[])Enum.GetValues(typeof(Stat)));
+		scale = new float[stats.Length];
+		foreach(Stat s in stats) scale[(int)s] = 1;
 	}
 
 	public virtual TBattleOrderHero[] getHeroes() { 
@@ -74,14 +74,14 @@ public class TBattleOrder
 	public static TBattleOrder fromJSON(JSONObject j) {
 		TBattleOrder bo = TBattleOrder.Find(j["name"].str);
 		AITypes AI = (AITypes)Enum.Parse(typeof(AITypes), j["AI"].str);
-		bool flag = j["isLeft"].b;
+		bool isLeft = j["isLeft"].b;
 		THero hero = null;
 
 		if (j.HasField("hero")) {
 			hero = THero.fromJSON(j["hero"]);
 		}
 
-		bo.setup(AI, hero, flag);
+		bo.setup(AI, hero, isLeft);
 		
 		foreach(JSONObject jj in j["units"].list) {
 			bo.add(new TBattleOrderHero(jj));

@@ -109,12 +109,12 @@ public class TClickAction {
 		}
 		if (button != null)
 			button.setBtnActive(false);
-		var flag = false;
+		var handled = false;
 		// A unit on the cell is tried first; the cell itself is used only if the unit click is not
 		// handled.
 		if (c.npc() != null)
-			flag = click(c.npc());
-		if (flag == false)
+			handled = click(c.npc());
+		if (handled == false)
 			click(c);
 	}
 	

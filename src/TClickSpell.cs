@@ -73,8 +73,8 @@ public class TClickSpell : TClickAction {
 			for (int j = 0; j < BattleMap.field.height; j++)
 				if (spell.checkFor(BattleMap.field.cells[i,j], null))
 					lst.Add(BattleMap.field.cells[i,j]);
-		var c_e = effects(CellEffects.castable);
+		var castable = effects(CellEffects.castable);
 		foreach (TCell c in lst)
-			c_e.Add(c);
+			castable.Add(c);
 	}
 }

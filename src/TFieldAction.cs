@@ -10,9 +10,9 @@ public class TFieldAction
 	public int Position;
 	public bool network_send;
 	/// <summary>
-	/// ci is false on every new instance, so each constructor sets network_send to true.
+	/// initialized is false on every new instance, so each constructor sets network_send to true.
 	/// </summary>
-	private bool ci;
+	private bool initialized;
 
 	[NonSerialized]
 	static char separator='|';
@@ -23,10 +23,10 @@ public class TFieldAction
 	/// </summary>
 	public TFieldAction(string s)
 	{
-        if(!ci)
+        if(!initialized)
         {
             network_send = true;
-            ci = true;
+            initialized = true;
         }
 
 		if(s.IndexOf("$") < 0) {
@@ -42,10 +42,10 @@ public class TFieldAction
 	
 	public TFieldAction(string spell, int caster, int target, int position)
 	{
-        if(!ci)
+        if(!initialized)
         {
             network_send = true;
-            ci = true;
+            initialized = true;
         }
 
 		setup(spell, caster, target, position);
@@ -53,10 +53,10 @@ public class TFieldAction
 	
 	public TFieldAction(string spell, TNpc caster, System.Object target, TCell position)
 	{
-        if(!ci)
+        if(!initialized)
         {
             network_send = true;
-            ci = true;
+            initialized = true;
         }
 
 		setup(spell, caster, target, position);

@@ -201,8 +201,8 @@ public class TFight {
 			int x = (int)jo["x"].n;
 			int y = (int)jo["y"].n;
 			string name = jo["name"].str;
-			TPoint z = x < 0 ? null : new TPoint(x, y);
-			fght.obstacles.Add(new TObstacleItem(TBattleMap.getObstacle(name), z));
+			TPoint point = x < 0 ? null : new TPoint(x, y);
+			fght.obstacles.Add(new TObstacleItem(TBattleMap.getObstacle(name), point));
 		}
 		fght.players = newOr.ToArray();
 		return (fght);

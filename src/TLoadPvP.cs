@@ -59,16 +59,16 @@ using UnityEngine.UI;
             Set("cmd","connect");
         }
         public override void ok() {
-            TBattleMap M = TBattleMap.Find(j["map"].str);
+            TBattleMap map = TBattleMap.Find(j["map"].str);
             TBattleOrder t1 = TBattleOrder.fromJSON(j["team1"]), t2 = TBattleOrder.fromJSON(j["team2"]);
-            int mt = (int)j["myteam"].n;
+            int myteam = (int)j["myteam"].n;
             // The side matching myteam is played locally; the other side is driven by the network.
-            t1.AI = mt==1?AITypes.Player:AITypes.online;
-            t2.AI = mt==2?AITypes.Player:AITypes.online;
+            t1.AI = myteam==1?AITypes.Player:AITypes.online;
+            t2.AI = myteam==2?AITypes.Player:AITypes.online;
             // Team two is always placed on the right.
             t2.isLeft = false;
             string id = j["game"].str.Trim();
-            TPvPFight fight = (TPvPFight)new TPvPFight().setup(M, new TBattleOrder[]{t1, t2}, id);
+            TPvPFight fight = (TPvPFight)new TPvPFight().setup(map, new TBattleOrder[]{t1, t2}, id);
             Game.openMode(new TPvPMode(fight));
             Game.mode.play();
         }

@@ -27,11 +27,11 @@ public class TMenuUnitPicker:MonoBehaviour{
     float height = (template.transform as RectTransform).sizeDelta.y;
     // Buttons are laid out in two rows, so a column holds two units; an odd count rounds up, e.g.
     // 7 units give 4 columns.
-    int numElementOnString = ( (list.Length % 2 != 0) ? (list.Length+1) / 2 : list.Length / 2 );
+    int columns = ( (list.Length % 2 != 0) ? (list.Length+1) / 2 : list.Length / 2 );
     
     // Content width covers every column plus its gap, e.g. 4 columns of width 100 with space 8
     // give 432.
-    float setWidth = numElementOnString*width + numElementOnString*space;
+    float setWidth = columns*width + columns*space;
     Vector2 sd =  place.sizeDelta; 
     sd.x = setWidth;
     place.sizeDelta = sd;
@@ -47,7 +47,7 @@ public class TMenuUnitPicker:MonoBehaviour{
       u.transform.localScale = Vector3.one;
       u.transform.localPosition = new Vector3(startX+width/2, (top)?height/2:-height/2-4, 0);
       fillAbout(u, n);
-      (u.GetComponent(typeof(Button)) as Button).onClick.AddListener(getDemFunction(u, n));
+      (u.GetComponent(typeof(Button)) as Button).onClick.AddListener(getSelectFunction(u, n));
       // Units alternate top and bottom rows; the x position only advances after a bottom unit, so
       // each pair shares a column.
       top = !top;
@@ -68,7 +68,7 @@ public class TMenuUnitPicker:MonoBehaviour{
   /// Wrapping in a method gives each listener its own captured button and unit rather than a shared
   /// loop variable.
   /// </summary>
-  public virtual UnityEngine.Events.UnityAction getDemFunction(GameObject button, TNpc n){
+  public virtual UnityEngine.Events.UnityAction getSelectFunction(GameObject button, TNpc n){
     return delegate{ selectUnit(button, n); };
   }
 

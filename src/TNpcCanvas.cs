@@ -123,27 +123,27 @@ public class TNpcCanvas : UnityEngine.MonoBehaviour
     {
         UnityEngine.Color color = (!buff) ? Config.Npc_aura_display_debuff : Config.Npc_aura_display_buff;
         float grow_direction = (!buff) ? -4 : 4;
-        UnityEngine.GameObject aab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.auraDisplay, pos, this.transform.rotation);
-        aab.transform.SetParent(this.gameObject.transform);
-        aab.transform.localScale = UnityEngine.Vector3.one;
+        UnityEngine.GameObject bar = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.auraDisplay, pos, this.transform.rotation);
+        bar.transform.SetParent(this.gameObject.transform);
+        bar.transform.localScale = UnityEngine.Vector3.one;
 
         // Debuffs start at the right end of the bar and grow left by 4 per icon. Buffs start near
         // the left end and grow right.
-        float shift = (float)((!buff) ? this.hpBar.w / 200 : this.hpBar.w / -200 + (aab.transform as UnityEngine.RectTransform).sizeDelta.x / 100);
+        float shift = (float)((!buff) ? this.hpBar.w / 200 : this.hpBar.w / -200 + (bar.transform as UnityEngine.RectTransform).sizeDelta.x / 100);
 
-        aab.transform.position = new UnityEngine.Vector3(aab.transform.position.x + shift, aab.transform.position.y, aab.transform.position.z);
+        bar.transform.position = new UnityEngine.Vector3(bar.transform.position.x + shift, bar.transform.position.y, bar.transform.position.z);
 
         // Moves the bar on z, not y, so the canvas lies in the XZ plane. The shift is half the hp
         // bar height plus the aura height.
-        double z = aab.transform.position.z - (this.hpBar.h / 200 + (aab.transform as UnityEngine.RectTransform).sizeDelta.y / 100);
-        UnityEngine.Vector3 temp = aab.transform.position;
+        double z = bar.transform.position.z - (this.hpBar.h / 200 + (bar.transform as UnityEngine.RectTransform).sizeDelta.y / 100);
+        UnityEngine.Vector3 temp = bar.transform.position;
         temp.z = (float)z;
-        aab.transform.position = temp;
+        bar.transform.position = temp;
 
-        TAuraDisplay out_value = (TAuraDisplay)aab.GetComponent(typeof(TAuraDisplay));
-        out_value.color = color;
-        out_value.grow_direction = grow_direction;
-        return out_value;
+        TAuraDisplay display = (TAuraDisplay)bar.GetComponent(typeof(TAuraDisplay));
+        display.color = color;
+        display.grow_direction = grow_direction;
+        return display;
     }
 
     public virtual void say(string s)

@@ -67,8 +67,8 @@ using UnityEngine.UI;
         public override void play() {
             // The icon key must exist even when null, or the indexer throws.
             if(this.data["icon"] != null && cell != null) {
-                GameObject osn = (GameObject) GameObject.Instantiate(Battle.UI.windows.res.spellEffectEmmtitter, cell.position, Battle.UI.windows.res.spellEffectEmmtitter.transform.rotation);
-                SpriteRenderer renderer = (osn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer);
+                GameObject emitter = (GameObject) GameObject.Instantiate(Battle.UI.windows.res.spellEffectEmmtitter, cell.position, Battle.UI.windows.res.spellEffectEmmtitter.transform.rotation);
+                SpriteRenderer renderer = (emitter.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer);
                 (this.data["icon"] as TSpellIcon).setupImage(renderer);
                 Color color = renderer.color;
                 // The emitter starts fully transparent.

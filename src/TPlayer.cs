@@ -86,10 +86,10 @@ using UnityEngine.UI;
             if(turn < 0) return null; //out
             if(turn > Battle.turn.Length()) return null; //out
             // turn is divided by a float, so the slot is rounded, not truncated.
-            int tOpos = Mathf.RoundToInt(turn / this.turnCost());
+            int slot = Mathf.RoundToInt(turn / this.turnCost());
             // A slot of 0 maps to the first unit and a slot past the end to the last one; an empty
             // turnOrder throws.
-            return tOpos >= 1 ? (tOpos > this.turnOrder.Count ? this.turnOrder[this.turnOrder.Count-1] : this.turnOrder[tOpos-1]) : this.turnOrder[0];
+            return slot >= 1 ? (slot > this.turnOrder.Count ? this.turnOrder[this.turnOrder.Count-1] : this.turnOrder[slot-1]) : this.turnOrder[0];
         }
         public virtual float turnCost() {
             // The division is integer before the float conversion, e.g. 100 / 3 gives 33.

@@ -184,9 +184,9 @@ public class TSpell
 			}
 			// Movable spells extend reach by the speed stat, e.g. range 1 with speed 3 reaches 4
 			// cells.
-			int num = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
+			int reach = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
 			// A negative range removes the distance limit.
-			if (range > -1 && fromCell.range(target.info.position) > num)
+			if (range > -1 && fromCell.range(target.info.position) > reach)
 			{
 				result = false;
 			}
@@ -239,8 +239,8 @@ public class TSpell
 			{
 				fromCell = caster.info.position;
 			}
-			int num = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
-			if (range > -1 && fromCell.range(target) > num)
+			int reach = range + ((!movable) ? 0 : caster.info.stats.stat[(int)Stat.speed].value());
+			if (range > -1 && fromCell.range(target) > reach)
 			{
 				result = false;
 			}
@@ -281,10 +281,10 @@ public class TSpell
 	/// </summary>
 	public virtual bool checkFor(object target, TCell c)
 	{
-		object target2 = this.target;
+		object bound = this.target;
 		this.target = target;
 		bool result = sys_check(c);
-		this.target = target2;
+		this.target = bound;
 		return result;
 	}
 

@@ -26,8 +26,8 @@ public class TSpellIcon
         if ((ficon == null))
         {
             // Resources.Load returns null when no asset has that path, so the sprite stays null.
-            Texture2D @object = Resources.Load(this.sub + this.name) as Texture2D;
-            ficon = ((@object == null) ? null : Sprite.Create(@object, new Rect(0, 0, @object.width, @object.height), new Vector2(0.5f, 0.5f)));
+            Texture2D texture = Resources.Load(this.sub + this.name) as Texture2D;
+            ficon = ((texture == null) ? null : Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
         }
         return ficon;
     }

@@ -51,16 +51,16 @@ public class TTrialMode : TGameMode {
 	{
 		TBattleOrder o = new TBattleOrder().setup(AITypes.AI, null, false);
 		float cur = 0;
-		float ra = 0;
+		float ranged = 0;
 		// Adds units until the total is within 0.5 of the target; for example strength 5 stops at
 		// 4.5 or more, and may overshoot.
 		while(cur < strength - 0.5f) {
-			TNpcLevel npc = getEnemyMaxTo(strength - cur, ra > range_units_limt * strength);
+			TNpcLevel npc = getEnemyMaxTo(strength - cur, ranged > range_units_limt * strength);
 			// A ranged pick that would take ranged strength over the limit is drawn again.
-			if (npc.range && ra + npc.str > range_units_limt * strength)
+			if (npc.range && ranged + npc.str > range_units_limt * strength)
 				continue;
 			if (npc.range)
-				ra += npc.str;
+				ranged += npc.str;
 			cur += npc.str;
 			o.add(new TBattleOrderHero(npc.npc, null));
 		}
@@ -106,8 +106,8 @@ public class TTrialMode : TGameMode {
 			Set("team", team.toJSON());
 			int ma = UnityEngine.Random.Range(0, maps.Length);
 			// Enemy strength is 5 + level/2; for example level 4 gives 7.
-			TBattleOrder npcs = getEnemy(5+level()*0.5f);
-			TTrialFight trial = (TTrialFight)new TTrialFight().setup(TBattleMap.Find(maps[ma]), new TBattleOrder[] { team, npcs } );
+			TBattleOrder enemy = getEnemy(5+level()*0.5f);
+			TTrialFight trial = (TTrialFight)new TTrialFight().setup(TBattleMap.Find(maps[ma]), new TBattleOrder[] { team, enemy } );
 			// The level is raised before it is shown, so the screen shows the upcoming level.
 			Set("level", level() + 1);
 			trial.level = level().ToString();

@@ -62,22 +62,22 @@ public class TUI
         //Окно подсказок для существа
         if (o.GetType() == typeof(TNpc))
         {
-            TNpcInfo this_ = (o as TNpc).info;
+            TNpcInfo info = (o as TNpc).info;
             TUI_npcTooltip window = new TUI_npcTooltip("npc_tooltip");
             // Each listed stat fills three keys: the stat name plus "_base" and "_max" variants.
             foreach (Stat i in TUI_npcTooltip.stats)
             {
                 string istr = i.ToString();
-                window.Set(istr, this_.stats.stat[(int) i].value().ToString());
-                window.Set(istr + "_base", this_.stats.stat[(int)i].@base().ToString());
-                window.Set(istr + "_max", this_.stats.stat[(int)i].max().ToString());
+                window.Set(istr, info.stats.stat[(int) i].value().ToString());
+                window.Set(istr + "_base", info.stats.stat[(int)i].@base().ToString());
+                window.Set(istr + "_max", info.stats.stat[(int)i].max().ToString());
             }
             window.Set("name", Lang.npc((o as TNpc).sysname()).Get("name").value());
             // Hit points are set apart from the loop because hp is not in TUI_npcTooltip.stats.
-            window.Set(Stat.hp.ToString()+"_max", this_.stats.stat[(int) Stat.hp].max().ToString());
-            window.Set(Stat.hp.ToString(), this_.stats.stat[(int) Stat.hp].value().ToString());
-            window.Set("auras", this_.stats.auraSystem.getAurasForDisplay());
-            window.Set("isEnemy", !this_.owner.friend(Battle.viewPlayer()));
+            window.Set(Stat.hp.ToString()+"_max", info.stats.stat[(int) Stat.hp].max().ToString());
+            window.Set(Stat.hp.ToString(), info.stats.stat[(int) Stat.hp].value().ToString());
+            window.Set("auras", info.stats.auraSystem.getAurasForDisplay());
+            window.Set("isEnemy", !info.owner.friend(Battle.viewPlayer()));
             window.Set("ability_desc",Lang.npc((o as TNpc).sysname()).Get("ability_desc").value());
             windows.tooltip(window, (o as TNpc).Model);
         }
@@ -110,10 +110,10 @@ public class TUI
         //Параметры камеры
         Camera.main.transform.position = new Vector3(f.gameObject.transform.position.x, 8, f.gameObject.transform.position.z + 0.325f);
         //Высчитываем относительный размер игрового мира
-        float size1 = (1.0F * Screen.width / Screen.height);
+        float screen_aspect = (1.0F * Screen.width / Screen.height);
         // Wider screens shrink the size: with target aspect 16/9 and target height 5, a 4:3 screen
         // gives 5 * (1.778 / 1.333) = 6.67.
-        float dSize = Config.battle_screen_target_camera_height * (Config.battle_screen_target_aspect / size1);
+        float dSize = Config.battle_screen_target_camera_height * (Config.battle_screen_target_aspect / screen_aspect);
 
         // The size never drops below the target height, so screens wider than the target keep the
         // full field height.

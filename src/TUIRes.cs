@@ -44,11 +44,11 @@ public class TUIRes : UnityEngine.MonoBehaviour
                 return element;
             }
         }
-        TSpellIcon osi = new TSpellIcon();
-        osi.name = s;
-        osi.color = this.defaultColor;
-        spellIcons.Add(osi);
-        return osi;
+        TSpellIcon icon = new TSpellIcon();
+        icon.name = s;
+        icon.color = this.defaultColor;
+        spellIcons.Add(icon);
+        return icon;
     }
     
     /// <summary>
@@ -64,11 +64,11 @@ public class TUIRes : UnityEngine.MonoBehaviour
                 return element;
             }
         }
-        TAuraIcon osi = new TAuraIcon();
-        osi.name = s;
-        osi.color = this.defaultColor;
-        auraIcons.Add(osi);
-        return osi;
+        TAuraIcon icon = new TAuraIcon();
+        icon.name = s;
+        icon.color = this.defaultColor;
+        auraIcons.Add(icon);
+        return icon;
     }
     
     public virtual void Start()

@@ -96,18 +96,18 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
             return false;
 
         bool blocked = isBlocked();
-        bool out_value = false;
+        bool result = false;
 
         // Only the top blocking window may take clicks while the screen is blocked.
         if (blocked)
         {
-            out_value = (topBlockWindow() == w);
+            result = (topBlockWindow() == w);
         }
 
-        if (!out_value)
-            out_value = (!blocked);
+        if (!result)
+            result = (!blocked);
 
-        return out_value;
+        return result;
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
     /// </summary>
     private TUIWindow[] hittedWindows()
     {
-        System.Collections.Generic.List<TUIWindow> out_value = new System.Collections.Generic.List<TUIWindow>();
+        System.Collections.Generic.List<TUIWindow> hits = new System.Collections.Generic.List<TUIWindow>();
         UnityEngine.EventSystems.PointerEventData pointer = new UnityEngine.EventSystems.PointerEventData(this.event_sys);
         pointer.position = new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
         System.Collections.Generic.List<UnityEngine.EventSystems.RaycastResult> results = new System.Collections.Generic.List<UnityEngine.EventSystems.RaycastResult>();
@@ -126,12 +126,12 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
             TUIWindow win = getOwner(result.gameObject);
             if (win != null)
             {
-                if (out_value.IndexOf(win) < 0)
-                    out_value.Add(win);
+                if (hits.IndexOf(win) < 0)
+                    hits.Add(win);
             }
         }
 
-        return out_value.ToArray();
+        return hits.ToArray();
     }
 
     /// <summary>
@@ -349,11 +349,11 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual UnityEngine.Vector3 canvasCoord(UnityEngine.GameObject o, UnityEngine.GameObject child)
     {
-        UnityEngine.Vector3 out_value = new UnityEngine.Vector3(0, 0, 0);
+        UnityEngine.Vector3 result = new UnityEngine.Vector3(0, 0, 0);
         for (UnityEngine.Transform t = child.transform; (t != null) && (t != o.transform); t = t.parent)
-            out_value += t.localPosition;
+            result += t.localPosition;
 
-        return out_value;
+        return result;
     }
 
     /// <summary>
@@ -362,13 +362,13 @@ public partial class TUIWindows : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual UnityEngine.Vector3 worldToCanvas(UnityEngine.GameObject o)
     {
-        UnityEngine.Vector3 out_value = UnityEngine.Camera.main.WorldToScreenPoint(o.transform.position);
+        UnityEngine.Vector3 result = UnityEngine.Camera.main.WorldToScreenPoint(o.transform.position);
         float ratio = UnityEngine.Camera.main.pixelWidth / (this.canvas.transform as UnityEngine.RectTransform).sizeDelta.x;
-        out_value /= ratio;
-        out_value.x -= (this.canvas.transform as UnityEngine.RectTransform).sizeDelta.x / 2;
-        out_value.y -= (this.canvas.transform as UnityEngine.RectTransform).sizeDelta.y / 2;
+        result /= ratio;
+        result.x -= (this.canvas.transform as UnityEngine.RectTransform).sizeDelta.x / 2;
+        result.y -= (this.canvas.transform as UnityEngine.RectTransform).sizeDelta.y / 2;
 
-        return out_value;
+        return result;
     }
 
     /// <summary>

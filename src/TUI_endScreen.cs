@@ -97,9 +97,9 @@ public class TUI_endScreen : TUIWindow
             clone.transform.localPosition = new Vector3(0, -h_step * i,0);
             int damage = npcs[i].info.statistic.damage;
             
-            Image npc = (Image)clone.transform.Find("icon").GetComponent(typeof(Image));
-            npc.sprite = npcs[i].model.icon(isLeft);
-            npc.SetNativeSize();
+            Image icon = (Image)clone.transform.Find("icon").GetComponent(typeof(Image));
+            icon.sprite = npcs[i].model.icon(isLeft);
+            icon.SetNativeSize();
 
             RectTransform filler = clone.transform.Find("progress_filler").GetComponent<RectTransform>();
             filler.sizeDelta = new Vector2(barSize(damage), filler.sizeDelta.y);

@@ -20,14 +20,14 @@ public class TUI_spellTooltip : TUIWindow
         int cd = spell.Cooldown;
         bool movable = spell.movable;
         // Icon "noturn" shows when the spell does not wait for the next turn.
-        bool turn = !spell.nextTurn;
+        bool noturn = !spell.nextTurn;
         window.transform.Find("name").GetComponent<Text>().text = name;
         window.transform.Find("desc").GetComponent<Text>().text = desc;
-        window.transform.Find("icons/noturn").gameObject.SetActive(turn);
+        window.transform.Find("icons/noturn").gameObject.SetActive(noturn);
         GameObject mImage = window.transform.Find("icons/movable").gameObject;
         mImage.SetActive(movable);
         // When the noturn icon is hidden, the movable icon moves 22 units right.
-        if (!turn)
+        if (!noturn)
             mImage.transform.localPosition += new Vector3(22, 0, 0); 
         // The cooldown icon is only switched on here and never switched off.
         if(cd > 0)

@@ -117,13 +117,13 @@ public class UIMenuButtons:MonoBehaviour{
   public virtual void swichTeam1(){
     team1 ++;
     if(team1 >= 4)team1 = 0;
-    teamNum1.text = TMenu_getTeamNum.toRimNumber(team1+1);
+    teamNum1.text = TMenu_getTeamNum.toRomanNumber(team1+1);
   }
 
   public virtual void swichTeam2(){
     team2 ++;
     if(team2 >= 4)team2 = 0;
-    teamNum2.text = TMenu_getTeamNum.toRimNumber(team2+1);
+    teamNum2.text = TMenu_getTeamNum.toRomanNumber(team2+1);
   }
 
   public virtual void queueButtonUpd(bool begin){
@@ -266,8 +266,8 @@ public class UIMenuButtons:MonoBehaviour{
     if(s=="arena"){
       team1 = 0;
       team2 = 1;
-      teamNum1.text = TMenu_getTeamNum.toRimNumber(team1+1);
-      teamNum2.text = TMenu_getTeamNum.toRimNumber(team2+1);
+      teamNum1.text = TMenu_getTeamNum.toRomanNumber(team1+1);
+      teamNum2.text = TMenu_getTeamNum.toRomanNumber(team2+1);
     }
     if(s == "response")
       (current_window.transform.Find("InputField").GetComponent(typeof(InputField)) as InputField).text = string.Empty;
