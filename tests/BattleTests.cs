@@ -1,4 +1,4 @@
-// Issue 4: a hotseat battle from the arena screen through to the end screen, played by taps and clicks.
+// A hotseat battle from the arena screen through to the end screen, played by taps and clicks.
 using System.Linq;
 using UnityEngine;
 using Xunit;

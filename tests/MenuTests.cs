@@ -1,4 +1,4 @@
-// The menu scene (issue 3): its screens, languages, the arena's login and the feedback comment.
+// The menu scene: its screens, languages, the arena's login and the feedback comment.
 using System;
 using System.Threading;
 using UnityEngine;

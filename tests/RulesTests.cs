@@ -1,4 +1,4 @@
-// Issue 2: rules of the game's own classes the battle rests on, on a field the game builds itself
+// Rules of the game's own classes the battle rests on, on a field the game builds itself
 // (a trial battle started from the menu).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 10: the scenario tile map opened from the menu, followed by taps, left by the exit button.
+// The scenario tile map opened from the menu, followed by taps, left by the exit button.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -23,7 +23,7 @@ public class ScenarioTests
 		return Math.Abs(a.r - b.r) + Math.Abs(a.g - b.g) + Math.Abs(a.b - b.b) + Math.Abs(a.a - b.a) < 1e-4f;
 	}
 
-	/// <summary>tex_test2 laid over tex_grass_1 by its alpha, as the issue asks.</summary>
+	/// <summary>tex_test2 laid over tex_grass_1 by its alpha.</summary>
 	static Color blend()
 	{
 		Color g = ((Texture2D)Resources.Load("tex_grass_1")).GetPixels()[0];

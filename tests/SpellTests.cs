@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: each team unit's kit in a hotseat fight of teams saved as the team editor saves them, cast
+// Each team unit's kit in a hotseat fight of teams saved as the team editor saves them, cast
 // from the spell bar with taps on the field; stats read as "hp speed power counterattack armor resist".
 public class SpellTests
 {

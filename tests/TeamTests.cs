@@ -1,4 +1,4 @@
-// Team editor (issue 5): the four team tabs, the unit picker, saving a swap, the edited team in hotseat.
+// Team editor: the four team tabs, the unit picker, saving a swap, the edited team in hotseat.
 using System;
 using System.Text.RegularExpressions;
 using System.Threading;
