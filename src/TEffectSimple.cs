@@ -35,16 +35,16 @@ public class TEffectSimple : UnityEngine.MonoBehaviour
         this.pos += UnityEngine.Time.deltaTime;
         if (this.pos <= this.hmax)
         {
-           float i = this.pos / (this.hmax / 100) / 100;
+           float alpha = this.pos / (this.hmax / 100) / 100;
             var c = this.spr.color;
-            c.a = i;
+            c.a = alpha;
             this.spr.color = c;
         }
         else
         {
-            var i = 1 - (this.pos - this.hmax) / (this.hmax / 100) / 100;
+            var alpha = 1 - (this.pos - this.hmax) / (this.hmax / 100) / 100;
             var c = this.spr.color;
-            c.a = i;
+            c.a = alpha;
             this.spr.color = c;
         }
         if (this.pos >= max)

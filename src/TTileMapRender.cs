@@ -171,9 +171,9 @@ public class TTileMapRender : MonoBehaviour {
 		screen.material.mainTexture = result;
 		// Shifts the screen by how far p sits inside its tile, for smooth scrolling between tile
 		// steps. World z goes into local y, which suggests the screen mesh is rotated.
-		Vector3 tmp = (field.map_point_to_global (tp) - p);
-		tmp.y = tmp.z;
-		tmp.z = 0.5f;
-		screen.transform.localPosition = tmp;
+		Vector3 shift = (field.map_point_to_global (tp) - p);
+		shift.y = shift.z;
+		shift.z = 0.5f;
+		screen.transform.localPosition = shift;
 	}
 }
